@@ -1,0 +1,106 @@
+using Norlanor.Framework;
+using UnityEngine;
+/// <summary>
+/// Spends jewels and/or coins to revive the player, drawing first on the run's tracker totals and
+/// then on the saved PlayerData totals.
+/// </summary>
+public class ContinueHandler : MonoBehaviour {
+    public bool jewelsAndCoins;
+    public bool jewels = true;
+    public bool coins;
+    /// <summary>
+    /// Cost is compared against run plus saved balances; the revive and the Continued event happen
+    /// only when a payment succeeds.
+    /// </summary>
+    private void HandleContinue(int Cost) {
+        Baselamper L = GameObject.FindGameObjectWithTag("Player").GetComponent<Baselamper>();
+        LamperScoreTracker lst = L.GetComponent<LamperScoreTracker>();
+        bool enough = false;
+        // The mixed mode is checked first, so it overrides the jewels and coins flags.
+        if (jewelsAndCoins) {
+            // One coin counts as one jewel here; raising this makes coins worth less toward the
+            // cost.
+            int coinsValue = 1;
+            if (lst.Coins / coinsValue + lst.Jewels + PlayerData.GetCoinCount() / coinsValue + PlayerData.GetJewelCount() >= Cost) {
+                // b is what is still owed after all jewels are used. For example, Cost 10, saved
+                // jewels 3 and run jewels 2 gives b = 5, to be paid in coins.
+                int b = Cost - PlayerData.GetJewelCount() - lst.Jewels;
+                int a;
+                if (b > 0) {
+                    // a is the coin shortfall after run coins. With b = 5 and 2 run coins, a = 3
+                    // is taken from saved coins.
+                    a = b * coinsValue - lst.Coins;
+                    if (a > 0) {
+                        if (PlayerData.SubtractFromCoinCount(a, false)) {
+                            enough = true;
+                            lst.Coins = 0;
+                            lst.Jewels = 0;
+                            lst.NewJewels = 0;
+                            PlayerData.SetJewelCount(0);
+                        }
+                    } else {
+                        enough = true;
+                        lst.Coins = (lst.Coins - b * coinsValue);
+                        lst.Jewels = 0;
+                        PlayerData.SetJewelCount(0);
+                        lst.NewJewels = 0;
+                    }
+                } else {
+                    // Jewels alone cover the cost, so run jewels are spent first and any remainder
+                    // comes from saved jewels.
+                    a = Cost - lst.Jewels;
+                    if (a > 0) {
+                        if (PlayerData.SubtractFromJewelCount(a, false)) {
+                            enough = true;
+                            lst.Jewels = 0;
+                        }
+                    } else {
+                        lst.Jewels = (lst.Jewels - Cost);
+                        enough = true;
+                    }
+                }
+            }
+        } else if (jewels) {
+            if (PlayerData.GetJewelCount() + lst.Jewels >= Cost) {
+                // j is only logged; the full Cost is subtracted from saved jewels, and run jewels
+                // are then cleared.
+                int j = Cost - lst.Jewels;
+                Debug.LogWarning("Cost for testing: " + Cost);
+                Debug.LogWarning("c = " + j);
+                if (PlayerData.SubtractFromJewelCount(Cost,false)) {
+                    enough = true;
+                    lst.Jewels = 0;
+                }
+            }
+        } else if (coins) {
+            if (lst.Coins + PlayerData.GetCoinCount() >= Cost) {
+                // With a positive cost the whole amount is taken from saved coins; the else branch
+                // runs only for a zero or negative cost.
+                int c = Cost;
+                if (c > 0) {
+                    if (PlayerData.SubtractFromCoinCount(c, false)) {
+                        enough = true;
+                        lst.Coins = 0;
+                        lst.NewCoins = 0;
+                    }
+                } else {
+                    enough = true;
+                    lst.Coins = (lst.Coins - Cost);
+                    lst.NewCoins = 0;
+                }
+            }
+        }
+        if (enough) {
+            L.Revive();
+            RaiseContinued();
+            // Logging is optional and is skipped when no log instance exists.
+            if (NorlanorLog.Instance != null) {
+                NorlanorLog.Instance.LogRevive(LevelCreator.instance.CurrentChunk.ToString(), LevelCreator.instance.CurrentDifficulty, Time.timeSinceLevelLoad);
+            }
+        }
+    }
+    private void RaiseContinued() {
+        Norlanor.Framework.NotificationEvent CE = new NotificationEvent("Continued");
+        CustomEventStream.Instance.Broadcast(CE, "LevelSwitch");
+    }
+}

@@ -1,0 +1,43 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using AM;
+using Norlanor.Framework;
+
+/// <summary>
+/// Hides its children while the player is dead and shows them again on revival.
+/// </summary>
+public class DeathDisabled : Base {
+	static Dictionary<string, int> jd;
+    protected override IEnumerable<Channel> Channels {
+        get {
+            var a = new Channel[]{
+                new Channel(LogicEventHandler, "Logic")
+            };
+            return a;
+        }
+    }
+
+    protected override void OnStart() {
+        // Children are woken on start.
+        ChildcareHelper.SleepFirstLevelOfChildren(gameObject, false);
+    }
+
+    protected override void OnAwake() { }
+
+    public void LogicEventHandler(CustomEvent logicEvent) {
+        if(logicEvent.ContainsKey("Notification")) {
+            string s = (string)logicEvent["Notification"];
+
+            switch(s) {
+                case "Death":
+                    ChildcareHelper.SleepFirstLevelOfChildren(gameObject, true);
+                    break;
+
+                case "Revived":
+                    ChildcareHelper.SleepFirstLevelOfChildren(gameObject, false);
+										break;
+            }
+        }
+    }
+	}

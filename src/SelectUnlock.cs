@@ -1,0 +1,84 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Buys a locked character; removes itself once the character is owned.
+/// </summary>
+public class SelectUnlock : MonoBehaviour
+{	
+	public List<string> Options;
+	
+	// Use this for initialization
+	void Start ()
+	{
+		if(PlayerData.isLamperUnlocked(gameObject.name))
+		{
+			Destroy(this);
+		}
+	}
+	
+	void OnChoiceMade (string Choice)
+	{
+		// The purchase is attempted only when the first option matches, so other choices never
+		// spend coins.
+		if(Choice.Equals(Options[0], StringComparison.CurrentCultureIgnoreCase)
+			&& GetComponent<CharacterSelectionSlot>().PurchaseLamper())
+		{
+            // Includes inactive children, re-enabling the SelectToPlay components that Start
+            // disabled while locked.
+            SelectToPlay[] subObjects = GetComponentsInChildren<SelectToPlay>(true);
+            for (int i = 0, len = subObjects.Length; i < len; i++)
+            {
+                subObjects[i].enabled = true;
+                subObjects[i].Selected();
+
+            }
+
+		    // Four design events share one name and differ by layers: bank, previous character, UI
+		    // slot and coins spent.
+		    AM.AnalysisEvent currentBankDesignEvent = new AM.AnalysisEvent("character_unlocked");
+		    currentBankDesignEvent.AddLayer("current_bank");
+		    currentBankDesignEvent.Value = PlayerData.GetCoinCount();
+		    AM.AnalysisManager.ReportDesign(currentBankDesignEvent);
+
+		    currentBankDesignEvent = new AM.AnalysisEvent("character_unlocked");
+		    currentBankDesignEvent.AddLayer(
+		        PersistantData.ContainsKey("Character") ? PersistantData.Get<string>("Character") : "LamperOriginal");
+		    AM.AnalysisManager.ReportDesign(currentBankDesignEvent);
+
+		    currentBankDesignEvent = new AM.AnalysisEvent("character_unlocked");
+		    currentBankDesignEvent.AddLayer("character_ui");
+		    currentBankDesignEvent.AddLayer(gameObject.name);
+		    AM.AnalysisManager.ReportDesign(currentBankDesignEvent);
+
+		    currentBankDesignEvent = new AM.AnalysisEvent("character_unlocked");
+		    currentBankDesignEvent.AddLayer("coins_spent");
+		    currentBankDesignEvent.Value = GetComponent<CharacterSelectionSlot>().CoinsToUnlock;
+		    AM.AnalysisManager.ReportDesign(currentBankDesignEvent);
+
+            Destroy(this);
+        }
+		else
+		{
+            // A failed purchase and a non-matching choice both land here and are reported the same
+            // way.
+            AM.AnalysisEvent currentBankDesignEvent = new AM.AnalysisEvent("Character_select_fail");
+		    currentBankDesignEvent.AddLayer("current_bank");
+		    currentBankDesignEvent.Value = PlayerData.GetCoinCount();
+		    AM.AnalysisManager.ReportDesign(currentBankDesignEvent);
+
+		    currentBankDesignEvent = new AM.AnalysisEvent("Character_select_fail");
+		    currentBankDesignEvent.AddLayer("current_character");
+		    currentBankDesignEvent
+		        .AddLayer(PersistantData.ContainsKey("Character") ? PersistantData.Get<string>("Character") : "LamperOriginal");
+		    AM.AnalysisManager.ReportDesign(currentBankDesignEvent);
+
+		    currentBankDesignEvent = new AM.AnalysisEvent("Character_select_fail");
+		    currentBankDesignEvent.AddLayer("character_ui");
+		    currentBankDesignEvent.AddLayer(gameObject.name);
+		    AM.AnalysisManager.ReportDesign(currentBankDesignEvent);
+		}
+	}
+	
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Abstract base for UI elements without a shape.
+/// </summary>
+public abstract class ShapelessUIElement : UIComponent
+{
+
+}

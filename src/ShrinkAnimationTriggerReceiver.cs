@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ShrinkAnimationTriggerReceiver : MonoBehaviour
+{
+    public void DoneShrinking()
+    {
+        Destroy(gameObject);
+    }
+}

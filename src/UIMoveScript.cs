@@ -1,0 +1,118 @@
+using UnityEngine;
+using System.Collections;
+using Norlanor.Framework;
+
+/// <summary>
+/// Slides this object between two offsets from its authored position on Display and Hide
+/// notifications.
+/// </summary>
+public class UIMoveScript : Norlanor.Framework.Base 
+{
+	public string ListenID;
+	public Vector3 StartPositionOffset;
+	public Vector3 EndPositionOffset;
+	public bool ContinueFromLocation = true;
+	Vector3 EndPosition;
+	Vector3 StartPosition;
+	float timeToComplete = 0.5f;
+    protected override void OnStart()
+    {
+    }
+
+	protected override void OnAwake () 
+	{
+		// Both positions derive from the local position at Awake, so the authored position is the
+		// reference point.
+		EndPosition = LocalPosition + EndPositionOffset;
+		StartPosition = LocalPosition + StartPositionOffset;
+		LocalPosition = StartPosition;
+	}
+	
+	protected override System.Collections.Generic.IEnumerable<Channel> Channels 
+	{
+		get
+		{
+			Channel[] channels = 
+			{ 
+				new Channel(LogicEventHandler,"Logic")
+			};
+			return channels;
+		}
+	}
+	
+	public void LogicEventHandler(CustomEvent logicEvent)
+	{
+		
+		string Type = (string)logicEvent["Type"];
+		switch(Type)
+		{
+			case "Notification":
+				HandleNotification(logicEvent);
+			break;
+		}
+	}
+	private void HandleNotification(CustomEvent logicEvent)
+	{
+		string Type = (string)logicEvent["Notification"];
+		switch (Type)
+		{
+			case "Display":
+				MoveToEnd(logicEvent);
+				break;
+			case "Hide":
+				MoveToStart(logicEvent);
+				break;
+		}
+	}
+
+	/// <summary>
+	/// With ContinueFromLocation off the slide always restarts from the opposite end instead of the
+	/// current position.
+	/// </summary>
+	public void MoveToStart(CustomEvent logicEvent)
+	{
+		if(!ContinueFromLocation)
+			LocalPosition = EndPosition;
+
+		string Channel = string.Empty;
+		if(logicEvent.ContainsKey("Channel"))
+			Channel = (string)logicEvent["Channel"];
+		// An empty ListenID reacts to every channel; otherwise the event channel must match
+		// exactly.
+		if(Channel == ListenID || ListenID == string.Empty)
+		{
+			// Earlier coroutines are not stopped, so a quick Display then Hide runs two slides at
+			// once.
+			StartCoroutine(MoveUI(StartPosition));
+		}
+	}
+
+	public void MoveToEnd(CustomEvent logicEvent)
+	{
+		if(!ContinueFromLocation)
+			LocalPosition = StartPosition;
+
+		string Channel = string.Empty;
+		if(logicEvent.ContainsKey("Channel"))
+			Channel = (string)logicEvent["Channel"];
+		if(Channel == ListenID || ListenID == string.Empty)
+		{
+			StartCoroutine(MoveUI(EndPosition));
+		}
+	}
+
+	IEnumerator MoveUI(Vector3 MoveTo)
+	{
+		Vector3 start = LocalPosition;
+		float elapsedTime = 0;
+		while(elapsedTime < timeToComplete)
+		{
+			LocalPosition = Vector3.Lerp(start, MoveTo, (elapsedTime/ timeToComplete));
+			elapsedTime += Time.deltaTime;
+			yield return null;	
+		}
+
+		// Snaps to the exact target because the loop ends before the lerp reaches 1.
+		LocalPosition = MoveTo;
+	}
+}

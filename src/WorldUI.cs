@@ -1,0 +1,18 @@
+using Norlanor.Framework;
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour; both callbacks are empty.
+/// </summary>
+public class WorldUI : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
