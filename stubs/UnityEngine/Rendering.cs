@@ -1,0 +1,96 @@
+// Stand-in for UnityEngine.Renderer, Material and Shader (engine stand-in): they keep the state the scripts set; nothing is drawn.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+        public static int PropertyToID(string name) { return Animator.StringToHash(name); }
+        public static void WarmupAllShaders() { }
+    }
+
+    public class Texture : Object
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+    }
+
+    public class Material : Object
+    {
+        readonly Dictionary<string, object> properties = new Dictionary<string, object>();
+
+        public Material(Shader shader) { this.shader = shader; properties["_Color"] = Color.white; }
+        public Material(Material source) { shader = source.shader; renderQueue = source.renderQueue; properties = new Dictionary<string, object>(source.properties); name = source.name; }
+
+        public Shader shader { get; set; }
+        public int renderQueue { get; set; } = 2000;
+        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
+        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+        public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
+        public Vector2 mainTextureScale { get { return GetValue("_MainTex_ST", Vector2.one); } set { properties["_MainTex_ST"] = value; } }
+
+        T GetValue<T>(string name, T fallback) { return properties.TryGetValue(name, out object v) && v is T t ? t : fallback; }
+
+        /// <summary>A material has the properties that were set on it; _Color is set when it is made.</summary>
+        public bool HasProperty(string name) { return properties.ContainsKey(name); }
+        public Color GetColor(string name) { return GetValue(name, Color.black); }
+        public void SetColor(string name, Color value) { properties[name] = value; }
+        public float GetFloat(string name) { return GetValue(name, 0f); }
+        public void SetFloat(string name, float value) { properties[name] = value; }
+        public int GetInt(string name) { return GetValue(name, 0); }
+        public void SetInt(string name, int value) { properties[name] = value; }
+        public Vector4 GetVector(string name) { return GetValue(name, Vector4.zero); }
+        public void SetVector(string name, Vector4 value) { properties[name] = value; }
+        public Texture GetTexture(string name) { return GetValue<Texture>(name, null); }
+        public void SetTexture(string name, Texture value) { properties[name] = value; }
+        public Vector2 GetTextureOffset(string name) { return GetValue(name + "_Offset", Vector2.zero); }
+        public void SetTextureOffset(string name, Vector2 value) { properties[name + "_Offset"] = value; }
+    }
+
+    public class Renderer : Component
+    {
+        Material[] shared = new Material[0];
+        [System.NonSerialized] Material[] instances;
+
+        public bool enabled { get; set; } = true;
+        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+        public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+        public int sortingLayerID { get; set; }
+        public bool receiveShadows { get; set; } = true;
+
+        public Material sharedMaterial
+        {
+            get { return shared.Length > 0 ? shared[0] : null; }
+            set { shared = new[] { value }; instances = null; }
+        }
+
+        public Material[] sharedMaterials { get { return (Material[])shared.Clone(); } set { shared = (Material[])value.Clone(); instances = null; } }
+
+        /// <summary>The renderer's own copy of its material, made on first use.</summary>
+        public Material material
+        {
+            get { return materials.Length > 0 ? materials[0] : null; }
+            set { sharedMaterial = value; instances = new[] { value }; }
+        }
+
+        public Material[] materials
+        {
+            get
+            {
+                if (instances == null)
+                {
+                    if (shared.Length == 0) shared = new[] { new Material(Shader.Find("Standard")) };
+                    instances = new Material[shared.Length];
+                    for (int i = 0; i < shared.Length; i++) instances[i] = shared[i] == null ? null : new Material(shared[i]);
+                    shared = (Material[])instances.Clone();
+                }
+                return (Material[])instances.Clone();
+            }
+            set { shared = (Material[])value.Clone(); instances = (Material[])value.Clone(); }
+        }
+    }
+
+    public class MeshRenderer : Renderer { }
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts from an empty world with its own data folder, and may record what goes out on channels.</summary>
+public abstract class World : IDisposable
+{
+    protected readonly string DataFolder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+    protected readonly List<string> Logs = new List<string>();
+
+    protected World()
+    {
+        EngineHost.Reset(DataFolder);
+        EngineHost.SetBuildOrder(Program.BuildOrder);
+        Application.logMessageReceived += OnLog;
+    }
+
+    void OnLog(string condition, string stackTrace, LogType type) { Logs.Add(type + ": " + condition); }
+
+    public void Dispose()
+    {
+        Application.logMessageReceived -= OnLog;
+        EngineHost.Reset(DataFolder);
+        Directory.Delete(DataFolder, true);
+    }
+
+    /// <summary>Records the events sent on a channel.</summary>
+    protected List<CustomEvent> Listen(string channel)
+    {
+        var events = new List<CustomEvent>();
+        CustomEventStream.Instance.Subscribe(events.Add, channel, true);
+        return events;
+    }
+
+    /// <summary>Adds a component as a scene would load it: its fields are set before Awake runs.</summary>
+    protected static T Make<T>(string name, Action<T> setup = null, Transform parent = null) where T : Component
+    {
+        var go = new GameObject(name);
+        go.SetActive(false);
+        if (parent != null) go.transform.SetParent(parent, false);
+        T component = go.AddComponent<T>();
+        setup?.Invoke(component);
+        go.SetActive(true);
+        return component;
+    }
+
+    protected static void Send(string channel, CustomEvent e) { CustomEventStream.Instance.Broadcast(e, channel); }
+}
