@@ -33,8 +33,6 @@ namespace UnityEngine
         public static bool CreatingAssets;
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
-        /// <summary>Runs once a step after FixedUpdate; the physics of the stand-in hooks in here.</summary>
-        public static event Action PhysicsStep;
         /// <summary>Runs when a step begins, before any message; the host plays animator states from here.</summary>
         public static event Action FrameStarted;
 
@@ -45,7 +43,7 @@ namespace UnityEngine
             live.Clear(); awake.Clear(); toStart.Clear(); started.Clear(); startedOrder.Clear(); coroutines.Clear(); timers.Clear();
             destroyQueue.Clear(); sceneBuilders.Clear(); assets.Clear(); buildOrder = new List<string>();
             pendingScene = -1; pendingOperation = null; CreatingAssets = false; QuitRequested = false;
-            PhysicsStep = null; FrameStarted = null;
+            FrameStarted = null;
             Time.Reset();
             Input.Reset();
             Application.Reset(dataFolder);
@@ -85,7 +83,7 @@ namespace UnityEngine
             if (Time.timeScale > 0f)
             {
                 ForEachBehaviour("FixedUpdate");
-                PhysicsStep?.Invoke();
+                Physics.Step();
                 Resume(Phase.Fixed);
             }
             ForEachBehaviour("Update");

@@ -77,6 +77,7 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
+            if (c is Transform t) return ReplaceTransform(t);
             EngineHost.FillSerializedDefaults(c);
             components.Add(c);
             foreach (RequireComponent r in type.GetCustomAttributes<RequireComponent>(true))
@@ -84,6 +85,22 @@ namespace UnityEngine
                     if (needed != null && GetComponent(needed) == null) AddComponent(needed);
             if (!IsAsset && activeInHierarchy) EngineHost.WakeComponent(c);
             return c;
+        }
+
+        /// <summary>A RectTransform takes the place of the Transform, as in the engine.</summary>
+        Transform ReplaceTransform(Transform t)
+        {
+            Transform old = transform;
+            if (old.GetType() == t.GetType()) return old;
+            t.localPosition = old.localPosition;
+            t.localRotation = old.localRotation;
+            t.localScale = old.localScale;
+            t.parentField = old.parentField;
+            if (t.parentField != null) t.parentField.children[t.parentField.children.IndexOf(old)] = t;
+            t.children.AddRange(old.children);
+            foreach (Transform child in t.children) child.parentField = t;
+            components[0] = t;
+            return t;
         }
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }

@@ -133,7 +133,7 @@ namespace UnityEngine
             }
             foreach (var pair in map)
             {
-                if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map, from.GetType().Assembly == typeof(Object).Assembly);
+                if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map, from.GetType().Assembly == typeof(Object).Assembly);
             }
             copy.asset = EngineHost.CreatingAssets;
             if (!copy.asset)
@@ -147,6 +147,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject source, Dictionary<object, object> map)
         {
             var go = new GameObject(source.name, false);
+            if (source.transform.GetType() != typeof(Transform)) go.AddComponent(source.transform.GetType());
             map[source] = go;
             map[source.transform] = go.transform;
             go.tag = source.tag;
@@ -178,7 +179,7 @@ namespace UnityEngine
             return f.IsPublic || f.IsDefined(typeof(SerializeField));
         }
 
-        static readonly HashSet<Type> EngineBases = new HashSet<Type> { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour) };
+        static readonly HashSet<Type> EngineBases = new HashSet<Type> { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(Transform) };
 
         static void CopyFields(object from, object to, Dictionary<object, object> map, bool allFields)
         {
