@@ -1,5 +1,3 @@
-using Optonaut;
-using Optonaut.Tutorial;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 

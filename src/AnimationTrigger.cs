@@ -1,4 +1,3 @@
-using Optonaut;
 using UnityEngine;
 
 // Give a game Object an event that's triggered when an animation hits a certain point

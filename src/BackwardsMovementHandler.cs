@@ -1,6 +1,4 @@
 using UnityEngine;
-using Optonaut;
-using Optonaut.Tutorial;
 using UnityEngine.SceneManagement;
 
 public class BackwardsMovementHandler : LogicSpeaker

@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Optonaut.Tutorial;
-using Optonaut;
-
 [RequireComponent(typeof(CustomText))]
 public class BestScoreTracker : LogicListener {
     bool tracked;

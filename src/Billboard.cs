@@ -1,4 +1,3 @@
-using Optonaut;
 using UnityEngine;
 
 public class Billboard : MonoBehaviour

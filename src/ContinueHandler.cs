@@ -100,7 +100,7 @@ public class ContinueHandler : MonoBehaviour {
         }
     }
     private void RaiseContinued() {
-        Norlanor.Framework.NotificationEvent CE = new NotificationEvent("Continued");
+        NotificationEvent CE = new NotificationEvent("Continued");
         CustomEventStream.Instance.Broadcast(CE, "LevelSwitch");
     }
 }

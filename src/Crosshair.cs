@@ -72,7 +72,7 @@ public class Crosshair : LogicSpeaker {
         CheckTarget(true);
     }
     private void RaiseTargetEvent(GameObject obj, RaycastHit hit) {
-        Norlanor.Framework.CustomEvent Target = new NotificationEvent("Target");
+        CustomEvent Target = new NotificationEvent("Target");
         Target["Target"] = obj;
         Target["HitInfo"] = hit;
         AsyncRaiseLogicEvent(Target, "Logic");

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Norlanor.Framework.Analytics;
-
 /// <summary>
 /// Gaze cursor that fills while looked at, then once filled is held on the line from its fill point
 /// towards the closest choice node and selects it on arrival.

@@ -1,6 +1,3 @@
-using Norlanor.Framework.Analytics;
-using Norlanor.Framework.Analytics.Definitions;
-using Norlanor.Framework.Analytics.Systems;
 using AM;
 using System;
 using UnityEngine;

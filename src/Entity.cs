@@ -4,9 +4,6 @@ using System.Collections.Generic;
 using System.Reflection;
 
 using UnityEngine;
-
-using UnityStandardAssets.ImageEffects;
-
 /// <summary>
 /// Logical representation of an Entity.
 /// 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using AM;
 using UnityEngine;
 using Norlanor.Framework;
+using Norlanor.Game;
 
 /// <summary>
 /// Hint step of the tutorial chain: when a "TutorialNotification" names this id it shows a context

@@ -6,6 +6,7 @@ using UnityEngine;
 public class LogicSpeaker : MonoBehaviour
 {
     public bool EmittionEnabled = true;
+    public GameObject LogicTarget;
 
     protected virtual void Awake()
     {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using MidnightMayhem.Component;
 
 public class MeshSelectorController : MonoBehaviour {
     public List<GameObject> fireflyObjects;

@@ -1,8 +1,10 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class ObjectDictionary : MonoBehaviour
+public class ObstacleDictionary : MonoBehaviour
 {
+    public static ObstacleDictionary Instance { get; private set; }
+
     public GameObject[] ObstaclePrefabs;
 
     public Dictionary<string, GameObject> ObstaclePrefabsDictionary;
@@ -24,6 +26,7 @@ public class ObjectDictionary : MonoBehaviour
 
     void Awake()
     {
+        Instance = this;
         DontDestroyOnLoad(this);
         DontDestroyOnLoad(gameObject);
     }

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using Norlanor.Framework;
-using Norlanor.Framework.Events;
-
 public class PauseActivated : Norlanor.Framework.Base {
 	protected override System.Collections.Generic.IEnumerable<Norlanor.Framework.Base.Channel> Channels {
 		get {

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Norlanor.Framework.Events;
-
 public class PauseManager : Norlanor.Framework.Base {
 	
 	public const string PauseValue = "Pause";

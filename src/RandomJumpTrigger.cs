@@ -1,6 +1,4 @@
 using UnityEngine;
-using Norlanor.Util;
-
 public class RandomJumpTrigger : MonoBehaviour
 {
     public AudioClip BiteSound;

@@ -1,5 +1,3 @@
-using Norlanor.Framework.Base;
-
 public class ResetLevelOnLoad : LogicSpeaker
 {
     /// <summary>

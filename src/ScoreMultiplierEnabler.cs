@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 
 using UnityEngine;
-
-using Norlanor.Framework.Base;
-
 /// <summary>
 /// Fades the listed renderers in while the boost is fabulous and out when it ends, acting only on a
 /// change.

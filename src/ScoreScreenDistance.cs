@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using Norlanor.Framework.Base;
+using Norlanor.Framework;
 
 /// <summary>
 /// Shows the floored distance with Appended after it, for example " ft".

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using Norlanor.Framework.Base;
+using Norlanor.Framework;
 using UnityEngine;
 
 /// <summary>

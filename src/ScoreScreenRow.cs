@@ -1,4 +1,4 @@
-using Norlanor.Framework.Base;
+using Norlanor.Framework;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Norlanor.Framework.Base;
+using Norlanor.Framework;
 
 /// <summary>
 /// Shows the spark count carried by the "DeathScore" event.

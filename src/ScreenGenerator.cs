@@ -1,5 +1,4 @@
 using UnityEngine;
-using Norlanor.Util;
 using UnityEngine.UI;
 
 /// <summary>
