@@ -213,7 +213,10 @@ namespace UnityEngine
         {
             try
             {
-                return m.Invoke(target, args.Length == 0 ? null : args);
+                object result = m.Invoke(target, args.Length == 0 ? null : args);
+                // A message that returns IEnumerator runs as a coroutine, as in the engine.
+                if (result is IEnumerator routine && target is MonoBehaviour owner) StartCoroutine(owner, routine, null);
+                return result;
             }
             catch (TargetInvocationException e)
             {
