@@ -15,7 +15,15 @@ namespace UnityEngine
         public bool IsName(string name) { return stateName != null && (name == stateName || name == "Base Layer." + stateName); }
     }
 
+    // No transition ever runs, so its names hash to 0.
+    public struct AnimatorTransitionInfo
+    {
+        public int userNameHash { get { return 0; } }
+    }
+
     public class RuntimeAnimatorController : Object { }
+
+    public class Avatar : Object { }
 
     public class Animator : Behaviour
     {
@@ -27,6 +35,7 @@ namespace UnityEngine
         public bool logWarnings { get; set; } = true;
         public bool applyRootMotion { get; set; }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public Avatar avatar { get; set; }
 
         public static int StringToHash(string name)
         {
@@ -66,6 +75,7 @@ namespace UnityEngine
         public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = 0f) { Play(stateName, layer, normalizedTime); }
         public void CrossFade(int stateNameHash, float transitionDuration, int layer = -1, float normalizedTime = 0f) { Play(stateNameHash, layer, normalizedTime); }
         public bool IsInTransition(int layerIndex) { return false; }
+        public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex) { return new AnimatorTransitionInfo(); }
         public void Rebind() { states.Clear(); }
         public void Update(float deltaTime) { }
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Renderer, Material and Shader (engine stand-in): they keep the state the scripts set; nothing is drawn.
+// Stand-in for UnityEngine.Renderer, MeshRenderer, Material and Shader (engine stand-in): they keep the state the scripts set; nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -60,6 +60,24 @@ namespace UnityEngine
         public int sortingLayerID { get; set; }
         public bool receiveShadows { get; set; } = true;
 
+        /// <summary>The box the renderer covers in world space: its local bounds through the transform, else a unit box at the position.</summary>
+        public Bounds bounds
+        {
+            get
+            {
+                Transform space;
+                Bounds local;
+                if (!LocalBounds(out local, out space)) return new Bounds(transform.position, Vector3.one);
+                Vector3 lo = local.min, hi = local.max;
+                var world = new Bounds(space.TransformPoint(lo), Vector3.zero);
+                for (int i = 1; i < 8; i++)
+                    world.Encapsulate(space.TransformPoint(new Vector3((i & 1) == 0 ? lo.x : hi.x, (i & 2) == 0 ? lo.y : hi.y, (i & 4) == 0 ? lo.z : hi.z)));
+                return world;
+            }
+        }
+
+        internal virtual bool LocalBounds(out Bounds local, out Transform space) { local = default(Bounds); space = transform; return false; }
+
         public Material sharedMaterial
         {
             get { return shared.Length > 0 ? shared[0] : null; }
@@ -92,5 +110,14 @@ namespace UnityEngine
         }
     }
 
-    public class MeshRenderer : Renderer { }
+    public class MeshRenderer : Renderer
+    {
+        internal override bool LocalBounds(out Bounds local, out Transform space)
+        {
+            MeshFilter filter = GetComponent<MeshFilter>();
+            space = transform;
+            local = filter != null && filter.sharedMesh != null ? filter.sharedMesh.bounds : default(Bounds);
+            return filter != null && filter.sharedMesh != null;
+        }
+    }
 }
