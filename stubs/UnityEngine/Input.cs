@@ -7,7 +7,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        A = 97, D = 100, S = 115, W = 119,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
         UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
         RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306, RightAlt = 307, LeftAlt = 308,
         Mouse0 = 323, Mouse1 = 324, Mouse2 = 325
@@ -72,6 +72,17 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
+        public static bool GetKey(string name) { return held.Contains(Named(name)); }
+        public static bool GetKeyDown(string name) { return down.Contains(Named(name)); }
+        public static bool GetKeyUp(string name) { return up.Contains(Named(name)); }
+
+        /// <summary>Key names as the engine's input manager spells them: "a", "space", "up", "escape".</summary>
+        static KeyCode Named(string name)
+        {
+            if (name.Length == 1) return (KeyCode)char.ToLowerInvariant(name[0]);
+            if (name == "up" || name == "down" || name == "left" || name == "right") name += "Arrow";
+            return System.Enum.TryParse(name, true, out KeyCode key) ? key : KeyCode.None;
+        }
         public static bool GetMouseButton(int button) { return held.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return up.Contains(KeyCode.Mouse0 + button); }
