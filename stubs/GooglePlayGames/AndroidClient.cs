@@ -1,17 +1,8 @@
-// Stand-in for Google Play Games' Android.AndroidClient (outside package): there are no Play services here, so sign-in fails.
-using System;
-using GooglePlayGames.OurUtils;
-
+// Stand-in for Google Play Games' Android.AndroidClient (outside package): there are no Play services here, so
+// it signs in to nothing, like the dummy client.
 namespace GooglePlayGames.Android
 {
-    public class AndroidClient : IPlayGamesClient
+    public class AndroidClient : BasicApi.DummyClient
     {
-        public void Authenticate(Action<bool> callback, bool silent)
-        {
-            Logger.d("AndroidClient: Play services are not available.");
-            callback?.Invoke(false);
-        }
-
-        public bool IsAuthenticated() { return false; }
     }
 }
