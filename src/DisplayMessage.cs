@@ -14,8 +14,7 @@ using UnityEngine.UI;
 public class DisplayMessage : LogicListener
 {
 	/// <summary>
-	/// An empty Channel accepts every message. Messages are matched on their "ID" key, not
-	/// "Channel".
+	/// An empty Channel accepts every message.
 	/// </summary>
 	public string Channel;
 
@@ -53,9 +52,9 @@ public class DisplayMessage : LogicListener
 	private void HandleUpdateMessage(CustomEvent logicEvent)
 	{
 		string channel = string.Empty;
-		if (logicEvent.ContainsKey("ID"))
+		if (logicEvent.ContainsKey("Channel"))
 		{
-			channel = (string)logicEvent["ID"];
+			channel = (string)logicEvent["Channel"];
 		}
 
 		if(channel == Channel || Channel == string.Empty)
