@@ -68,10 +68,15 @@ namespace UnityEngine
         {
             layer = layer < 0 ? 0 : layer;
             states[layer] = stateName;
-            stateStart[layer] = Time.time;
+            stateStart[layer] = Time.time - normalizedTime;
         }
 
-        public void Play(int stateNameHash, int layer = -1, float normalizedTime = 0f) { Play(stateNameHash.ToString(), layer, normalizedTime); }
+        // The hash of the current state (full path or short name) plays that state again.
+        public void Play(int stateNameHash, int layer = -1, float normalizedTime = 0f)
+        {
+            AnimatorStateInfo current = GetCurrentAnimatorStateInfo(layer < 0 ? 0 : layer);
+            Play(stateNameHash == current.fullPathHash || stateNameHash == current.shortNameHash ? current.stateName : stateNameHash.ToString(), layer, normalizedTime);
+        }
         public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = 0f) { Play(stateName, layer, normalizedTime); }
         public void CrossFade(int stateNameHash, float transitionDuration, int layer = -1, float normalizedTime = 0f) { Play(stateNameHash, layer, normalizedTime); }
         public bool IsInTransition(int layerIndex) { return false; }

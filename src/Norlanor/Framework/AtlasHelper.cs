@@ -79,8 +79,9 @@ namespace Norlanor.Framework
             string line;
             try
             {
-                // Reads filePath and setOfSpriteNames, both of which must already be set; the
-                // fileName argument is not used.
+                filePath = fileName;
+                spriteList = Resources.LoadAll<Sprite>(Atlas.name);
+                setOfSpriteNames = new HashSet<string>(System.Array.ConvertAll(spriteList, s => s.name));
                 StreamReader theReader = new StreamReader(filePath, System.Text.Encoding.Default);
 
                 using (theReader)
