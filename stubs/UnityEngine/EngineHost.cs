@@ -204,6 +204,8 @@ namespace UnityEngine
         public static bool Call(Component c, string name, params object[] args)
         {
             MethodInfo m = FindMethod(c.GetType(), name, args.Length);
+            // A message may be declared without its parameter (OnLevelWasLoaded()); the engine then calls it without one.
+            if (m == null && args.Length > 0 && (m = FindMethod(c.GetType(), name, 0)) != null) args = new object[0];
             if (m == null) return false;
             Invoke(c, m, args);
             return true;
