@@ -109,8 +109,6 @@ public class MenusTests : World
     [Fact]
     public void Start_button_stores_the_default_character_and_fades_into_gameplay()
     {
-        // PersistantData outlives tests; the menu is reached here as on a first launch, with no character chosen.
-        ((IDictionary)typeof(PersistantData).GetField("Data", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         List<CustomEvent> fade = Listen("Fade");
         GameObject button = MainMenu(g => { g.AddComponent<CursorSelectable>(); g.AddComponent<SelectStart>().Options = Opts("Yup"); });
 

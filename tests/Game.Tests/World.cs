@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -17,6 +19,8 @@ public abstract class World : IDisposable
         EngineHost.Reset(DataFolder);
         EngineHost.SetBuildOrder(Program.BuildOrder);
         Application.logMessageReceived += OnLog;
+        // The game's data kept across scenes lives as long as the program: each test is a new launch.
+        ((IDictionary)typeof(PersistantData).GetField("Data", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
     }
 
     void OnLog(string condition, string stackTrace, LogType type) { Logs.Add(type + ": " + condition); }
