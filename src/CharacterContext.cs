@@ -48,9 +48,7 @@ public class CharacterContext : LogicListener
 	/// </summary>
 	private void HandleTarget(CustomEvent logicEvent)
 	{
-		// Only events targeting this object pass, so the "Target != gameObject" branches below
-		// never run from here.
-		if (IsTargetted(logicEvent))
+		if (logicEvent.ContainsKey("Target"))
 		{
 			if (GetComponent<CharacterSelectionSlot>().IsUnlocked)
 			{

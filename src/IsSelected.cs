@@ -66,6 +66,7 @@ public class IsSelected: Norlanor.Framework.Base
             string text = (string) ce["Character"];
             // Stores the new choice, then requests the neutral cursor colour on the Logic channel.
             this.PersistantData["Character"] = text;
+            this.PersistantData["CharacterName"] = text;
             ActionEvent e = new ActionEvent("ColorChangeRequest");
 			e["Color"] = CursorColorChanger.StaticNeutralColor;
 			CustomEventStream.Instance.Broadcast(e,"Logic");
