@@ -220,7 +220,9 @@ namespace UnityEngine
             }
             if (type.IsClass && type.IsDefined(typeof(SerializableAttribute)))
             {
-                object copy = Activator.CreateInstance(type, true);
+                // Like Unity's serializer, a class without a parameterless constructor is made without running one.
+                object copy = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                    ? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
                 for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         f.SetValue(copy, IsSerialized(f) ? CopyValue(f.GetValue(value), map, false, depth + 1) : f.GetValue(value));

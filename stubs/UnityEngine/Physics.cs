@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Physics (engine stand-in): casts against colliders, and the trigger and collision
 // messages sent once a step. No dynamics.
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -126,8 +125,7 @@ namespace UnityEngine
                 MethodInfo one = EngineHost.FindMethod(c.GetType(), message, 1);
                 MethodInfo m = one != null && one.GetParameters()[0].ParameterType.IsInstanceOfType(arg) ? one : EngineHost.FindMethod(c.GetType(), message, 0);
                 if (m == null) continue;
-                object result = EngineHost.Invoke(mb, m, m.GetParameters().Length == 1 ? new[] { arg } : new object[0]);
-                if (result is IEnumerator routine && !mb.destroyed && mb.gameObject.activeInHierarchy) mb.StartCoroutine(routine);
+                EngineHost.Invoke(mb, m, m.GetParameters().Length == 1 ? new[] { arg } : new object[0]);
             }
         }
     }
