@@ -469,9 +469,10 @@ public abstract class Baselamper : ILamper
 	/// </summary>
 	/// <param name="c">C.</param>
 	void OnTriggerEnter(Collider c) {
-        // Every trigger enter runs both the hit handlers and the exit handlers, so a SafeZone
-        // enter raises SafeZoneCount and lowers it again in the same call.
         HandleHitTransform(c.transform);
+	}
+
+	void OnTriggerExit(Collider c) {
 		HandleExitTransform (c.transform);
 	}
 

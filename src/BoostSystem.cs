@@ -163,7 +163,7 @@ public class BoostSystem : LogicSpeaker
         var ns = new NotificationEvent("Destroy");
         // BoostLinePrefab is read without a null check here, unlike in BeginRainbows.
         ns["Destroy"] = BoostLinePrefab.name;
-        AsyncRaiseLogicEvent(ns, "Logic");
+        AsyncRaiseLogicEvent(ns, "DestroyListener");
 
         AudioSource source = GetComponent<AudioSource>();
         source.Stop();

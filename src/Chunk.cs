@@ -91,8 +91,7 @@ public class Chunk : AbstractChunk {
 					{
 						throw new UnityException("The given Environment of Chunk " + name + " is null");
 					}
-					// Each pass overwrites the last, so only the final option's weight is kept.
-					envWeight = EnvironmentsOptions[i].Weight;
+					envWeight += EnvironmentsOptions[i].Weight;
 				}
 				// A zero result is kept at 1, so the weight is never 0.
 				if (envWeight == 0)
@@ -147,8 +146,8 @@ public class Chunk : AbstractChunk {
 			UsedEnvironments[name] = new HashSet<string>();
 		}
 		chunkDifficulty = difficulty;
-		// Valid lists are never cleared, so repeated Init calls add duplicates to the weighted
-		// pick.
+		ValidEnvironments.Clear();
+		ValidEnvironmentNames.Clear();
 		AddValidEnvironments();
 		Environment = GetRandomEnvironment();
 		if (Environment != null)

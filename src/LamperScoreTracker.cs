@@ -100,6 +100,8 @@ public class LamperScoreTracker : MonoBehaviour {
 	void OnEnable() {
 		CustomEventStream.Instance.Subscribe(LogicEventHandler, "Logic", true);
 		CustomEventStream.Instance.Subscribe(LogicEventHandler, "Score", true);
+		CustomEventStream.Instance.Subscribe(LogicEventHandler, "Exit", true);
+		CustomEventStream.Instance.Subscribe(LogicEventHandler, "Main", true);
 	}
 	
 	void OnDisable() {		
@@ -108,6 +110,8 @@ public class LamperScoreTracker : MonoBehaviour {
 	if (CustomEventStream.Exists) {
 			CustomEventStream.Instance.Unsubscribe(LogicEventHandler, "Logic");
 			CustomEventStream.Instance.Unsubscribe(LogicEventHandler, "Score");
+			CustomEventStream.Instance.Unsubscribe(LogicEventHandler, "Exit");
+			CustomEventStream.Instance.Unsubscribe(LogicEventHandler, "Main");
 			}
 		}
 
@@ -405,7 +409,7 @@ public class LamperScoreTracker : MonoBehaviour {
 		ev["Channel"] = DeathChannel;
 		ev["CountDeathScore"] = Score;
 
-		AsyncRaiseLogicEvent(ev,"Score");
+		AsyncRaiseLogicEvent(ev,"Logic");
 	}
 	
 	/// <summary>
@@ -445,7 +449,7 @@ public class LamperScoreTracker : MonoBehaviour {
 
 		AnalysisManager.ReportDesign(ev);
 		
-		ev = new AnalysisEvent("fireball_mode_end");
+		ev = new AnalysisEvent("coin_collected");
 		ev.AddLayer("environment");
 		ev.AddLayer( ((Chunk) LevelCreator.instance.CurrentChunk).Environment.name );
 		
@@ -564,10 +568,7 @@ public class LamperScoreTracker : MonoBehaviour {
 		analyticsStat.Value = prevEnemyDefeat = EnemiesDefeated;
 		AnalysisManager.ReportDesign(analyticsStat);
 
-        // This reuses the last "enemy_score" event, so it is reported a second time with the same
-        // value.
-        analyticsEvent.Value = prevEnemyScore = EnemiesDefeated * ScoreScreenEnemies.scoreMultiplier;
-		AnalysisManager.ReportDesign(analyticsEvent);
+        prevEnemyScore = EnemiesDefeated * ScoreScreenEnemies.scoreMultiplier;
 
 		// Cleared so a continue does not bank the same coins again.
 		NewCoins = 0;

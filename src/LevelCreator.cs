@@ -535,12 +535,12 @@ public class LevelCreator : LogicListener, PlatformConversionUpdatable
 
             if (newestChunk != null && newestChunk.BanSet.Count > 0)
             {
-                HashSet<AbstractChunk> banset = new HashSet<AbstractChunk>();
+                HashSet<AbstractChunk> banset = new HashSet<AbstractChunk>(set);
                 banset.ExceptWith(newestChunk.BanSet);
-                set = new List<AbstractChunk>(set);
+                set = new List<AbstractChunk>(banset);
             }
 
-            int count = availableChunks[CurrentType].Count;
+            int count = AvailableChunks[CurrentType][difficulty].Count;
             // The generic start and end chunks take the first and last slots of a level when they
             // are set.
             if (LevelChunkUsageCount == 0 && CurrentLevel.genericStartChunk != null)
@@ -557,7 +557,7 @@ public class LevelCreator : LogicListener, PlatformConversionUpdatable
                 if (chunkRepeatAllowed)
                 {
                     target = Random.Range(0, set.Count);
-                    nextChunk = AvailableChunks[CurrentType][difficulty][target];
+                    nextChunk = set[target];
                 }
                 else
                 {
@@ -574,8 +574,6 @@ public class LevelCreator : LogicListener, PlatformConversionUpdatable
             }
             else
             {
-                // In sequential mode the index wraps by the number of difficulty buckets of this
-                // type, not by the length of this list.
                 nextChunk = AvailableChunks[CurrentType][difficulty][ChunkIndex++];
                 ChunkIndex %= count;
             }
