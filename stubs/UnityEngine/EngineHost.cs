@@ -161,7 +161,7 @@ namespace UnityEngine
                 toStart.Clear();
                 foreach (MonoBehaviour mb in batch)
                 {
-                    if (mb.destroyed || started.Contains(mb)) continue;
+                    if (mb.destroyed || started.Contains(mb) || DestroyDue(mb)) continue;
                     if (!mb.enabledField || !mb.gameObject.activeInHierarchy) { toStart.Add(mb); continue; }
                     started.Add(mb);
                     startedOrder.Add(mb);
@@ -169,6 +169,13 @@ namespace UnityEngine
                 }
                 if (toStart.All(mb => !mb.enabledField || !mb.gameObject.activeInHierarchy)) break;
             }
+        }
+
+        // A behaviour whose destruction (or its object's) is due this frame is not started, as a Destroy right after
+        // Instantiate keeps the copy's Start from running in the engine.
+        static bool DestroyDue(MonoBehaviour mb)
+        {
+            return destroyQueue.Any(e => e.Value <= Time.time + 0.00001f && (e.Key == (object)mb || e.Key is GameObject go && mb.transform.IsChildOf(go.transform)));
         }
 
         static void ForEachBehaviour(string message)
