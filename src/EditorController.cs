@@ -38,6 +38,7 @@ public class EditorController : MonoBehaviour {
 	}
 	
 	void Update () {
+		UpdateSimulatedFrameParams ();
 	}
 	
 	//Configuration

@@ -39,7 +39,7 @@ public class SelectListener : LogicListener
 	{
 		GameObject target = (GameObject)logicEvent["Target"];
 		// Aiming at a direct child also counts, so a button's child visuals select it.
-		return target != null && (target == gameObject || target.transform.parent == objectTransform);
+		return target != null && (target == gameObject || target.transform.parent == transform);
 	}
 
 	protected virtual bool IsTargetEvent(CustomEvent logicEvent)
