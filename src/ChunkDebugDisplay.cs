@@ -46,7 +46,7 @@ public class ChunkDebugDisplay : LogicListener {
 		// Checked so that disabling during shutdown does not recreate the stream.
 		if(CustomEventStream.Exists)
 		{
-			CustomEventStream.Instance.Unsubscribe (LogicEventHandler, "Logic");
+			CustomEventStream.Instance.Unsubscribe (LogicEventHandler, DefaultChannel);
 		}
 	}
 

@@ -45,6 +45,7 @@ namespace UnityEngine
             pendingScene = -1; pendingOperation = null; CreatingAssets = false; QuitRequested = false;
             FrameStarted = null;
             Time.Reset();
+            Random.InitState(0);
             Input.Reset();
             Application.Reset(dataFolder);
             Directory.CreateDirectory(dataFolder);

@@ -83,6 +83,27 @@ public class ExtrasTests : World
     }
 
     [Fact]
+    public void Chunk_texts_show_the_chunk_being_flown_and_a_switched_off_display_stops()
+    {
+        var s = GameplayScene.Build();
+        TextMesh chunk = Make<ChunkDebugDisplay>("chunk", d => d.enableDebug = true).GetComponent<TextMesh>();
+        Text environment = Make<CurrentEnvironmentDebugText>("environment", e => { e.gameObject.AddComponent<Text>(); e.levelCreator = s.Level; }).GetComponent<Text>();
+        Text difficulty = Make<CurrentDifficultyDebugText>("difficulty", d => d.gameObject.AddComponent<Text>()).GetComponent<Text>();
+        EngineHost.Step();
+        Send("Exit", new ActionEvent("Exit"));
+        EngineHost.Step();
+        Chunk current = s.CurrentChunk;
+        Assert.Equal("Chunk: " + current + "\nEnvironment: " + current.Environment.GetComponent<Environment>() + "\nDifficulty: 0", chunk.text);
+        Assert.Equal(current.name + ":" + current.Environment.name, environment.text);
+        Assert.Equal("0", difficulty.text);
+
+        chunk.GetComponent<ChunkDebugDisplay>().enabled = false;
+        chunk.text = "off";
+        Send("Exit", new ActionEvent("Exit"));
+        Assert.Equal("off", chunk.text);
+    }
+
+    [Fact]
     public void Vertex_counter_totals_layer_zero_meshes_and_those_in_view_on_space()
     {
         Camera eye = Eye("eye", Vector3.zero);
