@@ -217,6 +217,7 @@ public class LamperScoreTracker : MonoBehaviour {
 				HandleContinue(logicEvent);
 			break;
 			case "AddFireball":
+			case "AddJewel":
 				HandleAddJewel(logicEvent);
 			break;
 			case "EnemyDefeated":
@@ -471,7 +472,7 @@ public class LamperScoreTracker : MonoBehaviour {
 		
 	private void HandleAddJewel(CustomEvent logicEvent){
 		
-		int jewelsValue = (int) logicEvent["AddFireball"];
+		int jewelsValue = (int) logicEvent[(string) logicEvent["Notification"]];
 		Jewels += jewelsValue;
 		NewJewels += jewelsValue;
 		
@@ -500,7 +501,7 @@ public class LamperScoreTracker : MonoBehaviour {
 		ev["Channel"] = DeathChannel;
 		
 		// Display the score GUI 
-		AsyncRaiseLogicEvent(ev,"Score");
+		AsyncRaiseLogicEvent(ev,"Logic");
 		
 		ev = new NotificationEvent("EnableCursor");
 		AsyncRaiseLogicEvent(ev,"Score");
@@ -635,7 +636,7 @@ public class LamperScoreTracker : MonoBehaviour {
 		NotificationEvent ev = new NotificationEvent("UpdateGUIJewels");
 		ev["UpdateGUIJewels"] = NewJewels;
 		
-		AsyncRaiseLogicEvent(ev,"Score");
+		AsyncRaiseLogicEvent(ev,"Logic");
 		
 		NewJewels = 0;
 	}
