@@ -13,9 +13,11 @@ public class TutorialBoostHelper : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Destroy takes effect at frame end, so the lines below still run in other scenes.
         if (Application.loadedLevelName != "Tutorial")
+        {
             Destroy(this);
+            return;
+        }
         lamperBoostSystem = Baselamper.Instance.GetComponent<BoostSystem>();
         lifeHandler = Baselamper.Instance.GetComponent<LamperLifeHandler>();
 
