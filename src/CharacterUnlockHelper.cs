@@ -34,15 +34,15 @@ public class CharacterUnlockHelper : MonoBehaviour {
         for(int i = 0; i < wrapper.sequences.Count; i++)
         {
             var seq = wrapper.sequences[i];
-            // Uses the loop index to choose the design prefab list too, so sequence i must have at
-            // least i+1 entries.
-            var objSeq = seq.DesignObstaclePrefabs[i];
-            var prefab = objSeq.ObstaclePrefabs[0];
-            if (prefab == ReplacementPrefab)
+            foreach (var objSeq in seq.DesignObstaclePrefabs)
             {
-                objSeq.ObstaclePrefabs[0] = toUnlock;
-                objSeq.Difficulty = dif;
-                seq.Difficulty = dif;
+                var prefab = objSeq.ObstaclePrefabs[0];
+                if (prefab == ReplacementPrefab)
+                {
+                    objSeq.ObstaclePrefabs[0] = toUnlock;
+                    objSeq.Difficulty = dif;
+                    seq.Difficulty = dif;
+                }
             }
         }
     }

@@ -20,10 +20,12 @@ public class LifeBarSpriteActivator : LogicListener {
     }
 
     protected override void ConnectToLogic() {
+        base.ConnectToLogic();
         CustomEventStream.Instance.Subscribe(LogicEventHandler, "DestroyListener", true);
     }
 
     protected override void DisconnectFromLogic() {
+        base.DisconnectFromLogic();
         CustomEventStream.Instance.Unsubscribe(LogicEventHandler, "DestroyListener");
     }
 

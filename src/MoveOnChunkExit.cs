@@ -11,6 +11,16 @@ public class MoveOnChunkExit : LogicListener {
 
     private bool readyForMovement = false;
 
+    protected override void ConnectToLogic() {
+        CustomEventStream.Instance.Subscribe(LogicEventHandler, "Exit", true);
+        CustomEventStream.Instance.Subscribe(LogicEventHandler, "LevelCreator", true);
+    }
+
+    protected override void DisconnectFromLogic() {
+        CustomEventStream.Instance.Unsubscribe(LogicEventHandler, "Exit");
+        CustomEventStream.Instance.Unsubscribe(LogicEventHandler, "LevelCreator");
+    }
+
     public override void LogicEventHandler(CustomEvent logicEvent) {
         // Exit moves the marker only after a ReadyForDifficultyAndSpeed notification has been
         // seen; an Exit before that is ignored.

@@ -83,6 +83,7 @@ public class ShrinkScript : MonoBehaviour
 		DisableByDistance disableScript = GetComponentInParent<DisableByDistance>();
 		if(disableScript != null)
 		{
+			StartCoroutine(FinishShrinking());
 		}
 	}
 	/// <summary>
