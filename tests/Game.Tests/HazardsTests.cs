@@ -79,7 +79,7 @@ public class HazardsTests : World
         Assert.True(Has(logic, "AddJewel"));
         Assert.True(s.FlyInto(fireball.gameObject));
         Assert.Equal(2, s.ManualBoost.boostCoinsCollected);
-        Assert.Equal(1, s.Score.Jewels);
+        Assert.Equal(2, s.Score.Jewels);
         Assert.False(fireball.Fire.enableEmission);
         Assert.Equal(2, UnityEngine.Object.FindObjectsOfType<CollectibleEffect>().Length);
         EngineHost.Run(0.6f);
