@@ -25,9 +25,7 @@ public class DeathTests : World
         var target = new NotificationEvent("Target");
         target["Target"] = button;
         Send("Logic", target);
-        Input.SetKey(KeyCode.Mouse0, true);
-        EngineHost.Step();
-        Input.SetKey(KeyCode.Mouse0, false);
+        Press(KeyCode.Mouse0);
     }
 
     /// <summary>Flies into the spike of the current chunk and lets the death screen come up.</summary>

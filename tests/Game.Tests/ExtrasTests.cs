@@ -39,9 +39,7 @@ public class ExtrasTests : World
 
     static void Click()
     {
-        Input.SetKey(KeyCode.Mouse0, true);
-        EngineHost.Step();
-        Input.SetKey(KeyCode.Mouse0, false);
+        Press(KeyCode.Mouse0);
         EngineHost.Step();
     }
 

@@ -21,25 +21,12 @@ public class FoundationTests : World
 
     static CustomEvent Action(string action) { return new ActionEvent(action); }
 
-    string Boot()
-    {
-        Animator logo = null;
-        EngineHost.RegisterScene("Boot", () => logo = Program.BuildBootScene());
-        EngineHost.LoadScene(0);
-        EngineHost.Run(1f);
-        EngineHost.SetAnimatorState(logo, "LogoAnimation_Static");
-        EngineHost.Step();
-        Assert.True(logo.IsTriggerSet("Exit"));
-        EngineHost.SetAnimatorState(logo, "LogoAnimation_Completed");
-        EngineHost.Run(1.5f);
-        return Application.loadedLevelName;
-    }
-
     [Fact]
     public void Boot_goes_to_the_tutorial_on_a_first_launch_and_to_the_main_menu_after()
     {
-        List<CustomEvent> fade = Listen("Fade"), loader = Listen("LevelLoader");
+        List<CustomEvent> logic = Listen("Logic"), fade = Listen("Fade"), loader = Listen("LevelLoader");
         Assert.Equal("Tutorial", Boot());
+        Assert.Contains(logic, e => (string)e["Action"] == "Exit");
         Assert.Contains(fade, e => (string)e["Action"] == "FadeToBlack");
         Assert.Contains(loader, e => (string)e["Action"] == "Start");
 

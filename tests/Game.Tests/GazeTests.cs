@@ -27,13 +27,6 @@ public class GazeTests : World
 
     static CustomEvent Target(GameObject target) { return new NotificationEvent("Target") { ["Target"] = target }; }
 
-    static void Press(KeyCode key)
-    {
-        Input.SetKey(key, true);
-        EngineHost.Step();
-        Input.SetKey(key, false);
-    }
-
     static bool Near(Vector3 a, Vector3 b) { return Vector3.Distance(a, b) < 0.001f; }
 
     // G1

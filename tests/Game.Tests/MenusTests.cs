@@ -79,13 +79,6 @@ public class MenusTests : World
         EngineHost.Step();
     }
 
-    static void Click()
-    {
-        Input.SetKey(KeyCode.Mouse0, true);
-        EngineHost.Step();
-        Input.SetKey(KeyCode.Mouse0, false);
-    }
-
     /// <summary>What the crosshair and the filled cursor send for the SelectListener buttons.</summary>
     static void Target(GameObject go)
     {
@@ -113,7 +106,7 @@ public class MenusTests : World
         GameObject button = MainMenu(g => { g.AddComponent<CursorSelectable>(); g.AddComponent<SelectStart>().Options = Opts("Yup"); });
 
         Look(button);
-        Click();
+        Press(KeyCode.Mouse0);
         Assert.Equal("LamperOriginal", PersistantData.Get<string>("Character"));
         Assert.Contains("Log: Design event flight_session_start:current_character:LamperOriginal = 0", Logs);
         Assert.Equal("GamePlay", fade.Single(e => (string)e["Action"] == "FadeOut")["Destination"]);
@@ -128,7 +121,7 @@ public class MenusTests : World
     {
         GameObject button = MainMenu(g => { g.AddComponent<CursorSelectable>(); g.AddComponent<SelectTutorial>().Options = Opts("YUP"); });
         Look(button);
-        Click();
+        Press(KeyCode.Mouse0);
         EngineHost.Run(1.1f);
         Assert.Equal("Tutorial", Application.loadedLevelName);
     }
@@ -150,7 +143,7 @@ public class MenusTests : World
 
         Look(button);
         Assert.Equal(CursorColorChanger.StaticDisapproveColor, cursorColor.color);
-        Click();
+        Press(KeyCode.Mouse0);
         Assert.Equal(new[] { "Nope" }, choices);
 
         // A caller in the game (ContinueFillSpeaker, SelectVideo...) approves the selection.
@@ -158,13 +151,13 @@ public class MenusTests : World
         Look(null);
         Look(button);
         Assert.Equal(CursorColorChanger.StaticApproveColor, cursorColor.color);
-        Click();
+        Press(KeyCode.Mouse0);
         Assert.Equal(new[] { "Nope", "Yup" }, choices);
         Assert.Equal(new[] { hover, hover }, button.GetComponent<AudioSource>().OneShotsPlayed);
         Assert.Equal(2, Logs.Count(l => l == "Log: Design event play_button_confirm = 0"));
 
         Look(null);
-        Click();
+        Press(KeyCode.Mouse0);
         Assert.Equal(2, choices.Count);
     }
 

@@ -32,20 +32,6 @@ public class TutorialTests : World
         return events.Any(e => (string)e["Notification"] == notification && (string)e["Channel"] == channel);
     }
 
-    /// <summary>The start program's boot scene, played until it loads the next scene; returns that scene's name.</summary>
-    static string Boot()
-    {
-        Animator logo = null;
-        EngineHost.RegisterScene("Boot", () => logo = Program.BuildBootScene());
-        EngineHost.LoadScene(0);
-        EngineHost.Run(1f);
-        EngineHost.SetAnimatorState(logo, "LogoAnimation_Static");
-        EngineHost.Step();
-        EngineHost.SetAnimatorState(logo, "LogoAnimation_Completed");
-        EngineHost.RunUntil(() => Application.loadedLevel != 0, 2f);
-        return Application.loadedLevelName;
-    }
-
     // T1
     [Fact]
     public void Tutorial_announces_its_first_step_and_each_step_hands_on_to_the_next()

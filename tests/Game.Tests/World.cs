@@ -52,5 +52,27 @@ public abstract class World : IDisposable
         return component;
     }
 
+    /// <summary>Presses a key (or mouse button) for one frame.</summary>
+    protected static void Press(KeyCode key)
+    {
+        Input.SetKey(key, true);
+        EngineHost.Step();
+        Input.SetKey(key, false);
+    }
+
+    /// <summary>The start program's boot scene, played until it loads the next scene; returns that scene's name.</summary>
+    protected static string Boot()
+    {
+        Animator logo = null;
+        EngineHost.RegisterScene("Boot", () => logo = Program.BuildBootScene());
+        EngineHost.LoadScene(0);
+        EngineHost.Run(1f);
+        EngineHost.SetAnimatorState(logo, "LogoAnimation_Static");
+        EngineHost.Step();
+        EngineHost.SetAnimatorState(logo, "LogoAnimation_Completed");
+        EngineHost.RunUntil(() => Application.loadedLevel != 0, 2f);
+        return Application.loadedLevelName;
+    }
+
     protected static void Send(string channel, CustomEvent e) { CustomEventStream.Instance.Broadcast(e, channel); }
 }
