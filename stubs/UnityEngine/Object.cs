@@ -218,14 +218,16 @@ namespace UnityEngine
                 foreach (object item in (IList)value) list.Add(CopyValue(item, map, false, depth + 1));
                 return list;
             }
-            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute)))
+            if ((type.IsClass || type.Assembly != typeof(Object).Assembly) && type.IsDefined(typeof(SerializableAttribute)))
             {
-                // Like Unity's serializer, a class without a parameterless constructor is made without running one.
-                object copy = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                    ? Activator.CreateInstance(type, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
-                for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+                // Like Unity's serializer, a class without a parameterless constructor is made without running one,
+                // and serialized fields left null come out as empty lists, arrays and strings.
+                object copy = type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null
+                    ? System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type) : Activator.CreateInstance(type, true);
+                for (Type t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         f.SetValue(copy, IsSerialized(f) ? CopyValue(f.GetValue(value), map, false, depth + 1) : f.GetValue(value));
+                EngineHost.FillSerializedDefaults(copy, depth + 1);
                 return copy;
             }
             return value;

@@ -2,27 +2,9 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>Builders for the hazards tests: the gameplay scene with empty sound lists, and the prefabs pickups and rescues need.</summary>
+/// <summary>Builders for the hazards tests: the prefabs pickups and rescues need.</summary>
 public static class HazardsScene
 {
-    /// <summary>
-    /// The gameplay scene; each character's sound lists are empty rather than missing, as the scene serializes them.
-    /// </summary>
-    public static GameplayScene Scene(Action<GameplayScene> tweak = null)
-    {
-        return GameplayScene.Build(g =>
-        {
-            List<DetectLamper.LamperComponents> lampers = g.LamperPrefab.GetComponent<DetectLamper>().lampers;
-            for (int i = 0; i < lampers.Count; i++)
-            {
-                DetectLamper.LamperComponents l = lampers[i];
-                l.PositiveSounds = l.NegativeSounds = new AudioClip[0];
-                lampers[i] = l;
-            }
-            tweak?.Invoke(g);
-        });
-    }
-
     public static GameObject Child(string name, Transform parent, Vector3 at = default(Vector3))
     {
         var go = new GameObject(name);

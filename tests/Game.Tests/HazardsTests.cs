@@ -39,7 +39,7 @@ public class HazardsTests : World
     [Fact]
     public void Coin_flown_into_is_collected_once_with_life_and_combo_and_doubled_in_rainbow_mode()
     {
-        var s = Scene(g => g.LamperPrefab.GetComponent<LamperLifeHandler>().LifeDrainPerSecond = 0f);
+        var s = GameplayScene.Build(g => g.LamperPrefab.GetComponent<LamperLifeHandler>().LifeDrainPerSecond = 0f);
         Coin first = PutCoin(new Vector3(0, 0, 6)), second = PutCoin(new Vector3(0, 0, 9));
         EngineHost.Run(0.5f);
         Assert.True(s.FlyInto(first.gameObject));
@@ -64,7 +64,7 @@ public class HazardsTests : World
     public void Jewel_and_fireball_each_add_a_boost_coin_and_leave_an_effect_that_fades_away()
     {
         List<CustomEvent> logic = Listen("Logic");
-        var s = Scene();
+        var s = GameplayScene.Build();
         GameObject effect = Effect();
         Jewel jewel = Put<Jewel>(new Vector3(0, 0, 5), j => { j.collectEffect = effect; j.gameObject.AddComponent<Animator>(); });
         Fireball fireball = Put<Fireball>(new Vector3(0, 0, 8), f =>
@@ -90,7 +90,7 @@ public class HazardsTests : World
     public void Magnet_draws_the_coins_near_the_lamper_in_for_its_time()
     {
         List<CustomEvent> logic = Listen("Logic");
-        var s = Scene(g => g.LamperPrefab.AddComponent<MagnetParasiteDen>());
+        var s = GameplayScene.Build(g => g.LamperPrefab.AddComponent<MagnetParasiteDen>());
         var magnet = Put<Powerup_Magnet>(new Vector3(0, 0, 7), m =>
         {
             m.gameObject.AddComponent<AudioSource>();
@@ -116,7 +116,7 @@ public class HazardsTests : World
     [Fact]
     public void Difficulty_pickup_raises_the_difficulty_and_the_score_multiplier()
     {
-        var s = Scene();
+        var s = GameplayScene.Build();
         TextMesh label = Make<TextMesh>("MultiplierValueText");
         var pickup = Put<DDACollect>(new Vector3(0, 0, 7), d => d.difficultyChange = 1);
         EngineHost.Run(0.5f);
@@ -133,7 +133,7 @@ public class HazardsTests : World
     public void Armour_power_up_absorbs_one_hit()
     {
         List<CustomEvent> logic = Listen("Logic");
-        var s = Scene();
+        var s = GameplayScene.Build();
         var armour = Put<Powerup_Armor>(new Vector3(0, 0, 7), a => a.DisplayID = "Armour");
         Kill first = Put<Kill>(new Vector3(0, 0, 11)), second = Put<Kill>(new Vector3(0, 0, 18));
         EngineHost.Run(0.5f);
@@ -152,7 +152,7 @@ public class HazardsTests : World
     public void Speed_power_up_raises_the_speed_then_lets_it_fall_back()
     {
         var curve = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 0));
-        var s = Scene(g => g.LamperPrefab.AddComponent<SpeedBoostParasiteDen>());
+        var s = GameplayScene.Build(g => g.LamperPrefab.AddComponent<SpeedBoostParasiteDen>());
         var speed = Put<Powerup_SpeedIncrease>(new Vector3(0, 0, 7), p => { p.duration = 1f; p.initialBoost = 5f; p.degrationCurve = curve; });
         EngineHost.Run(0.5f);
         Assert.Equal(10f, s.Movement.Speed);
@@ -175,7 +175,7 @@ public class HazardsTests : World
     [Fact]
     public void Shrink_power_up_shrinks_the_lamper_and_its_hitbox_for_its_time()
     {
-        var s = Scene(g => { using (EngineHost.Assets()) Child("Hitbox", g.LamperPrefab.transform).AddComponent<SphereCollider>().radius = 0.4f; });
+        var s = GameplayScene.Build(g => { using (EngineHost.Assets()) Child("Hitbox", g.LamperPrefab.transform).AddComponent<SphereCollider>().radius = 0.4f; });
         var shrink = Put<Powerup_Shrink>(new Vector3(0, 0, 7), p => { p.duration = 1f; p.degrationCurve = new AnimationCurve(new Keyframe(0, 0.5f)); });
         EngineHost.Run(0.5f);
         Assert.True(s.FlyInto(shrink.gameObject));
@@ -191,7 +191,7 @@ public class HazardsTests : World
     [Fact]
     public void Rainbow_mode_fades_the_multiplier_in_and_out_and_the_health_slider_follows_life()
     {
-        var s = Scene(g => g.LamperPrefab.GetComponent<LamperLifeHandler>().boostTime = 1f);
+        var s = GameplayScene.Build(g => g.LamperPrefab.GetComponent<LamperLifeHandler>().boostTime = 1f);
         FadeRenderer badge = Make<FadeRenderer>("Badge", f => { f.gameObject.AddComponent<MeshRenderer>(); f.drainAlpha = true; });
         Make<ScoreMultiplierEnabler>("Multiplier", m => m.FadeRenderers = new List<FadeRenderer> { badge });
         Slider slider = Make<Slider>("Health");
@@ -212,7 +212,7 @@ public class HazardsTests : World
     [Fact]
     public void Life_bar_sprites_show_the_boost_then_normal_then_low_life()
     {
-        var s = Scene(g =>
+        var s = GameplayScene.Build(g =>
         {
             g.LamperPrefab.GetComponent<LamperLifeHandler>().LifeDrainPerSecond = 2f;
             using (EngineHost.Assets())
@@ -260,7 +260,7 @@ public class HazardsTests : World
     [Fact]
     public void Enemy_hit_in_fireball_mode_shrinks_and_goes_back_to_its_pool()
     {
-        var s = Scene(g =>
+        var s = GameplayScene.Build(g =>
         {
             g.Plant.AddComponent<DisableByDistance>();
             using (EngineHost.Assets()) Child("Mesh", g.Plant.transform);
@@ -280,7 +280,7 @@ public class HazardsTests : World
     [Fact]
     public void Lava_traps_and_spiders_go_off_for_the_lamper_only()
     {
-        var s = Scene();
+        var s = GameplayScene.Build();
         AudioClip hiss = AudioClip.Create("Hiss", 4410, 1, 44100, false);
         T Trap<T>(float z) where T : Component => Put<T>(new Vector3(0, 0, z), t => { t.gameObject.AddComponent<Animator>(); t.gameObject.AddComponent<AudioSource>(); });
         var fissure = Trap<LavaFissure>(6);
@@ -314,7 +314,7 @@ public class HazardsTests : World
     public void Obstacle_passing_the_lampers_fly_by_sensor_plays_its_fly_by_sound()
     {
         AudioClip whoosh = AudioClip.Create("Whoosh", 4410, 1, 44100, false);
-        Scene(g =>
+        GameplayScene.Build(g =>
         {
             GameObject sensor;
             using (EngineHost.Assets()) sensor = Child("FlyBy", g.LamperPrefab.transform);
@@ -433,7 +433,7 @@ public class HazardsTests : World
     [Fact]
     public void Marker_moves_before_the_next_chunk_exit_once_speed_and_difficulty_are_ready()
     {
-        var s = Scene();
+        var s = GameplayScene.Build();
         var marker = Make<MoveOnChunkExit>("Marker", m =>
         {
             m.increaseMarker = Child("Up", m.transform);
@@ -459,7 +459,7 @@ public class HazardsTests : World
     [Fact]
     public void Darkness_at_the_end_holds_the_fog_black_and_lava_fades_the_light_out()
     {
-        Scene();
+        GameplayScene.Build();
         Make<CauseDarknessAtEnd>("End");
         var sun = Make<DisableForLava>("Sun", d => { d.gameObject.AddComponent<Light>(); d.fadeFactor = 2f; });
         EngineHost.Run(2.6f);
@@ -480,7 +480,7 @@ public class HazardsTests : World
     {
         List<CustomEvent> ui = Listen("UI");
         GameObject slot = RescueSlot(), stand = null;
-        var s = Scene(g =>
+        var s = GameplayScene.Build(g =>
         {
             g.LamperPrefab.GetComponent<LamperLifeHandler>().LifeDrainPerSecond = 0f;
             GameObject env;
