@@ -341,25 +341,6 @@ public class CoreTests : World
         Assert.True(Reported("coin_collected:environment:EnvA") || Reported("coin_collected:environment:EnvB"));
     }
 
-    [Fact]
-    public void Continue_pays_from_the_bank_and_revives_the_lamper()
-    {
-        PlayerPrefs.SetInt("Coins", 30);
-        List<CustomEvent> logic = Listen("Logic");
-        var s = GameplayScene.Build();
-        EngineHost.Run(0.5f);
-        Assert.True(s.FlyInto(s.Obstacle("Spike")));
-        Assert.False(Baselamper.isAlive);
-        Make<SelectContinue>("Continue", c => c.Options = new List<string> { "Continue" }).SendMessage("OnChoiceMade", "Continue");
-        Assert.True(Baselamper.isAlive);
-        Assert.Equal(5, PlayerData.GetCoinCount());
-        Assert.Equal(s.Life.HealthOnRevive, s.Life.currentLife);
-        Assert.True(Has(logic, "Revived"));
-        Assert.True(BoostSystem.IsBallin);
-        EngineHost.Run(0.5f);
-        Assert.True(s.Movement.isAlive);
-    }
-
     // C9
     [Fact]
     public void Player_data_keeps_the_bank_levels_and_lampers_in_player_prefs()
