@@ -35,6 +35,26 @@ public class FoundationTests : World
     }
 
     [Fact]
+    public void Animated_fader_loads_after_going_black_and_starts_the_level_once_black()
+    {
+        List<CustomEvent> logic = Listen("Logic"), loader = Listen("LevelLoader");
+        StartOnBlack fader = Make<StartOnBlack>("fader", f => f.gameObject.AddComponent<Animator>());
+        Animator animator = fader.GetComponent<Animator>();
+        EngineHost.Step();
+        Send("Fade", Action("FadeToBlack"));
+        Assert.True(animator.IsTriggerSet("Fade"));
+
+        fader.SendMessage("FinishedGoingBlack");
+        EngineHost.Run(1.1f);
+        Assert.Equal(new[] { "TransitionScene", "Start" }, loader.Select(e => (string)e["Action"]));
+        Assert.Equal("MainMenu", loader.Last()["Destination"]);
+        EngineHost.SetAnimatorState(animator, "Black");
+        EngineHost.Run(0.1f);
+        Assert.Single(logic, e => (string)e["Action"] == "Start");
+        Assert.True(fader == null);
+    }
+
+    [Fact]
     public void Stream_delivers_to_the_channel_subscribers_until_they_leave()
     {
         Probe probe = Make<Probe>("probe"), gone = Make<Probe>("gone");
