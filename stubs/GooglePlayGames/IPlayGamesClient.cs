@@ -1,11 +1,7 @@
-// Stand-in for Google Play Games' IPlayGamesClient (outside package): what a sign-in client offers.
-using System;
-
+// Stand-in for Google Play Games' IPlayGamesClient (outside package): the client type the factory returns; the scripts call none of it.
 namespace GooglePlayGames
 {
     public interface IPlayGamesClient
     {
-        void Authenticate(Action<bool> callback, bool silent);
-        bool IsAuthenticated();
     }
 }

@@ -1,8 +1,7 @@
-// Stand-in for Google Play Games' OurUtils.Logger (outside package): debug lines go to the engine log.
+// Stand-in for Google Play Games' OurUtils.Logger (outside package): the scripts import its namespace and call nothing in it.
 namespace GooglePlayGames.OurUtils
 {
     public static class Logger
     {
-        public static void d(string msg) { UnityEngine.Debug.Log(" *** [Play Games Plugin] " + msg); }
     }
 }

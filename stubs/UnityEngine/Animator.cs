@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Animator (engine stand-in): keeps its parameters and a current state per layer,
-// which Play and CrossFade (and the host or a test, where a clip would end) set. Nothing is animated.
+// which Play (and the host or a test, where a clip would end) set. Nothing is animated.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,9 +9,7 @@ namespace UnityEngine
         internal string stateName;
         public int fullPathHash { get { return Animator.StringToHash("Base Layer." + stateName); } }
         public int shortNameHash { get { return Animator.StringToHash(stateName ?? ""); } }
-        public int nameHash { get { return fullPathHash; } }
         public float normalizedTime { get; internal set; }
-        public float length { get { return 1f; } }
         public bool IsName(string name) { return stateName != null && (name == stateName || name == "Base Layer." + stateName); }
     }
 
@@ -31,9 +29,7 @@ namespace UnityEngine
         readonly Dictionary<int, string> states = new Dictionary<int, string>();
         readonly Dictionary<int, float> stateStart = new Dictionary<int, float>();
 
-        public float speed { get; set; } = 1f;
         public bool logWarnings { get; set; } = true;
-        public bool applyRootMotion { get; set; }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public Avatar avatar { get; set; }
 
@@ -50,17 +46,9 @@ namespace UnityEngine
         public void SetTrigger(string name) { parameters[name] = true; }
         public void SetTrigger(int id) { parameters[id.ToString()] = true; }
         public void ResetTrigger(string name) { parameters[name] = false; }
-        public void ResetTrigger(int id) { parameters[id.ToString()] = false; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public void SetBool(int id, bool value) { parameters[id.ToString()] = value; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
-        public void SetFloat(int id, float value) { parameters[id.ToString()] = value; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public void SetInteger(int id, int value) { parameters[id.ToString()] = value; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && v is bool b && b; }
         public bool GetBool(int id) { return GetBool(id.ToString()); }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) && v is float f ? f : 0f; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }
         /// <summary>Whether a trigger is set and not yet reset; for the host and tests.</summary>
         public bool IsTriggerSet(string name) { return GetBool(name); }
 
@@ -77,12 +65,9 @@ namespace UnityEngine
             AnimatorStateInfo current = GetCurrentAnimatorStateInfo(layer < 0 ? 0 : layer);
             Play(stateNameHash == current.fullPathHash || stateNameHash == current.shortNameHash ? current.stateName : stateNameHash.ToString(), layer, normalizedTime);
         }
-        public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = 0f) { Play(stateName, layer, normalizedTime); }
-        public void CrossFade(int stateNameHash, float transitionDuration, int layer = -1, float normalizedTime = 0f) { Play(stateNameHash, layer, normalizedTime); }
         public bool IsInTransition(int layerIndex) { return false; }
         public AnimatorTransitionInfo GetAnimatorTransitionInfo(int layerIndex) { return new AnimatorTransitionInfo(); }
         public void Rebind() { states.Clear(); }
-        public void Update(float deltaTime) { }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {

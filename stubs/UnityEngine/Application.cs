@@ -3,8 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
-
     public enum SystemLanguage
     {
         Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
@@ -19,18 +17,11 @@ namespace UnityEngine
 
         public static event LogCallback logMessageReceived;
         public static string persistentDataPath { get; private set; } = "";
-        public static string dataPath { get { return persistentDataPath; } }
         public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         public static int targetFrameRate { get; set; } = -1;
-        public static string version { get { return "1.0"; } }
         public static int loadedLevel { get; internal set; }
         public static string loadedLevelName { get; internal set; } = "";
-        public static int levelCount { get { return EngineHost.SceneCount; } }
-        public static bool runInBackground { get; set; }
 
         internal static void Reset(string dataFolder)
         {
@@ -57,12 +48,9 @@ namespace UnityEngine
 
         public static void LoadLevel(string name) { LoadLevelAsync(name); }
         public static void LoadLevel(int index) { LoadLevelAsync(index); }
-        public static void LoadLevelAdditive(string name) { LoadLevelAdditiveAsync(name); }
-        public static void LoadLevelAdditive(int index) { LoadLevelAdditiveAsync(index); }
         public static AsyncOperation LoadLevelAsync(string name) { return EngineHost.RequestLoad(IndexOf(name), false); }
         public static AsyncOperation LoadLevelAsync(int index) { return EngineHost.RequestLoad(index, false); }
         public static AsyncOperation LoadLevelAdditiveAsync(string name) { return EngineHost.RequestLoad(IndexOf(name), true); }
-        public static AsyncOperation LoadLevelAdditiveAsync(int index) { return EngineHost.RequestLoad(index, true); }
 
         static int IndexOf(string name)
         {

@@ -345,9 +345,6 @@ namespace UnityEngine
             return buildOrder.FindIndex(s => string.Equals(s, name, StringComparison.OrdinalIgnoreCase));
         }
 
-        internal static string SceneName(int index) { return index >= 0 && index < buildOrder.Count ? buildOrder[index] : null; }
-        internal static int SceneCount { get { return buildOrder.Count; } }
-
         internal static AsyncOperation RequestLoad(int index, bool additive)
         {
             if (index < 0 || index >= buildOrder.Count)
@@ -466,11 +463,6 @@ namespace UnityEngine
         internal static void CancelInvoke(MonoBehaviour owner, string name)
         {
             timers.RemoveAll(t => t.owner == (object)owner && (name == null || t.name == name));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string name)
-        {
-            return timers.Any(t => t.owner == (object)owner && (name == null || t.name == name));
         }
 
         static void RunTimers()

@@ -17,18 +17,15 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public class Gyroscope
     {
         public bool enabled { get; set; }
         public Quaternion attitude { get; set; } = Quaternion.identity;
-        public Vector3 rotationRate { get; set; }
     }
 
     public static class Input
@@ -46,8 +43,6 @@ namespace UnityEngine
         public static Gyroscope gyro { get; private set; } = new Gyroscope();
         public static Touch[] touches { get { return touchList.ToArray(); } }
         public static int touchCount { get { return touchList.Count; } }
-        public static bool anyKey { get { return held.Count > 0; } }
-        public static bool anyKeyDown { get { return down.Count > 0; } }
 
         internal static void Reset()
         {
@@ -71,10 +66,7 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return held.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-        public static bool GetKey(string name) { return held.Contains(Named(name)); }
         public static bool GetKeyDown(string name) { return down.Contains(Named(name)); }
-        public static bool GetKeyUp(string name) { return up.Contains(Named(name)); }
 
         /// <summary>Key names as the engine's input manager spells them: "a", "space", "up", "escape".</summary>
         static KeyCode Named(string name)
@@ -87,7 +79,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) { return down.Contains(KeyCode.Mouse0 + button); }
         public static bool GetMouseButtonUp(int button) { return up.Contains(KeyCode.Mouse0 + button); }
         public static float GetAxis(string axis) { return axes.TryGetValue(axis, out float v) ? v : 0f; }
-        public static float GetAxisRaw(string axis) { return GetAxis(axis); }
         public static bool GetButton(string button) { return buttons.TryGetValue(button, out bool v) && v; }
         public static Touch GetTouch(int index) { return touchList[index]; }
     }

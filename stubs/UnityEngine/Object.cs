@@ -21,8 +21,6 @@ namespace UnityEngine
             set { if (this is Component c && !ReferenceEquals(c.gameObject, null)) c.gameObject.name = value; else objectName = value; }
         }
 
-        public HideFlags hideFlags { get; set; }
-
         public int GetInstanceID() { return instanceId; }
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
@@ -51,7 +49,6 @@ namespace UnityEngine
         }
 
         public static void DestroyImmediate(Object obj) { if (obj) EngineHost.DestroyNow(obj); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -77,9 +74,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent, false); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
         public static Object Instantiate(Object original)
         {
@@ -92,18 +86,6 @@ namespace UnityEngine
         {
             GameObject source = original as GameObject ?? (original as Component)?.gameObject;
             return Clone(original, source, position, rotation, null, true);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            return Clone(original, source, position, rotation, parent, true);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
-        {
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            return Clone(original, source, null, null, parent, worldPositionStays);
         }
 
         static Object CloneAsset(Object original)
@@ -234,13 +216,9 @@ namespace UnityEngine
         }
     }
 
-    [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
     public class ScriptableObject : Object
     {
         public static T CreateInstance<T>() where T : ScriptableObject { return (T)Activator.CreateInstance(typeof(T), true); }
-        public static ScriptableObject CreateInstance(Type type) { return (ScriptableObject)Activator.CreateInstance(type, true); }
     }
 
     public class UnityException : Exception

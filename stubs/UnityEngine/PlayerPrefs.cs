@@ -33,11 +33,9 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) { return store.Ints.TryGetValue(key, out int v) ? v : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0f) { return store.Floats.TryGetValue(key, out float v) ? v : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { return store.Strings.TryGetValue(key, out string v) ? v : defaultValue; }
 
         public static void SetInt(string key, int value) { DeleteTyped(key); store.Ints[key] = value; Save(); }
         public static void SetFloat(string key, float value) { DeleteTyped(key); store.Floats[key] = value; Save(); }
-        public static void SetString(string key, string value) { DeleteTyped(key); store.Strings[key] = value; Save(); }
 
         static void DeleteTyped(string key) { store.Ints.Remove(key); store.Floats.Remove(key); store.Strings.Remove(key); }
     }

@@ -7,7 +7,6 @@ namespace UnityEngine
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
         public Vector3 origin { get; set; }
         public Vector3 direction { get { return dir; } set { dir = value.normalized; } }
-        public Vector3 GetPoint(float distance) { return origin + dir * distance; }
         public override string ToString() { return "Origin: " + origin + ", Dir: " + dir; }
     }
 }

@@ -6,7 +6,6 @@ namespace UnityEngine
     public class Shader : Object
     {
         public static Shader Find(string name) { return new Shader { name = name }; }
-        public static int PropertyToID(string name) { return Animator.StringToHash(name); }
         public static void WarmupAllShaders() { }
     }
 
@@ -27,8 +26,6 @@ namespace UnityEngine
         public int renderQueue { get; set; } = 2000;
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-        public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-        public Vector2 mainTextureScale { get { return GetValue("_MainTex_ST", Vector2.one); } set { properties["_MainTex_ST"] = value; } }
 
         T GetValue<T>(string name, T fallback) { return properties.TryGetValue(name, out object v) && v is T t ? t : fallback; }
 
@@ -38,8 +35,6 @@ namespace UnityEngine
         public void SetColor(string name, Color value) { properties[name] = value; }
         public float GetFloat(string name) { return GetValue(name, 0f); }
         public void SetFloat(string name, float value) { properties[name] = value; }
-        public int GetInt(string name) { return GetValue(name, 0); }
-        public void SetInt(string name, int value) { properties[name] = value; }
         public Vector4 GetVector(string name) { return GetValue(name, Vector4.zero); }
         public void SetVector(string name, Vector4 value) { properties[name] = value; }
         public Texture GetTexture(string name) { return GetValue<Texture>(name, null); }
@@ -54,11 +49,7 @@ namespace UnityEngine
         [System.NonSerialized] Material[] instances;
 
         public bool enabled { get; set; } = true;
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public int sortingLayerID { get; set; }
-        public bool receiveShadows { get; set; } = true;
 
         /// <summary>The box the renderer covers in world space: its local bounds through the transform, else a unit box at the position.</summary>
         public Bounds bounds
@@ -83,8 +74,6 @@ namespace UnityEngine
             get { return shared.Length > 0 ? shared[0] : null; }
             set { shared = new[] { value }; instances = null; }
         }
-
-        public Material[] sharedMaterials { get { return (Material[])shared.Clone(); } set { shared = (Material[])value.Clone(); instances = null; } }
 
         /// <summary>The renderer's own copy of its material, made on first use.</summary>
         public Material material

@@ -18,7 +18,6 @@ namespace UnityEngine
     {
         public static string Folder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
         public static Object Load(string path, Type type)
@@ -34,11 +33,9 @@ namespace UnityEngine
         }
 
         public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
         public static Object[] LoadAll(string path, Type type) { return EngineHost.FindAssets(path).Where(type.IsInstanceOfType).ToArray(); }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
-        public static void UnloadAsset(Object asset) { }
 
         static string FindFile(string path)
         {

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
@@ -13,8 +12,6 @@ namespace UnityEngine
         public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get { return EngineHost.FixedStep; } set { EngineHost.FixedStep = value; } }
-        public static float fixedTime { get { return time; } }
-        public static float maximumDeltaTime { get; set; } = 1f / 3f;
         static float levelLoadTime;
 
         internal static void Reset()

@@ -12,7 +12,6 @@ namespace UnityEngine.UI
         public Color color { get; set; } = Color.white;
         public virtual Material material { get; set; }
         public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>(); } }
-        public RectTransform rectTransform { get { return transform as RectTransform; } }
 
         // Tweens the CanvasRenderer's alpha (not color) to alpha over duration; at once when inactive or duration <= 0.
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)

@@ -1,17 +1,5 @@
-// Stand-in for UnityEngine.Events' UnityEvent and UnityAction (engine stand-in): listeners added at run time, called by Invoke.
-using System.Collections.Generic;
-
+// Stand-in for UnityEngine.Events' UnityAction (engine stand-in): the scripts import the namespace and call nothing in it.
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-
-    public class UnityEvent
-    {
-        readonly List<UnityAction> listeners = new List<UnityAction>();
-
-        public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
-        public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
-    }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Collider, BoxCollider, SphereCollider, CapsuleCollider and MeshCollider (engine stand-in): shapes in world space for casts and overlaps; no dynamics.
+// Stand-in for UnityEngine.Collider, BoxCollider, SphereCollider and MeshCollider (engine stand-in): shapes in world space for casts and overlaps; no dynamics.
 namespace UnityEngine
 {
     public class Collider : Component
@@ -78,13 +78,6 @@ namespace UnityEngine
             normal = (o + d * t - c).normalized;
             return true;
         }
-
-        internal static Vector3 SegmentClosest(Vector3 a, Vector3 b, Vector3 p)
-        {
-            Vector3 ab = b - a;
-            float len2 = ab.sqrMagnitude;
-            return len2 <= 0f ? a : a + ab * Mathf.Clamp01(Vector3.Dot(p - a, ab) / len2);
-        }
     }
 
     public class BoxCollider : Collider
@@ -126,75 +119,6 @@ namespace UnityEngine
             Vector3 c = Center;
             float r = Radius;
             return (other.Closest(c) - c).sqrMagnitude <= r * r;
-        }
-    }
-
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
-        public int direction { get; set; } = 1;
-
-        // The segment between the centres of the two end spheres, and their radius, in world space.
-        void World(out Vector3 a, out Vector3 b, out float r)
-        {
-            Vector3 s = Abs(transform.lossyScale);
-            int i = Mathf.Clamp(direction, 0, 2);
-            r = radius * Mathf.Max(s[(i + 1) % 3], s[(i + 2) % 3]);
-            float half = Mathf.Max(0f, height * s[i] * 0.5f - r);
-            Vector3 axis = Vector3.zero;
-            axis[i] = 1f;
-            axis = transform.rotation * axis;
-            Vector3 c = transform.TransformPoint(center);
-            a = c - axis * half;
-            b = c + axis * half;
-        }
-
-        internal override bool HasShape { get { return true; } }
-
-        internal override Bounds WorldBounds()
-        {
-            World(out Vector3 a, out Vector3 b, out float r);
-            var box = new Bounds();
-            box.SetMinMax(Vector3.Min(a, b) - Vector3.one * r, Vector3.Max(a, b) + Vector3.one * r);
-            return box;
-        }
-
-        internal override Vector3 Closest(Vector3 p)
-        {
-            World(out Vector3 a, out Vector3 b, out float r);
-            Vector3 q = SegmentClosest(a, b, p), v = p - q;
-            return v.sqrMagnitude <= r * r ? p : q + v.normalized * r;
-        }
-
-        internal override bool Cast(Vector3 o, Vector3 d, out float t, out Vector3 normal)
-        {
-            World(out Vector3 a, out Vector3 b, out float r);
-            t = float.PositiveInfinity; normal = Vector3.zero;
-            if ((o - SegmentClosest(a, b, o)).sqrMagnitude <= r * r) return false;
-            if (SphereCast(a, r, o, d, out float ta, out Vector3 na) && ta < t) { t = ta; normal = na; }
-            if (SphereCast(b, r, o, d, out float tb, out Vector3 nb) && tb < t) { t = tb; normal = nb; }
-            Vector3 ab = b - a;
-            float len = ab.magnitude;
-            if (len > 0f)
-            {
-                // The side of the cylinder: solve |w + t e| = r across the axis.
-                Vector3 u = ab / len, m = o - a;
-                Vector3 e = d - u * Vector3.Dot(d, u), w = m - u * Vector3.Dot(m, u);
-                float A = e.sqrMagnitude, B = Vector3.Dot(w, e), C = w.sqrMagnitude - r * r, disc = B * B - A * C;
-                if (A > 1e-12f && disc >= 0f)
-                {
-                    float tc = (-B - Mathf.Sqrt(disc)) / A;
-                    float along = Vector3.Dot(m + d * tc, u);
-                    if (tc >= 0f && along >= 0f && along <= len && tc < t)
-                    {
-                        t = tc;
-                        normal = (w + e * tc).normalized;
-                    }
-                }
-            }
-            return !float.IsPositiveInfinity(t);
         }
     }
 

@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public bool isPlaying { get; private set; }
         public bool Play() { isPlaying = true; return true; }
-        public void Stop() { isPlaying = false; }
     }
 
     [Serializable]
@@ -28,7 +27,6 @@ namespace UnityEngine
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
         public Keyframe[] keys { get { return (Keyframe[])keyArray.Clone(); } set { keyArray = value.OrderBy(k => k.time).ToArray(); } }
-        public int length { get { return keyArray.Length; } }
 
         // Clamped before the first key and after the last, as Unity's default wrap mode.
         public float Evaluate(float time)

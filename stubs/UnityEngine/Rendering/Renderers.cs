@@ -31,7 +31,6 @@ namespace UnityEngine
     {
         Transform[] boneArray = new Transform[0];
 
-        public Mesh sharedMesh { get; set; }
         public Transform rootBone { get; set; }
         public Bounds localBounds { get; set; }
         public bool updateWhenOffscreen { get; set; }

@@ -13,7 +13,6 @@ namespace UnityEngine
 
         public Vector2 anchorMin { get { return anchorMinField; } set { Keep(() => anchorMinField = value); } }
         public Vector2 anchorMax { get { return anchorMaxField; } set { Keep(() => anchorMaxField = value); } }
-        public Vector2 pivot { get { return pivotField; } set { Keep(() => pivotField = value); } }
         public Vector2 sizeDelta { get { return sizeDeltaField; } set { Keep(() => sizeDeltaField = value); } }
 
         public Vector2 anchoredPosition
