@@ -2,7 +2,6 @@
 // messages sent once a step. No dynamics.
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -113,20 +112,8 @@ namespace UnityEngine
         {
             if (!to || !to.gameObject.activeInHierarchy) return;
             Rigidbody body = to.Body;
-            Send(to.gameObject, message, arg);
-            if (body != null && body.gameObject != to.gameObject) Send(body.gameObject, message, arg);
-        }
-
-        static void Send(GameObject go, string message, object arg)
-        {
-            foreach (Component c in go.components.ToList())
-            {
-                if (!(c is MonoBehaviour mb) || c.destroyed) continue;
-                MethodInfo one = EngineHost.FindMethod(c.GetType(), message, 1);
-                MethodInfo m = one != null && one.GetParameters()[0].ParameterType.IsInstanceOfType(arg) ? one : EngineHost.FindMethod(c.GetType(), message, 0);
-                if (m == null) continue;
-                EngineHost.Invoke(mb, m, m.GetParameters().Length == 1 ? new[] { arg } : new object[0]);
-            }
+            EngineHost.Send(to.gameObject, message, arg);
+            if (body != null && body.gameObject != to.gameObject) EngineHost.Send(body.gameObject, message, arg);
         }
     }
 }
