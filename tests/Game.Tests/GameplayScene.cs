@@ -105,7 +105,7 @@ public class GameplayScene
         return UnityEngine.Object.FindObjectsOfType<Chunk>().Where(c => c.transform.parent == null).OrderBy(c => c.transform.position.z).ToList();
     }
 
-    static GameObject Node(string name, Transform parent = null, Vector3 position = default(Vector3), string tag = null, int layer = 0)
+    public static GameObject Node(string name, Transform parent = null, Vector3 position = default(Vector3), string tag = null, int layer = 0)
     {
         var go = new GameObject(name);
         if (parent != null) go.transform.SetParent(parent, false);

@@ -5,14 +5,6 @@ using UnityEngine;
 /// <summary>Builders for the hazards tests: the prefabs pickups and rescues need.</summary>
 public static class HazardsScene
 {
-    public static GameObject Child(string name, Transform parent, Vector3 at = default(Vector3))
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.transform.localPosition = at;
-        return go;
-    }
-
     public static void Sphere(GameObject go, float radius = 0.5f)
     {
         SphereCollider sphere = go.AddComponent<SphereCollider>();

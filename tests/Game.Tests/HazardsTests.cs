@@ -31,7 +31,7 @@ public class HazardsTests : World
             c.gameObject.AddComponent<AudioSource>();
             c.gameObject.layer = 11;
             c.tag = "Coin";
-            Child("anim_grp", c.transform);
+            GameplayScene.Node("anim_grp", c.transform);
         });
     }
 
@@ -71,7 +71,7 @@ public class HazardsTests : World
         {
             f.collectEffect = effect;
             f.gameObject.AddComponent<Animator>();
-            Child("Fire", f.transform).AddComponent<ParticleSystem>();
+            GameplayScene.Node("Fire", f.transform).AddComponent<ParticleSystem>();
         });
         EngineHost.Run(0.5f);
         Assert.True(s.FlyInto(jewel.gameObject));
@@ -175,7 +175,7 @@ public class HazardsTests : World
     [Fact]
     public void Shrink_power_up_shrinks_the_lamper_and_its_hitbox_for_its_time()
     {
-        var s = GameplayScene.Build(g => { using (EngineHost.Assets()) Child("Hitbox", g.LamperPrefab.transform).AddComponent<SphereCollider>().radius = 0.4f; });
+        var s = GameplayScene.Build(g => { using (EngineHost.Assets()) GameplayScene.Node("Hitbox", g.LamperPrefab.transform).AddComponent<SphereCollider>().radius = 0.4f; });
         var shrink = Put<Powerup_Shrink>(new Vector3(0, 0, 7), p => { p.duration = 1f; p.degrationCurve = new AnimationCurve(new Keyframe(0, 0.5f)); });
         EngineHost.Run(0.5f);
         Assert.True(s.FlyInto(shrink.gameObject));
@@ -218,7 +218,7 @@ public class HazardsTests : World
             using (EngineHost.Assets())
                 foreach (string type in new[] { "Boost", "Normal", "Low" })
                 {
-                    GameObject sprite = Child(type, g.LamperPrefab.transform.Find("LifeBar"));
+                    GameObject sprite = GameplayScene.Node(type, g.LamperPrefab.transform.Find("LifeBar"));
                     sprite.AddComponent<SpriteRenderer>();
                     LifeBarSpriteActivator activator = sprite.AddComponent<LifeBarSpriteActivator>();
                     activator.myType = type;
@@ -263,7 +263,7 @@ public class HazardsTests : World
         var s = GameplayScene.Build(g =>
         {
             g.Plant.AddComponent<DisableByDistance>();
-            using (EngineHost.Assets()) Child("Mesh", g.Plant.transform);
+            using (EngineHost.Assets()) GameplayScene.Node("Mesh", g.Plant.transform);
         });
         EngineHost.Run(0.5f);
         s.ManualBoost.IncrementBoostCoins();
@@ -284,7 +284,7 @@ public class HazardsTests : World
         AudioClip hiss = AudioClip.Create("Hiss", 4410, 1, 44100, false);
         T Trap<T>(float z) where T : Component => Put<T>(new Vector3(0, 0, z), t => { t.gameObject.AddComponent<Animator>(); t.gameObject.AddComponent<AudioSource>(); });
         var fissure = Trap<LavaFissure>(6);
-        fissure.LavaEffects = Child("Effects", fissure.transform);
+        fissure.LavaEffects = GameplayScene.Node("Effects", fissure.transform);
         fissure.LavaEffects.AddComponent<ParticleSystem>().Stop();
         var geyser = Trap<LavaGiezer>(7);
         var spout = Trap<LavaRockSpout>(8);
@@ -317,7 +317,7 @@ public class HazardsTests : World
         GameplayScene.Build(g =>
         {
             GameObject sensor;
-            using (EngineHost.Assets()) sensor = Child("FlyBy", g.LamperPrefab.transform);
+            using (EngineHost.Assets()) sensor = GameplayScene.Node("FlyBy", g.LamperPrefab.transform);
             sensor.AddComponent<PlayObstacleSoundIfEntered>();
             Sphere(sensor, 2.5f);
         });
@@ -367,10 +367,10 @@ public class HazardsTests : World
         Wall wall = null;
         Make<TechBlock>("TechBlock", b =>
         {
-            GameObject sensor = Child("Sensor", b.transform, new Vector3(0, 0, 5));
+            GameObject sensor = GameplayScene.Node("Sensor", b.transform, new Vector3(0, 0, 5));
             Sphere(sensor);
             sensor.AddComponent<ColliderScript>();
-            wall = Child("Wall", b.transform).AddComponent<Wall>();
+            wall = GameplayScene.Node("Wall", b.transform).AddComponent<Wall>();
             wall.Destination = new Vector3(2, 0, 0);
         });
         var body = Make<Rigidbody>("Lamper", r => r.gameObject.AddComponent<SphereCollider>());
@@ -436,8 +436,8 @@ public class HazardsTests : World
         var s = GameplayScene.Build();
         var marker = Make<MoveOnChunkExit>("Marker", m =>
         {
-            m.increaseMarker = Child("Up", m.transform);
-            m.decreaseMarker = Child("Down", m.transform);
+            m.increaseMarker = GameplayScene.Node("Up", m.transform);
+            m.decreaseMarker = GameplayScene.Node("Down", m.transform);
         });
         EngineHost.Run(2.6f);
         Assert.Equal(new Vector3(0, 0, 55), marker.transform.position);
@@ -448,7 +448,7 @@ public class HazardsTests : World
     [Fact]
     public void Segment_sensors_are_on_only_near_the_lamper()
     {
-        var segment = Make<SegmentHelper>("Segment", h => { h.transform.position = new Vector3(0, 0, 100); Child("Sensors", h.transform); });
+        var segment = Make<SegmentHelper>("Segment", h => { h.transform.position = new Vector3(0, 0, 100); GameplayScene.Node("Sensors", h.transform); });
         void At(float z) => Send("PlayerMovement", new NotificationEvent("Distance") { ["LamperPosition"] = new Vector3(0, 0, z) });
         At(50);
         Assert.False(segment.transform.GetChild(0).gameObject.activeSelf);
