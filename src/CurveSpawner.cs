@@ -14,6 +14,7 @@ public class CurveSpawner : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		Curve = GetComponent<BezierDrawer> ().curve;
+		StartCoroutine (Fill ());
 	}
 
 	/// <summary>

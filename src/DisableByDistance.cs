@@ -57,8 +57,7 @@ public class DisableByDistance : Norlanor.Framework.Base, PlatformConversionUpda
         base.OnEnable();
 		// Needs at least one child, or GetChild(0) throws.
 		childTransform = transform.GetChild(0);
-        // Fixed 500 units squared, so MaxRange does not affect this check.
-        maxRangeSquared = 500 * 500; //prefetch sqrmag
+        maxRangeSquared = MaxRange * MaxRange; //prefetch sqrmag
 	}
 
 	protected override void OnAwake () {

@@ -515,9 +515,10 @@ public class Entity : LogicListener
         public List<Animator> GetAnimators()
         {
             List<Animator> animators = new List<Animator>();
-            foreach (AnimationGroup group in AnimationGroups)
+            foreach (IGroup group in AllGroups)
             {
-                animators.AddRange(group.GetAnimators());
+                AbstractAnimationGroup animationGroup = group as AbstractAnimationGroup;
+                if (animationGroup != null) animators.AddRange(animationGroup.GetAnimators());
             }
             return animators;
         }

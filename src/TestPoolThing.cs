@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Test harness for object pools. A spawns from testSubject's own pool, S spawns by name through
-/// PoolDictionary, and D uses the dictionary entry directly. Each spawned object is activated,
+/// PoolDictionary, and D by name with no position or rotation. Each spawned object is activated,
 /// parented here and placed here.
 /// </summary>
 public class TestPoolThing : MonoBehaviour {
@@ -38,7 +38,7 @@ public class TestPoolThing : MonoBehaviour {
 
 		if( Input.GetKeyDown("d") )
 		{
-			GameObject newObject = PoolDictionary.Instance.poolDictionary [ "SoftPowerUp" ].InstantiateFromThisPool(null, null, true); 
+			GameObject newObject = PoolDictionary.Instance.InstantiateFromPool("SoftPowerUp", null, null);
 			newObject.SetActive(true);
 			newObject.transform.parent = transform;
 			newObject.transform.position = transform.position;

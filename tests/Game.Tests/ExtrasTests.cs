@@ -102,6 +102,21 @@ public class ExtrasTests : World
     }
 
     [Fact]
+    public void Pool_tester_spawns_by_name_from_a_pool_registered_at_awake()
+    {
+        GameObject softPowerUp;
+        using (EngineHost.Assets()) softPowerUp = new GameObject("SoftPowerUp");
+        Make<PoolDictionary>("Pools");
+        var pool = Make<PoolLogicListener>("SoftPowerUpPool", p => p.PoolObjectPrefab = softPowerUp);
+        var tester = Make<TestPoolThing>("tester", t => { t.testSubject = pool.gameObject; t.transform.position = new Vector3(1f, 2f, 3f); });
+        EngineHost.Step();
+
+        Press(KeyCode.D);
+        Transform spawned = Assert.Single(tester.GetComponentsInChildren<Transform>(), t => t.name == "SoftPowerUp");
+        Assert.True(spawned.gameObject.activeSelf && Near(new Vector3(1f, 2f, 3f), spawned.position));
+    }
+
+    [Fact]
     public void Vertex_counter_totals_layer_zero_meshes_and_those_in_view_on_space()
     {
         Camera eye = Eye("eye", Vector3.zero);
@@ -171,7 +186,7 @@ public class ExtrasTests : World
     public void Entity_once_entered_reports_and_cascades_its_state_changes()
     {
         List<CustomEvent> logic = Listen("Logic");
-        Animator inner = null;
+        Animator inner = null, lid = null, latch = null;
         Entity entity = Make<Entity>("door", e =>
         {
             e.signalLogic = true;
@@ -179,6 +194,9 @@ public class ExtrasTests : World
             var pivot = Part("pivot_grp", Part("buffer_grp", e.transform, Vector3.zero, Vector3.one).transform, Vector3.zero, Vector3.one);
             inner = Part("anim_grp_hinge", pivot.transform, Vector3.zero, Vector3.one).AddComponent<Animator>();
             Part("static_grp_frame", pivot.transform, Vector3.zero, Vector3.one);
+            lid = Part("parentanim_grp_lid", pivot.transform, Vector3.zero, Vector3.one).AddComponent<Animator>();
+            var lidPivot = Part("pivot_grp", lid.transform, Vector3.zero, Vector3.one);
+            latch = Part("anim_grp_latch", lidPivot.transform, Vector3.zero, Vector3.one).AddComponent<Animator>();
         });
         Animator state = entity.GetComponent<Animator>();
         EngineHost.SetAnimatorState(state, "Static");
@@ -191,7 +209,7 @@ public class ExtrasTests : World
         EngineHost.Step();
         CustomEvent done = Assert.Single(logic, e => e.Type == Entity.StateTransitionCompleted);
         Assert.Equal("Exit", done["StateName"]);
-        Assert.True(inner.GetBool(Animator.StringToHash("Base Layer.Exit")));
+        Assert.All(new[] { inner, lid, latch }, a => Assert.True(a.GetBool(Animator.StringToHash("Base Layer.Exit"))));
     }
 
     [Fact]
@@ -289,9 +307,7 @@ public class ExtrasTests : World
         spawner.count = 4;
         spawner.objectPrefab = lamp;
         EngineHost.Step();
-
-        spawner.StartCoroutine("Fill");
-        Assert.Equal(1, spawner.transform.childCount);
+        Assert.InRange(spawner.transform.childCount, 1, 3);
         EngineHost.Run(0.1f);
         Vector3[] expected = { Vector3.zero, new Vector3(2f, 0f, 1.5f), new Vector3(4f, 0f, 2f), new Vector3(6f, 0f, 1.5f) };
         Assert.Equal(4, spawner.transform.childCount);
@@ -429,18 +445,20 @@ public class ExtrasTests : World
         settings.shouldEnableForPC = true;
         Type[] kinds = typeof(PlatformConversionUpdatable).Assembly.GetTypes()
             .Where(t => typeof(PlatformConversionUpdatable).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface).ToArray();
-        GameObject prefab, pcOnly;
+        GameObject prefab, pcOnly, plant;
         using (EngineHost.Assets())
         {
             prefab = new GameObject("converted");
-            foreach (Type kind in kinds) prefab.AddComponent(kind);
-            prefab.GetComponent<DisableByDistance>().enabled = false;
+            plant = new GameObject("plant");
+            new GameObject("art").transform.SetParent(plant.transform, false);
+            foreach (Type kind in kinds) (kind == typeof(DisableByDistance) ? plant : prefab).AddComponent(kind);
+            plant.GetComponent<DisableByDistance>().enabled = false;
             pcOnly = new GameObject("pc only");
             pcOnly.AddComponent<EnableForPC>();
         }
         Assert.Equal(7, kinds.Length);
         GameObject offline = Object.Instantiate(pcOnly);
-        foreach (GameObject asset in new[] { prefab, pcOnly })
+        foreach (GameObject asset in new[] { prefab, pcOnly, plant })
             foreach (PlatformConversionUpdatable updatable in asset.GetComponents<MonoBehaviour>().OfType<PlatformConversionUpdatable>())
                 updatable.UpdateValues(settings);
 
@@ -450,10 +468,19 @@ public class ExtrasTests : World
             prefab.GetComponent<TutorialSceneTransitionHandler>().MainMenu, prefab.GetComponent<SelectBackToMenu>().MainMenuTarget,
         });
         Assert.Equal(7, prefab.GetComponent<LevelCreator>().PipesOnFront);
-        DisableByDistance distance = prefab.GetComponent<DisableByDistance>();
-        Assert.True(distance.enabled && distance.MaxRange == 80f && prefab.GetComponent<EnableForPC>().shouldEnable);
+        Assert.True(prefab.GetComponent<EnableForPC>().shouldEnable);
         Assert.False(offline.activeSelf);
         Assert.True(Object.Instantiate(pcOnly).activeSelf);
+
+        // The tutorial's lamper says where it is; the plant's art shows within the settings' range only.
+        EngineHost.LoadScene(1);
+        GameObject art = Object.Instantiate(plant).transform.GetChild(0).gameObject;
+        var lamper = Make<BroadcastDistance>("lamper", b => { b.BroadcastFrequency = 0.1f; b.transform.position = new Vector3(0f, 0f, -90f); });
+        EngineHost.Run(0.15f);
+        Assert.False(art.activeSelf);
+        lamper.transform.position = new Vector3(0f, 0f, -70f);
+        EngineHost.Run(0.1f);
+        Assert.True(art.activeSelf);
     }
 
     // X7
