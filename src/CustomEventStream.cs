@@ -60,7 +60,8 @@ public class CustomEventStream : MonoBehaviour
 
     /// <summary>
     /// Calls the channel's handlers at once, over a copy of the list, so handlers may subscribe,
-    /// unsubscribe or load scenes meanwhile. A handler whose object was destroyed is dropped.
+    /// unsubscribe or load scenes meanwhile: every handler subscribed when the broadcast began is
+    /// called. A handler whose object was destroyed is dropped.
     /// </summary>
     public void Broadcast(CustomEvent e, string channel)
     {
@@ -74,10 +75,7 @@ public class CustomEventStream : MonoBehaviour
                 handlers.Remove(handler);
                 continue;
             }
-            if (handlers.Contains(handler))
-            {
-                handler(e);
-            }
+            handler(e);
         }
     }
 

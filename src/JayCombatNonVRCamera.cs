@@ -69,6 +69,7 @@ public class JayCombatNonVRCamera : MonoBehaviour
 	
 	public void Rotate()
 	{
+		this.Rotation = Input.gyro.attitude;
 	}
 	
 	private void LateUpdate()

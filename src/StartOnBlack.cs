@@ -51,11 +51,11 @@ public class StartOnBlack : MonoBehaviour {
 
         if (ObjectAnimator != null)
         {
-            // Once the animator reaches the "Black" state, "Start" is sent to Logic and this
+            // Once the animator reaches the "Black" state, "Start" is sent to the LevelLoader and this
             // component removes itself, so the broadcast happens only once.
             if (ObjectAnimator.GetCurrentAnimatorStateInfo(0).IsName("Black"))
             {
-                CustomEventStream.Instance.Broadcast(new ActionEvent("Start"), "Logic");
+                CustomEventStream.Instance.Broadcast(new ActionEvent("Start"), "LevelLoader");
                 Destroy(this);
             }
         }

@@ -35,23 +35,29 @@ public class FoundationTests : World
     }
 
     [Fact]
-    public void Animated_fader_loads_after_going_black_and_starts_the_level_once_black()
+    public void Boot_with_the_animated_fader_reaches_its_scene_once_black()
     {
-        List<CustomEvent> logic = Listen("Logic"), loader = Listen("LevelLoader");
-        StartOnBlack fader = Make<StartOnBlack>("fader", f => f.gameObject.AddComponent<Animator>());
-        Animator animator = fader.GetComponent<Animator>();
+        List<CustomEvent> loader = Listen("LevelLoader");
+        Animator logo = null, fader = null;
+        EngineHost.RegisterScene("Boot", () =>
+        {
+            new GameObject("Preloader").AddComponent<PreloaderSelector>();
+            logo = Make<ExitLogoScript>("Logo", l => l.gameObject.AddComponent<Animator>()).GetComponent<Animator>();
+            fader = Make<StartOnBlack>("Fader", f => f.gameObject.AddComponent<Animator>()).GetComponent<Animator>();
+        });
+        EngineHost.LoadScene(0);
         EngineHost.Step();
-        Send("Fade", Action("FadeToBlack"));
-        Assert.True(animator.IsTriggerSet("Fade"));
+        EngineHost.SetAnimatorState(logo, "LogoAnimation_Static");
+        EngineHost.Step();
+        EngineHost.SetAnimatorState(logo, "LogoAnimation_Completed");
+        EngineHost.Step();
+        Assert.True(fader.IsTriggerSet("Fade"));
 
         fader.SendMessage("FinishedGoingBlack");
-        EngineHost.Run(1.1f);
+        EngineHost.SetAnimatorState(fader, "Black");
+        EngineHost.Step();
         Assert.Equal(new[] { "TransitionScene", "Start" }, loader.Select(e => (string)e["Action"]));
-        Assert.Equal("MainMenu", loader.Last()["Destination"]);
-        EngineHost.SetAnimatorState(animator, "Black");
-        EngineHost.Run(0.1f);
-        Assert.Single(logic, e => (string)e["Action"] == "Start");
-        Assert.True(fader == null);
+        Assert.Equal("Tutorial", Application.loadedLevelName);
     }
 
     [Fact]

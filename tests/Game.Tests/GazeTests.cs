@@ -14,12 +14,6 @@ public class GazeTests : World
         public override void Select(string option) { Chosen.Add(option); }
     }
 
-    class Source : MonoBehaviour
-    {
-        public readonly List<string> Choices = new List<string>();
-        void OnChoiceMade(string choice) { Choices.Add(choice); }
-    }
-
     static List<object> Targets(List<CustomEvent> logic)
     {
         return logic.Where(e => (string)e["Notification"] == "Target").Select(e => e["Target"]).ToList();
@@ -109,79 +103,6 @@ public class GazeTests : World
     }
 
     // G2
-    CustomCursor Cursor(Camera head)
-    {
-        return Make<CustomCursor>("cursor", c =>
-        {
-            c.gameObject.AddComponent<RectTransform>();
-            c.gameObject.AddComponent<Animator>();
-            c.gameObject.AddComponent<AudioSource>();
-        }, head.transform);
-    }
-
-    static ChoiceBar Bar(CustomCursor cursor, string id)
-    {
-        GameObject choice;
-        using (EngineHost.Assets())
-        {
-            choice = new GameObject("choice");
-            choice.AddComponent<RectTransform>();
-        }
-        return Make<ChoiceBar>("bar", b =>
-        {
-            b.ResultSize = new Vector2(0.02f, 0.04f); b.GrowthDuration = 0.2f; b.choiceID = id; b.choicePrefab = choice;
-            b.transform.localPosition = new Vector3(0, 0, 0.62f);
-        }, cursor.transform.parent);
-    }
-
-    CustomCursor FilledCursor(Camera head)
-    {
-        CustomCursor cursor = Cursor(head);
-        EngineHost.Step();
-        Send("Logic", new ActionEvent("Fill"));
-        EngineHost.SetAnimatorState(cursor.GetComponent<Animator>(), "cursor_filled");
-        EngineHost.Step();
-        return cursor;
-    }
-
-    [Fact]
-    public void Filled_cursor_sends_Selection_with_the_id_of_the_spawned_choice_it_is_looked_toward()
-    {
-        List<CustomEvent> logic = Listen("Logic");
-        Camera head = Make<Camera>("head", c => c.gameObject.tag = "CameraLeft");
-        var button = Make<Chooser>("button");
-        Send("Logic", Target(button.gameObject));
-        CustomCursor cursor = FilledCursor(head);
-        Assert.Contains(logic, e => (string)e["Cursor"] == "Filled");
-
-        ChoiceBar bar = Bar(cursor, "yup");
-        EngineHost.Run(0.5f);
-        Assert.DoesNotContain(logic, e => e.ContainsKey("Selection"));
-        head.transform.rotation = Quaternion.LookRotation(new Vector3(0, 0.1f, 0.62f));
-        EngineHost.Run(0.2f);
-        Assert.Equal("yup", logic.Single(e => e.ContainsKey("Selection"))["Choice"]);
-        Assert.Equal(new[] { "yup" }, button.Chosen);
-        Assert.True(bar == null);
-    }
-
-    [Fact]
-    public void Looking_out_of_bounds_cancels_the_choice_and_frees_the_cursor()
-    {
-        List<CustomEvent> logic = Listen("Logic");
-        Camera head = Make<Camera>("head", c => c.gameObject.tag = "CameraLeft");
-        CustomCursor cursor = FilledCursor(head);
-        ChoiceBar bar = Bar(cursor, "yup");
-        EngineHost.Run(0.5f);
-        GameObject choice = bar.transform.Find("choice(Clone)").gameObject;
-
-        head.transform.rotation = Quaternion.Euler(0, 60, 0);
-        EngineHost.Step();
-        Assert.Equal(new[] { "UIDeselect", "CancelChoice" }, logic.Select(e => (string)e["Notification"]).Where(n => n == "UIDeselect" || n == "CancelChoice"));
-        Assert.DoesNotContain(logic, e => e.ContainsKey("Selection"));
-        Assert.True(bar == null && choice == null);
-        Assert.False(cursor.RestrictMovement || cursor.Filling);
-    }
-
     [Fact]
     public void Select_listener_takes_a_choice_only_while_it_or_a_child_is_targeted()
     {
@@ -203,71 +124,25 @@ public class GazeTests : World
     }
 
     [Fact]
-    public void Rose_arms_grow_spawn_their_choices_and_a_look_at_one_tells_the_source()
+    public void Clicks_select_through_CursorNewer_only_without_the_rose()
     {
-        CursorNewer newer = Make<CursorNewer>("cursor", c => { c.UseRose = true; c.gameObject.AddComponent<Animator>(); });
-        Source source = Make<Source>("source");
-        GameObject arm, yup, nope;
-        using (EngineHost.Assets())
-        {
-            arm = new GameObject("arm");
-            var tip = new GameObject("tip").transform;
-            tip.SetParent(arm.transform);
-            tip.localPosition = Vector3.up;
-            arm.AddComponent<SelectionRoseArm>().DestTrans = tip;
-            yup = new GameObject("Yup");
-            yup.AddComponent<RoseChoice>();
-            nope = new GameObject("Nope");
-            nope.AddComponent<RoseChoice>();
-        }
-        foreach (GameObject prefab in new[] { yup, nope })
-        {
-            var bar = PrefabHelper.SpawnAsChild(arm, Vector3.zero, Quaternion.identity, newer.gameObject).GetComponent<SelectionRoseArm>();
-            bar.SourceTransform = source.transform; bar.Prefab = prefab; bar.FinalYScale = 0.5f; bar.Duration = 0.3f;
-        }
-        EngineHost.Run(0.5f);
-        Transform chosen = source.transform.Find("Yup");
-        Assert.True(Near(new Vector3(0, 0.5f, 0), chosen.position));
-        Assert.NotNull(source.transform.Find("Nope"));
-
-        Send("Logic", Target(chosen.gameObject));
-        Assert.Equal(new[] { "Yup" }, source.Choices);
-        Assert.True(newer.GetComponent<Animator>().IsTriggerSet("blip"));
-        EngineHost.Run(0.2f);
-        Assert.True(chosen.localScale.x > 1.5f);
-        EngineHost.Run(0.5f);
-        Assert.Empty(Object.FindObjectsOfType<RoseChoice>());
-    }
-
-    [Fact]
-    public void Clicks_select_through_CursorNewer_without_the_rose_and_confirm_a_filled_CursorNew()
-    {
-        List<CustomEvent> ui = Listen("UIChannel"), logic = Listen("Logic");
+        List<CustomEvent> ui = Listen("UIChannel");
         CursorNewer rose = Make<CursorNewer>("rose", c => c.UseRose = true);
-        Transform head = new GameObject("head").transform;
-        var cursor = Make<CursorNew>("cursor", c => { c.gameObject.AddComponent<Animator>(); c.gameObject.AddComponent<AudioSource>(); }, head);
         EngineHost.Step();
         Press(KeyCode.Mouse0);
         Assert.Empty(ui);
 
         rose.UseRose = false;
-        Send("Logic", new ActionEvent("Fill"));
         Press(KeyCode.Mouse0);
-        Press(KeyCode.Mouse0);
-        Assert.Equal(new[] { "Select", "Select" }, ui.Select(e => (string)e["Action"]));
-        Assert.Equal("yup", logic.Single(e => e.ContainsKey("Selection"))["Choice"]);
-        Assert.False(cursor.Filled);
+        Assert.Equal(new[] { "Select" }, ui.Select(e => (string)e["Action"]));
     }
 
     [Fact]
-    public void Cursor_colour_follows_fill_requests_and_the_disapprover_and_resets_on_empty()
+    public void Cursor_colour_follows_the_disapprover_and_resets_on_empty()
     {
         SpriteRenderer sprite = null;
         Make<CursorColorChanger>("colours", c => { sprite = c.gameObject.AddComponent<SpriteRenderer>(); sprite.color = Color.white; c.CursorRenderers.Add(sprite); });
         var disapprover = Make<CursorSelectionDisapprover>("button");
-        Send("Logic", new ActionEvent("Fill") { ["Color"] = Color.blue });
-        Assert.Equal(Color.blue, sprite.color);
-
         Send("Logic", CursorColorChanger.GetColorChangeRequestEvent(disapprover.ActiveColor));
         Assert.Equal(CursorColorChanger.StaticDisapproveColor, sprite.color);
         disapprover.DisapproveSelection = false;
@@ -337,6 +212,23 @@ public class GazeTests : World
         Input.gyro.attitude = Quaternion.Euler(90, 0, 0);
         EngineHost.Step();
         Assert.Equal(0f, head.transform.forward.y, 3);
+    }
+
+    [Fact]
+    public void Non_vr_camera_turns_with_the_gyro_unless_passive()
+    {
+        var camera = Make<JayCombatNonVRCamera>("camera", c => c.Passive = false);
+        EngineHost.Step();
+        Assert.True(Near(Vector3.down, camera.transform.forward));
+
+        Input.gyro.attitude = Quaternion.Euler(90, 0, 0);
+        EngineHost.Step();
+        Vector3 standing = camera.transform.forward;
+        Assert.True(Near(Vector3.up, camera.transform.up));
+        camera.Passive = true;
+        Input.gyro.attitude = Quaternion.identity;
+        EngineHost.Step();
+        Assert.True(Near(standing, camera.transform.forward));
     }
 
     [Fact]

@@ -159,28 +159,35 @@ public class MenusTests : World
         Assert.Equal(2, choices.Count);
     }
 
-    [Fact]
-    public void Rose_bars_open_on_an_approved_target_and_close_with_a_sound_when_the_cursor_leaves()
+    /// <summary>A rose button: two bars, a Yup (on the UI layer, with a sound) and a Nope; out of bounds it plays away.</summary>
+    GameObject RoseButton(AudioClip away, AudioClip yes, Action<GameObject> button = null)
     {
         GameObject bar, yup, nope;
-        AudioClip away = Clip("away");
         using (EngineHost.Assets())
         {
-            yup = Obj("Yup", g => g.AddComponent<RoseChoice>());
+            yup = Obj("Yup", g => { g.layer = LayerMask.NameToLayer("UI"); g.AddComponent<BoxCollider>(); g.AddComponent<RoseChoice>(); });
             nope = Obj("Nope", g => g.AddComponent<RoseChoice>());
             bar = Obj("Bar");
             Transform end = Obj("End", null, bar.transform).transform;
             end.localPosition = Vector3.up;
             bar.AddComponent<SelectionRoseArm>().DestTrans = end;
         }
-        GameObject button = MainMenu(g =>
+        return MainMenu(g =>
         {
             var selectable = g.AddComponent<CursorSelectable>();
             selectable.RoseBarPrefab = bar;
             selectable.OutOfBoundsSound = away;
-            selectable.Choices.Add(new CursorSelectable.Choice { Prefab = yup, BarLength = 1 });
+            selectable.Choices.Add(new CursorSelectable.Choice { Prefab = yup, BarLength = 1, Sound = yes });
             selectable.Choices.Add(new CursorSelectable.Choice { Prefab = nope, BarLength = 1, Rotation = 180 });
+            button?.Invoke(g);
         }, rose: true);
+    }
+
+    [Fact]
+    public void Rose_bars_open_on_an_approved_target_and_close_with_a_sound_when_the_cursor_leaves()
+    {
+        AudioClip away = Clip("away");
+        GameObject button = RoseButton(away, Clip("yes"));
 
         Look(null);
         Look(button);
@@ -194,6 +201,23 @@ public class MenusTests : World
         Assert.Equal(new[] { away }, button.GetComponent<AudioSource>().OneShotsPlayed);
         Assert.Empty(Object.FindObjectsOfType<SelectionRoseArm>());
         Assert.Empty(Object.FindObjectsOfType<RoseChoice>());
+    }
+
+    [Fact]
+    public void Looking_at_the_rose_Yup_confirms_the_button()
+    {
+        List<CustomEvent> fade = Listen("Fade");
+        AudioClip yes = Clip("yes");
+        GameObject button = RoseButton(Clip("away"), yes, g => g.AddComponent<SelectStart>().Options = Opts("Yup"));
+        Look(null);
+        Look(button);
+        EngineHost.Run(0.6f);
+
+        Look(button.transform.Find("Yup").gameObject);
+        Assert.Equal(new[] { yes }, button.GetComponent<AudioSource>().OneShotsPlayed);
+        Assert.Contains("Log: Design event play_button_confirm = 0", Logs);
+        Assert.True(cursor.GetComponent<Animator>().IsTriggerSet("blip"));
+        Assert.Equal("GamePlay", fade.Single(e => (string)e["Action"] == "FadeOut")["Destination"]);
     }
 
     [Fact]
