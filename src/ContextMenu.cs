@@ -41,17 +41,19 @@ public class ContextMenu : LogicListener {
 	}
 
 	/// <summary>
-	/// The channel and ID checks here have empty bodies, so Show is never reached from an event.
+	/// The Display's channel, sent as a string or an int, is read as a number; ListenID 0 takes
+	/// every channel.
 	/// </summary>
 	void HandleShow(CustomEvent logicEvent)
 	{
 		int tempListenID = 0;
 		if (logicEvent.ContainsKey("Channel") && isDisplayed == false)
 		{
-		}
-
-		if (tempListenID == ListenID)
-		{
+			int.TryParse(logicEvent["Channel"].ToString(), out tempListenID);
+			if (tempListenID == ListenID || ListenID == 0)
+			{
+				Show();
+			}
 		}
 	}
 
@@ -61,11 +63,11 @@ public class ContextMenu : LogicListener {
 
 		if (logicEvent.ContainsKey("Channel") && isDisplayed == true)
 		{
-		}
-		
-		// A ListenID of 0 is meant to accept every channel.
-		if (tempListenID != ListenID && ListenID == 0)//IF ListenID is 0, it listens for all calls
-		{
+			int.TryParse(logicEvent["Channel"].ToString(), out tempListenID);
+			if (tempListenID == ListenID || ListenID == 0)//IF ListenID is 0, it listens for all calls
+			{
+				Hide();
+			}
 		}
 	}
 

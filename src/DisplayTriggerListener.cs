@@ -70,11 +70,11 @@ public class DisplayTriggerListener : LogicListener
     {
         // figure out what channel it's for
         int channel = 0;
-        // This channel is an int. Other listeners use a string channel, so the value sent must be
-        // boxed as an int for the cast to work.
+        // The senders send the channel as a string; it is read as a number, and one that is not a
+        // number is channel 0.
         if (logicEvent.ContainsKey("Channel"))
         {
-            channel = (int)logicEvent["Channel"];
+            int.TryParse(logicEvent["Channel"].ToString(), out channel);
         }
 
         // filter for the channel

@@ -17,6 +17,8 @@ public class LamperLifeHandler : MonoBehaviour
     public BoostSystem Boost;
     public Color buttBaseCol = Color.white;
     public Color buttWarningCol = Color.red;
+    /// <summary>Seconds between the life levels written to the session log.</summary>
+    public int LifeLogInterval = 5;
 
     private Baselamper lamper;
 
@@ -28,6 +30,18 @@ public class LamperLifeHandler : MonoBehaviour
             Boost = GetComponent<BoostSystem>();
         }
         currentLife = MaxUnboostedHP;
+    }
+
+    IEnumerator Start()
+    {
+        while (true)
+        {
+            yield return new WaitForSeconds(LifeLogInterval);
+            if (NorlanorLog.Instance != null)
+            {
+                NorlanorLog.Instance.LogLife(currentLife, LifeLogInterval);
+            }
+        }
     }
 
     void Update()

@@ -766,7 +766,19 @@ public class LevelCreator : LogicListener, PlatformConversionUpdatable
         {
             SpawnNextChunk();
         }
-        else if (logicEvent.ContainsKey("Notification") && (string)logicEvent["Notification"] == "Death")
+        else
+        {
+            HandleDeath(logicEvent);
+        }
+    }
+
+    /// <summary>
+    /// Also heard on "Logic", where the lamper sends Death; the other "Exit" actions there do not move the
+    /// track.
+    /// </summary>
+    private void HandleDeath(CustomEvent logicEvent)
+    {
+        if (logicEvent.ContainsKey("Notification") && (string)logicEvent["Notification"] == "Death")
         {
             ReportDifficulty();
             if(NorlanorLog.Instance != null)
@@ -782,9 +794,11 @@ public class LevelCreator : LogicListener, PlatformConversionUpdatable
     protected override void ConnectToLogic()
     {
         CustomEventStream.Instance.Subscribe(LogicEventHandler, "Exit", true);
+        CustomEventStream.Instance.Subscribe(HandleDeath, "Logic", true);
     }
     protected override void DisconnectFromLogic()
     {
         CustomEventStream.Instance.Unsubscribe(LogicEventHandler, "Exit");
+        CustomEventStream.Instance.Unsubscribe(HandleDeath, "Logic");
     }
 }

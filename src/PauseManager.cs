@@ -119,9 +119,12 @@ public class PauseManager : Norlanor.Framework.Base {
 	private void Update(){
 
 		if(Input.GetKeyDown(KeyCode.Escape)){
-			// While alive, Escape always pauses, even if already paused; once dead, Escape only
+			// While alive, Escape pauses, or resumes if already paused; once dead, Escape only
 			// broadcasts an Escape notification on the Logic channel.
-			if(!dead){
+			if(!dead && paused){
+				CustomEventStream.Instance.Broadcast(new NotificationEvent(PauseManager.ResumeValue), PauseResumeChannel);
+			}
+			else if(!dead){
 				Time.timeScale = 0;
 				
 				StartCoroutine(AsyncRaisePause());

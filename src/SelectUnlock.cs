@@ -63,6 +63,15 @@ public class SelectUnlock : MonoBehaviour
 		{
             // A failed purchase and a non-matching choice both land here and are reported the same
             // way.
+            // Only a slot the bank can't pay tells how many sparks are missing.
+            CharacterSelectionSlot slot = GetComponent<CharacterSelectionSlot>();
+            if (!slot.CanUnlock())
+            {
+                NotificationEvent denied = new NotificationEvent("CharacterPurchaseDenied");
+                denied["Cost"] = slot.CoinsToUnlock;
+                denied["Bank"] = PlayerData.GetCoinCount();
+                CustomEventStream.Instance.Broadcast(denied, "CharacterNotificationsStream");
+            }
             AM.AnalysisEvent currentBankDesignEvent = new AM.AnalysisEvent("Character_select_fail");
 		    currentBankDesignEvent.AddLayer("current_bank");
 		    currentBankDesignEvent.Value = PlayerData.GetCoinCount();

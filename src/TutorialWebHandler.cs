@@ -97,9 +97,22 @@ public class TutorialWebHandler : LogicListener
         Instantiate(spawner, new Vector3(0, 0, savedPos.z + 11), Quaternion.identity);
     }
 
+    /// <summary>
+    /// Also hears "TutorialEvent", where the tutorial stores its checkpoint.
+    /// </summary>
+    public override void Initiate()
+    {
+        base.Initiate();
+        CustomEventStream.Instance.Subscribe(LogicEventHandler, "TutorialEvent", true);
+    }
+
     public override void LogicEventHandler(CustomEvent logicEvent)
     {
         string type = (string)logicEvent["Type"];
+        if (type == "TutorialNotification" && (string)logicEvent["TutorialNotification"] == "StoreResetTime")
+        {
+            savedPos = Lamp.LamperTransform.position;
+        }
         if (type == "Notification")
         {
             string notification = (string)logicEvent["Notification"];

@@ -320,18 +320,27 @@ public class CharactersTests : World
     }
 
     [Fact]
-    public void With_too_few_coins_the_price_shows_red_and_nothing_is_taken()
+    public void With_too_few_coins_the_price_shows_red_nothing_is_taken_and_the_missing_sparks_show()
     {
         PlayerPrefs.SetInt("Coins", 60);
         PlayerData.RevealLamper("LamperNinja");
         GameObject ninja = Slot("LamperNinja", 100);
         var yes = Make<SelectionPurchase>("Yes", p => { p.yes = true; p.Lamper = ninja; });
+        var missing = Make<MissingSparksNotificationDisplay>("Missing", m =>
+        {
+            m.gameObject.AddComponent<MeshRenderer>();
+            m.gameObject.AddComponent<FadeRenderer>().drainAlpha = true;
+            m.gameObject.AddComponent<TextMesh>().text = "<b>0</b> sparks missing";
+        });
         EngineHost.Step();
         Assert.Equal("100", ninja.GetComponentInChildren<TextMesh>().text);
         Assert.Equal(Color.red, ninja.GetComponentInChildren<SpriteRenderer>().color);
 
         Assert.True(Refused(ninja));
         Choose(ninja);
+        Assert.Equal("<b>40</b> sparks missing", missing.GetComponent<TextMesh>().text);
+        EngineHost.Run(0.1f);
+        Assert.Equal(1f, missing.GetComponent<MeshRenderer>().material.color.a);
         yes.Select();
         Assert.Equal(60, PlayerPrefs.GetInt("Coins"));
         Assert.Equal(0, PlayerPrefs.GetInt("LamperLamperNinja", -1));

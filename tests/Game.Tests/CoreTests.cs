@@ -372,17 +372,23 @@ public class CoreTests : World
     }
 
     [Fact]
-    public void Session_log_is_written_at_quit_with_the_chunk_being_flown()
+    public void Session_log_is_written_at_quit_with_the_chunk_being_flown_the_death_chunk_s_coins_and_the_life_levels()
     {
         typeof(NorlanorLog).GetField("writer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        var s = GameplayScene.Load(g => new GameObject("Log").AddComponent<NorlanorLog>());
-        EngineHost.Run(1f);
+        var s = GameplayScene.Load(g => { new GameObject("Log").AddComponent<NorlanorLog>(); g.LamperPrefab.GetComponent<LamperLifeHandler>().LifeLogInterval = 1; });
+        EngineHost.Run(0.5f);
+        Assert.True(s.FlyInto(s.Obstacle("Spike")));
+        Assert.False(Baselamper.isAlive);
+        EngineHost.RunUntil(() => Time.time > 1.2f, 1f);
         Application.Quit();
         string log = File.ReadAllText(Directory.GetFiles(Application.persistentDataPath, "logfile*.txt").Single());
         Assert.Contains("\"QuitChunkCoins\"", log);
         Assert.Contains("\"ChunkName\"", log);
         Assert.Contains("\"Scene\":\"Gameplay\"", log.Replace(" ", ""));
         Assert.True(Reported("difficulty_change:chunk:ChunkA"));
+        Assert.Contains("\"CoinsCollected\"", log);
+        Assert.Contains("\"LifeLevel\"", log);
+        Assert.True(Reported("DifficultyReached"));
     }
 
     [Fact]

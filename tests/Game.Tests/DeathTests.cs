@@ -251,14 +251,12 @@ public class DeathTests : World
 
     // D6
     [Fact]
-    public void Escape_pauses_and_shows_the_pause_screen_and_resume_resumes()
+    public void Escape_pauses_and_shows_the_pause_screen_and_a_second_escape_resumes()
     {
         var d = DeathScene.Build();
         EngineHost.Run(1f);
         Assert.False(d.PauseMenu.activeSelf);
-        Input.SetKey(KeyCode.Escape, true);
-        EngineHost.Step();
-        Input.SetKey(KeyCode.Escape, false);
+        Press(KeyCode.Escape);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(d.PauseMenu.activeSelf);
         d.PauseMenu.GetComponent<FadeRendererPauseProof>().Fade(0.3f, 0f);
@@ -267,7 +265,7 @@ public class DeathTests : World
         Assert.Equal(z, d.Game.Lamper.transform.position.z);
         Assert.False(d.PauseMenu.GetComponent<Renderer>().enabled);
 
-        Send("PauseChannel", new NotificationEvent("Resume"));
+        Press(KeyCode.Escape);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(d.PauseMenu.activeSelf);
         EngineHost.Run(0.2f);

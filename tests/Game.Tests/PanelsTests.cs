@@ -151,7 +151,7 @@ public class PanelsTests : World
     }
 
     [Fact]
-    public void Slides_triggers_and_messages_answer_only_their_channel_and_a_purchase_dialog_its_request()
+    public void Slides_and_messages_answer_only_their_channel_and_a_purchase_dialog_its_request()
     {
         var slide = Make<UIMoveScript>("slide", m => { m.ListenID = "menu"; m.EndPositionOffset = new Vector3(0, 2, 0); });
         Send("Logic", Note("Display", "other"));
@@ -164,16 +164,6 @@ public class PanelsTests : World
         EngineHost.Run(0.6f);
         Assert.Equal(Vector3.zero, slide.transform.localPosition);
         slide.gameObject.SetActive(false);
-
-        Animator bubble = null;
-        Make<DisplayTriggerListener>("bubbles", l => { l.ListenID = 2; bubble = Child("bubble", l.transform).AddComponent<Animator>(); });
-        EngineHost.Step();
-        Send("Logic", Note("Display", 3));
-        Assert.False(bubble.IsTriggerSet("Visible"));
-        Send("Logic", Note("Display", 2));
-        Assert.True(bubble.IsTriggerSet("Visible"));
-        Object.Destroy(bubble.transform.parent.gameObject);
-        EngineHost.Step();
 
         PlayerPrefs.SetInt("Coins", 42);
         Text text = Make<DisplayMessage>("message", m => { m.Channel = "bank"; m.gameObject.AddComponent<Text>(); }).GetComponent<Text>();
@@ -191,6 +181,33 @@ public class PanelsTests : World
         Assert.True(dialog.activeSelf);
         Send("Logic", new ActionEvent("PurchaseNo"));
         Assert.False(dialog.activeSelf);
+    }
+
+    [Fact]
+    public void Context_menu_and_display_triggers_answer_the_revealed_message_of_their_id()
+    {
+        GameObject window;
+        using (EngineHost.Assets()) window = new GameObject("Window");
+        var menu = Make<ContextMenu>("menu", m => { m.ListenID = 2; m.UIPrefab = window; });
+        Animator bubble = null;
+        Make<DisplayTriggerListener>("bubbles", l => { l.ListenID = 2; bubble = Child("bubble", l.transform).AddComponent<Animator>(); });
+        var bank = Make<RevealMessage>("bank", r => r.ID = "Bank");
+        var sign = Make<RevealMessage>("sign", r => r.ID = "2");
+        EngineHost.Step();
+
+        Send("Logic", Target(bank.gameObject));
+        EngineHost.Step();
+        Assert.Equal(0, menu.transform.childCount);
+        Assert.False(bubble.IsTriggerSet("Visible"));
+        Send("Logic", Target(sign.gameObject));
+        EngineHost.Step();
+        Assert.Equal("Window(Clone)", menu.transform.GetChild(0).name);
+        Assert.Equal(1, menu.transform.childCount);
+        Assert.True(bubble.IsTriggerSet("Visible"));
+
+        Send("Logic", Target(null));
+        EngineHost.Run(0.3f);
+        Assert.Equal(0, menu.transform.childCount);
     }
 
     [Fact]

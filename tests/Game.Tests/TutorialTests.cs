@@ -310,13 +310,16 @@ public class TutorialTests : World
     }
 
     [Fact]
-    public void Web_and_bitey_send_the_lamper_back_to_their_checkpoint_unless_it_boosts_through_the_web()
+    public void Web_and_bitey_send_the_lamper_back_to_the_tutorial_checkpoint_unless_it_boosts_through_the_web()
     {
-        List<CustomEvent> logic = Listen("Logic");
+        List<CustomEvent> logic = Listen("Logic"), tutorial = Listen("TutorialEvent");
         GameObject sparks, web = null;
         using (EngineHost.Assets()) sparks = TutorialScene.Box("Sparks", Vector3.zero, Vector3.one, "Coin");
         var t = TutorialScene.Load(s =>
         {
+            TutorialScene.Add<TutorialInitialization>("Init", i => i.first = "tutorial_go");
+            TutorialScene.Hint("tutorial_go", "tutorial_checkpoint", 0.2f);
+            TutorialScene.Hint("tutorial_checkpoint", "", 5f, 0f, Side("Type", "TutorialNotification", "TutorialNotification", "StoreResetTime"));
             web = TutorialScene.Box("Web", new Vector3(0, 0, 12), new Vector3(4, 4, 0.2f));
             web.AddComponent<Animator>();
             web.AddComponent<TutorialWebHandler>().spawner = sparks;
@@ -332,10 +335,10 @@ public class TutorialTests : World
                 nose.AddComponent<SphereCollider>().radius = 0.3f;
             }
         });
-        EngineHost.Step();
         Transform lamper = t.Game.Lamper.transform;
+        Assert.True(EngineHost.RunUntil(() => Has(tutorial, "TutorialNotification", "StoreResetTime"), 1f));
         Vector3 saved = lamper.position;
-        Send("Logic", new NotificationEvent("StoreResetTime"));
+        Assert.True(saved.z > 1f);
 
         Assert.True(EngineHost.RunUntil(() => Told(logic, "Display", "tutorial_11_boostReminder"), 2f));
         Assert.Equal(saved.z, lamper.position.z, 0);
