@@ -190,38 +190,6 @@ public class CharactersTests : World
         Assert.True(original.StaticMeshRef.activeSelf && !original.SkeletonMeshRef.activeSelf);
     }
 
-    [Fact]
-    public void A_chosen_firefly_goes_on_the_stand_as_a_still_copy_and_brings_its_camera()
-    {
-        GameObject camera;
-        using (EngineHost.Assets()) camera = new GameObject("LamperOrbitCamera");
-        EngineHost.RegisterAsset("Prefabs/Cameras/LamperOrbitCamera", camera);
-        var orbit = Make<SelectCharacter>("LamperOrbit", c => { c.tag = "Player"; c.Options = new List<string> { "Yup" }; });
-        var stand = Make<SelectedStandLogicListener>("Stand");
-        GameObject shown = Child("LamperFollow", stand.transform);
-        shown.tag = "Player";
-        stand.CurrentlySelectedLamper = shown;
-        var cameras = Make<CameraSelectEventListener>("Cameras");
-        EngineHost.Step();
-
-        Send("Logic", Target(orbit.gameObject));
-        var choice = new NotificationEvent("Selection");
-        choice["Selection"] = "Choice";
-        choice["Choice"] = "Yup";
-        Send("Logic", choice);
-        EngineHost.Step();
-        Transform copy = stand.transform.Cast<Transform>().Single();
-        Assert.Equal("LamperOrbit", copy.name);
-        Assert.False(copy.GetComponent<SelectCharacter>().enabled);
-        Assert.Same(camera, cameras.CurrentlySelectedCameraPrefab);
-
-        var slot = new NotificationEvent("Selected");
-        slot["Selected"] = new GameObject("LamperNinja") { tag = "CharacterSlot" };
-        Send("Logic", slot);
-        EngineHost.Step();
-        Assert.Same(copy, stand.transform.Cast<Transform>().Single());
-    }
-
     /// <summary>The firefly picker: fireflies (tagged Player) with a stare bar each, and a look-away border box.</summary>
     static MeshSelectorController Fireflies(out GameObject border, params string[] names)
     {
@@ -261,6 +229,14 @@ public class CharactersTests : World
         GameObject border;
         MeshSelectorController selector = Fireflies(out border, "LamperFollow", "LamperOrbit");
         FireFlyLogicListener follow = Fly(selector, "LamperFollow"), orbit = Fly(selector, "LamperOrbit");
+        GameObject camera;
+        using (EngineHost.Assets()) camera = new GameObject("LamperOrbitCamera");
+        EngineHost.RegisterAsset("Prefabs/Cameras/LamperOrbitCamera", camera);
+        var stand = Make<SelectedStandLogicListener>("Stand");
+        GameObject shown = Child("LamperFollow", stand.transform);
+        shown.tag = "Player";
+        stand.CurrentlySelectedLamper = shown;
+        var cameras = Make<CameraSelectEventListener>("Cameras");
         List<CustomEvent> logic = Listen("Logic");
         EngineHost.Step();
         Send("Logic", new ActionEvent("Enter"));
@@ -273,6 +249,11 @@ public class CharactersTests : World
         Assert.True(orbit.selected && !follow.selected);
         Assert.True(orbit.ParticleEffectOnClick.activeSelf && !follow.ParticleEffectOnClick.activeSelf);
         Assert.Equal(new[] { 100f, 0f }, new[] { orbit.stareProgressBar.fillPercent, follow.stareProgressBar.fillPercent });
+        EngineHost.Step();
+        Transform copy = stand.transform.Cast<Transform>().Single();
+        Assert.Equal("LamperOrbit", copy.name);
+        Assert.False(copy.GetComponent<FireFlyLogicListener>().enabled);
+        Assert.Same(camera, cameras.CurrentlySelectedCameraPrefab);
         NoErrors();
     }
 

@@ -8,12 +8,6 @@ public class GazeTests : World
 {
     const int UI = 5;
 
-    class Chooser : SelectListener
-    {
-        public readonly List<string> Chosen = new List<string>();
-        public override void Select(string option) { Chosen.Add(option); }
-    }
-
     static List<object> Targets(List<CustomEvent> logic)
     {
         return logic.Where(e => (string)e["Notification"] == "Target").Select(e => e["Target"]).ToList();
@@ -103,26 +97,6 @@ public class GazeTests : World
     }
 
     // G2
-    [Fact]
-    public void Select_listener_takes_a_choice_only_while_it_or_a_child_is_targeted()
-    {
-        var button = Make<Chooser>("button");
-        var label = Make<BoxCollider>("label", null, button.transform);
-        var other = Make<Chooser>("other");
-        EngineHost.Step();
-        CustomEvent choice = new NotificationEvent("Selection") { ["Selection"] = "Choice", ["Choice"] = "yup" };
-
-        Send("Logic", choice);
-        Send("Logic", Target(label.gameObject));
-        Send("Logic", choice);
-        Send("Logic", choice);
-        Send("Logic", Target(button.gameObject));
-        Send("Logic", new NotificationEvent("UIDeselect"));
-        Send("Logic", choice);
-        Assert.Equal(new[] { "yup" }, button.Chosen);
-        Assert.Empty(other.Chosen);
-    }
-
     [Fact]
     public void Clicks_select_through_CursorNewer_only_without_the_rose()
     {

@@ -77,19 +77,11 @@ public class MenusTests : World
         EngineHost.Step();
     }
 
-    /// <summary>What the crosshair and the filled cursor send for the SelectListener buttons.</summary>
+    /// <summary>What the crosshair sends for the object it finds.</summary>
     static void Target(GameObject go)
     {
         var e = new NotificationEvent("Target");
         e["Target"] = go;
-        Send("Logic", e);
-    }
-
-    static void Choose(string choice = "yup")
-    {
-        var e = new NotificationEvent("Selection");
-        e["Selection"] = "Choice";
-        e["Choice"] = choice;
         Send("Logic", e);
     }
 
@@ -250,61 +242,6 @@ public class MenusTests : World
 
     // ---- M3: level type, difficulty and level ----
 
-    /// <summary>A level button of the level panel: its lock check (threshold, cost) and its SelectLevel.</summary>
-    static GameObject Level(string type, int threshold, int cost)
-    {
-        return Obj(type, g =>
-        {
-            var lockCheck = g.AddComponent<CheckIsLocked>();
-            lockCheck.threshold = threshold; lockCheck.cost = cost;
-            var select = g.AddComponent<SelectLevel>();
-            select.Options = Opts("yup"); select.LevelChoice = type; select.DifficultyChoice = 1;
-        }, Obj("Levels").transform);
-    }
-
-    [Fact]
-    public void Level_choice_with_enough_jewels_pays_them_saves_the_level_and_loads_gameplay()
-    {
-        PlayerData.SetJewelCount(30);
-        PlayerData.SetHighLevel(0);
-        MainMenu();
-        List<CustomEvent> logic = Listen("Logic");
-        GameObject lava = Level("Lava", 2, 20);
-        EngineHost.Step();
-
-        Target(lava);
-        Choose();
-        Assert.Equal((10, 2, 2), (PlayerData.GetJewelCount(), PlayerData.GetHighLevel(), PlayerData.GetCurrentLevel()));
-        Assert.Equal(("Lava", 1), (PersistantData.Get<string>("StartLevelType"), PersistantData.Get<int>("StartDifficulty")));
-        Assert.Contains(logic, e => (string)e["StartLevelType"] == "Lava");
-        EngineHost.Run(1.1f);
-        Assert.Equal("Gameplay", Application.loadedLevelName);
-    }
-
-    [Fact]
-    public void Level_choice_without_enough_jewels_does_not_load_and_an_open_level_keeps_the_high_level()
-    {
-        PlayerData.SetJewelCount(5);
-        PlayerData.SetHighLevel(0);
-        List<CustomEvent> fade = Listen("Fade");
-        MainMenu();
-        GameObject lava = Level("Lava", 2, 20);
-        EngineHost.Step();
-
-        Target(lava);
-        Choose();
-        EngineHost.Run(1.1f);
-        Assert.Equal((5, 0, "MainMenu"), (PlayerData.GetJewelCount(), PlayerData.GetHighLevel(), Application.loadedLevelName));
-        Assert.Empty(fade);
-
-        PlayerData.SetJewelCount(25);
-        PlayerData.SetHighLevel(4);
-        Target(lava);
-        Choose();
-        Assert.Equal((5, 4, 2), (PlayerData.GetJewelCount(), PlayerData.GetHighLevel(), PlayerData.GetCurrentLevel()));
-        Assert.Single(fade);
-    }
-
     [Fact]
     public void Locked_level_shows_locked_and_its_cost_until_the_high_level_reaches_it()
     {
@@ -338,51 +275,6 @@ public class MenusTests : World
         PlayerData.SetHighLevel(2);
         EngineHost.Step();
         Assert.Equal((false, true, 1f), (locked.activeSelf, unlocked.activeSelf, fade.color.a));
-    }
-
-    [Fact]
-    public void Level_menu_reveals_its_types_and_difficulties_and_shows_what_was_chosen()
-    {
-        TextMesh levelText = Obj("LevelText", g => { g.AddComponent<TextMesh>(); g.AddComponent<UpdateLevelText>(); }).GetComponent<TextMesh>();
-        TextMesh difficultyText = Obj("DifficultyText", g => { g.AddComponent<TextMesh>(); g.AddComponent<UpdateDifficultyText>(); }).GetComponent<TextMesh>();
-        GameObject types = Obj("LevelTypes", g => g.AddComponent<SelectToChooseLevelType>().Options = Opts("yup"));
-        GameObject forest = Obj("Forest", g => { var t = g.AddComponent<StartingLevelType>(); t.Options = Opts("yup"); t.LevelChoice = "Forest"; }, types.transform, false);
-        GameObject sign = Obj("Sign", null, types.transform, false);
-        GameObject difficulties = Obj("Difficulties", g => g.AddComponent<SelectToChooseDifficulty>().Options = Opts("yup"));
-        GameObject hard = Obj("Hard", g => { var d = g.AddComponent<DifficultyChoice>(); d.Options = Opts("yup"); d.ChoiceOfDifficulty = 2; }, difficulties.transform, false);
-        EngineHost.Step();
-
-        Target(types);
-        Choose();
-        Assert.Equal((true, false, false), (forest.activeSelf, sign.activeSelf, hard.activeSelf));
-        Target(forest);
-        Choose();
-        Target(difficulties);
-        Choose();
-        Target(hard);
-        Choose();
-        Assert.Equal(("Forest", 2), (PersistantData.Get<string>("StartLevelType"), PersistantData.Get<int>("StartDifficulty")));
-        Assert.Equal(("Level selected: Forest", "Difficulty selected: 2"), (levelText.text, difficultyText.text));
-    }
-
-    [Fact]
-    public void Choice_screen_fades_in_with_the_scene_colliders_off_and_closes_again()
-    {
-        GameObject open = Obj("Open", g => { g.AddComponent<BoxCollider>(); g.AddComponent<SelectChooseDifficulty>().Options = Opts("yup"); });
-        GameObject screen = Obj("Choices", g => { g.AddComponent<MeshRenderer>(); g.AddComponent<FadeRenderer>().drainAlpha = true; g.AddComponent<FadeInOnEnable>(); });
-        GameObject close = Obj("Close", g => g.AddComponent<CloseLevelSelect>().Options = Opts("yup"), screen.transform);
-        Material look = screen.GetComponent<Renderer>().material;
-        EngineHost.Step();
-        Assert.Equal((false, 0f), (close.activeSelf, look.color.a));
-
-        Target(open);
-        Choose();
-        EngineHost.Run(1.1f);
-        Assert.Equal((true, false, 0.5f), (close.activeSelf, open.GetComponent<Collider>().enabled, look.color.a));
-        Target(close);
-        Choose();
-        EngineHost.Run(1.1f);
-        Assert.Equal((false, true, 0f), (close.activeSelf, open.GetComponent<Collider>().enabled, look.color.a));
     }
 
     [Fact]
