@@ -6,11 +6,10 @@ public class CantContinueSpriteSwitcher : MonoBehaviour {
     public TextMesh ContinueCostText;
     public Sprite ContinueButtonSprite;
     /// <summary>
-    /// Color takes components from 0 to 1, so values above 1 here are stored as they stand and not
-    /// scaled.
+    /// Given as bytes (0 to 255), which Color32 scales to Color's 0 to 1.
     /// </summary>
-    public Color EnabledContinue = new Color(246f, 246f, 183f, 255f);
-    public Color DisabledContinue = new Color(255f, 189f, 189f, 255f);
+    public Color EnabledContinue = new Color32(246, 246, 183, 255);
+    public Color DisabledContinue = new Color32(255, 189, 189, 255);
     public Vector3 EnabledDisplacement = new Vector3(0, -.71f);
     public Vector3 DisabledDisplacement = new Vector3(0, -.95f);
 
@@ -57,7 +56,7 @@ public class CantContinueSpriteSwitcher : MonoBehaviour {
         ContinueCostText.transform.localPosition = DisabledDisplacement;
         continueHoverSwitchSprite.Hovered = ContinueButtonSprite;
         continueHoverSwitchSprite.finalZDisplacement = 0;
-        // Only the disabled state sets these report keys; EnableContinue leaves them as they are.
+        // EnableContinue sets these report keys back to the success key.
         GetComponentInChildren<HoverSwitchSprite>().reportKey = "continue_button_fail";
         GetComponentInChildren<CursorSelectable>().reportKey = "continue_button_fail";
     }
@@ -69,5 +68,7 @@ public class CantContinueSpriteSwitcher : MonoBehaviour {
         ContinueCostText.transform.localPosition = EnabledDisplacement;
         continueHoverSwitchSprite.Hovered = defaultButtonSprite;
         continueHoverSwitchSprite.finalZDisplacement = -.2f;
+        GetComponentInChildren<HoverSwitchSprite>().reportKey = "continue_button";
+        GetComponentInChildren<CursorSelectable>().reportKey = "continue_button";
     }
 }

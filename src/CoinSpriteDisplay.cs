@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Counts gained coins up on top of the saved total, then adds them to PlayerData.
+/// Adds gained coins to PlayerData, then counts them up on top of the total before them.
 /// </summary>
 public class CoinSpriteDisplay : MonoBehaviour {
 
@@ -73,6 +73,7 @@ public class CoinSpriteDisplay : MonoBehaviour {
         if (to != 0) {
             // Same curve as the jewel counter: to=10 takes about 1.16 s and to=100 about 2.64 s.
             float time = (-CurveMultiplier / (to - (1 - CurveMultiplier / MaxDuration))) + MaxDuration;
+            PlayerData.AddToCoinCount(to);
             StartCoroutine(TextCount(0, to, DelayTime, time));
         }
 	}
@@ -80,20 +81,18 @@ public class CoinSpriteDisplay : MonoBehaviour {
 	IEnumerator TextCount(int from, int to, float Delay, float time){
         float currentTime = 0;
         int current = from;
-        // Shows the saved total plus the amount counted so far; the coins are saved only at the
-        // end.
-        coinText.text = (PlayerData.GetCoinCount() + current).ToString();
+        // Shows the total before this gain plus the amount counted so far; the coins are already
+        // saved, so disabling before the end loses none.
+        coinText.text = (PlayerData.GetCoinCount() - to + current).ToString();
         yield return new WaitForSeconds(Delay);
         while (current < to)
         {
             currentTime += Time.deltaTime;
             // Max caps the ratio at 1, so current reaches to exactly.
             current = (int)Mathf.Lerp(0, to, currentTime / Mathf.Max(currentTime, time));
-            coinText.text = (PlayerData.GetCoinCount() + current).ToString();
+            coinText.text = (PlayerData.GetCoinCount() - to + current).ToString();
             yield return null;
         }
-        // Saved only once counting ends; disabling before then skips this add.
-        PlayerData.AddToCoinCount(to);
         coinText.text = PlayerData.GetCoinCount().ToString();
 	}
 

@@ -62,21 +62,20 @@ public class ContinueHandler : MonoBehaviour {
             }
         } else if (jewels) {
             if (PlayerData.GetJewelCount() + lst.Jewels >= Cost) {
-                // j is only logged; the full Cost is subtracted from saved jewels, and run jewels
-                // are then cleared.
+                // Run jewels are spent first; j, what they leave owing, comes from saved jewels.
                 int j = Cost - lst.Jewels;
                 Debug.LogWarning("Cost for testing: " + Cost);
                 Debug.LogWarning("c = " + j);
-                if (PlayerData.SubtractFromJewelCount(Cost,false)) {
+                if (PlayerData.SubtractFromJewelCount(Mathf.Max(j, 0),false)) {
                     enough = true;
-                    lst.Jewels = 0;
+                    lst.Jewels = Mathf.Max(lst.Jewels - Cost, 0);
                 }
             }
         } else if (coins) {
             if (lst.Coins + PlayerData.GetCoinCount() >= Cost) {
-                // With a positive cost the whole amount is taken from saved coins; the else branch
-                // runs only for a zero or negative cost.
-                int c = Cost;
+                // Run coins are spent first; c, what they leave owing, comes from saved coins, and
+                // the else branch runs when run coins cover the cost.
+                int c = Cost - lst.Coins;
                 if (c > 0) {
                     if (PlayerData.SubtractFromCoinCount(c, false)) {
                         enough = true;

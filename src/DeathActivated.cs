@@ -51,16 +51,18 @@ public class DeathActivated : LogicListener {
                     break;
 
                 case "Revived":
-		                // Elapsed seconds since death; a Revived with no prior Death throws
-		                // because death has no value.
-		                System.TimeSpan ts;
-		                TimeSpan temp = new TimeSpan(DateTime.Now.Ticks);
+		                // Elapsed seconds since death; skipped when OnDisable has already reported it
+		                // (or no Death came first), as death then has no value.
+		                if (death != null) {
+			                System.TimeSpan ts;
+			                TimeSpan temp = new TimeSpan(DateTime.Now.Ticks);
 
-		                ts = new TimeSpan(temp.Subtract(new TimeSpan(death.Value.Ticks)).Ticks);
+			                ts = new TimeSpan(temp.Subtract(new TimeSpan(death.Value.Ticks)).Ticks);
 
-		                AM.AnalysisManager.ReportDesign(new AnalysisEvent("death_screen_ui") { Value = (float)ts.TotalSeconds });
-		                // Cleared so OnDisable does not report the same death a second time.
-		                death = null;
+			                AM.AnalysisManager.ReportDesign(new AnalysisEvent("death_screen_ui") { Value = (float)ts.TotalSeconds });
+			                // Cleared so OnDisable does not report the same death a second time.
+			                death = null;
+		                }
 
                     ChildcareHelper.SleepFirstLevelOfChildren(gameObject, true);
                     break;

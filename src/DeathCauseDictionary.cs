@@ -104,9 +104,8 @@ public class DeathCauseDictionary : MonoBehaviour {
             {
                 if (deathCauseParentList[i].tagName == name)
                 {
-                    // After a removal the next entry shifts into this index and is skipped, so
-                    // adjacent duplicates can survive.
-                    deathCauseParentList.RemoveAt(i);
+                    // After a removal the next entry shifts into this index, so it is checked again.
+                    deathCauseParentList.RemoveAt(i--);
                 }
             }
         }
@@ -133,11 +132,13 @@ public class DeathCauseDictionary : MonoBehaviour {
             if (overrideKey == string.Empty)
             {
                 Debug.LogWarning("An override key on this prefab is null. Please use the Google2U tool to add a tag to all of this prefabs children");
+                DestroyImmediate(a);
                 return;
             }
 
             PrefabParent newPP = new PrefabParent(overrideKey, new List<string>());
 
+            RemoveSelectedItem(overrideKey);
             deathCauseParentList.Add(newPP);
         }
 

@@ -114,6 +114,22 @@ public class DeathTests : World
         Assert.Equal(("", ""), (d.Message.text, d.Message2.text));
     }
 
+    [Fact]
+    public void Death_screen_switched_off_and_on_reports_once_and_still_hides_on_revive()
+    {
+        PlayerPrefs.SetInt("Coins", 30);
+        var d = DeathScene.Build();
+        EngineHost.Run(0.5f);
+        DieOnSpike(d);
+        d.DeathScreen.SetActive(false);
+        d.DeathScreen.SetActive(true);
+        Choose(d.Continue);
+        Assert.True(Baselamper.isAlive);
+        EngineHost.Step();
+        Assert.False(d.Board.activeSelf);
+        Assert.Single(Logs, l => l.StartsWith("Log: Design event death_screen_ui"));
+    }
+
     // D3
     [Fact]
     public void Death_rows_count_up_and_the_runs_coins_and_jewels_are_counted_and_banked_once()
