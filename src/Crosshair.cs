@@ -76,12 +76,11 @@ public class Crosshair : LogicSpeaker {
         Target["Target"] = obj;
         Target["HitInfo"] = hit;
         AsyncRaiseLogicEvent(Target, "Logic");
-        // On losing a target, the hover time of the previous target is reported. This relies on
-        // previousTarget being set, which holds because a null target only differs from a non-null
-        // previous one.
-        if (obj == null) {
+        // On leaving a target, the hover time of the previous target is reported.
+        if (previousTarget != null) {
             ReportDuration(previousTarget.name);
-        } else {
+        }
+        if (obj != null) {
             timeEnter = Time.realtimeSinceStartup;
         }
     }

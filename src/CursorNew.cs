@@ -20,8 +20,8 @@ public class CursorNew : Base {
     public AudioClip confirmSound;
     public AudioClip deselectSound;
     /// <summary>
-    /// Negative until first read, then cached as the cursor's local depth; a real depth below zero
-    /// would be reread every time.
+    /// Negative until first read, then cached as the cursor's rest depth under its initial parent; a
+    /// real depth below zero would be reread every time.
     /// </summary>
     private float CursorZ = -1;
     private bool EmittedFilledEvent;
@@ -40,7 +40,7 @@ public class CursorNew : Base {
     private Vector3 WorldSpaceLookPosition {
         get {
             if (CursorZ < 0) {
-                CursorZ = ObjectTransform.localPosition.z;
+                CursorZ = initialVector3.z;
             }
             Vector3 CursorLookPosition = InitialParent.position + InitialParent.forward * CursorZ;
             return CursorLookPosition;
@@ -225,7 +225,10 @@ public class CursorNew : Base {
         float SelectionSensitivity = LiveSelectionSensitivity;
 
         if (Selecting) {
-            closestChoice = ClosestChoiceFromLookPosition;
+            // Gear-shift keeps the choice it locked while travelling.
+            if (!UseGearShift) {
+                closestChoice = ClosestChoiceFromLookPosition;
+            }
             Vector3 ClosestTargetPosition = closestChoice == null ? Origin : closestChoice.position;
             float distance = Vector3.Distance(ClosestTargetPosition, Position);
             // A choice is selected only when the cursor itself is within the sensitivity of it,
@@ -273,11 +276,10 @@ public class CursorNew : Base {
     }
 
     /// <summary>
-    /// Gives the area spanned by the two vectors, which equals the distance from point to the line
-    /// only for a unit-length b - a.
+    /// Gives the distance from point to the line through a and b.
     /// </summary>
     private static float DistanceToLine(Vector3 a, Vector3 b, Vector3 point) {
-        return Vector3.Cross(b - a, point - a).magnitude;
+        return Vector3.Cross((b - a).normalized, point - a).magnitude;
     }
     private void GearShiftCursorMovement() {
         // Move cursor toward choice closest to look position.

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Chooses the cursor colour: null means neutral, true disapprove, false approve.
 /// </summary>
 public class CursorSelectionDisapprover : MonoBehaviour {
-    public bool? DisapproveSelection = true;
+    public bool? DisapproveSelection;
 	
 	public Color ActiveColor {
 		get {

@@ -102,10 +102,8 @@ public class HideOnDeath : global::Norlanor.Framework.Base
 		{
 			ChildcareHelper.SleepFirstLevelOfChildren(base.gameObject, true);
 		}
-		if (this.DisplayAllChildren)
+		if (this.HideAllChildren)
 		{
-			// Child fades only run when DisplayAllChildren is set, even if HideAllChildren alone
-			// gathered them.
 			for (int i = 0; i < this.ChildAnim.Length; i++)
 			{
 				this.ChildAnim[i].Fade(this.FadeTime, 0f, 0f);

@@ -34,8 +34,7 @@ public class LerpScale : MonoBehaviour {
             bloopMul = scaleAmount;
 
         } else {
-            // This case uses maxScale as a multiplier of the starting scale, not as a size.
-            bloopMul = maxScale;
+            bloopMul = scaleAmount * 2;
 
         }
 

@@ -29,7 +29,8 @@ public class LookFadeObject : LogicListener
             // shared alpha.
             float cur = renderers[0].GetAlpha();
 
-            while (cur != value)
+            // One more pass after cur reaches value brings the renderers set before it there too.
+            while (cur != value || renderers[0].GetAlpha() != value)
             {
                 for (int i = 0; i < renderers.Length; ++i)
                 {

@@ -12,11 +12,15 @@ public static class SearchHelper {
 		if (critter == null) {
 			// Tag lookup happens only when the caller's own hierarchy lacks the component.
 			var parent = GameObject.FindGameObjectWithTag(keyword);
-			critter = parent.GetComponent<T>();
+			if (parent != null) {
+				critter = parent.GetComponent<T>();
+			}
 
 			if( critter== null) {
 				parent = GameObject.Find(keyword);
- 				critter = parent.GetComponent<T>();
+				if (parent != null) {
+					critter = parent.GetComponent<T>();
+				}
 				
 				if (critter == null) {
 					// Last resort: any active instance in the scene, regardless of tag or name.
@@ -53,7 +57,10 @@ public static class SearchHelper {
 				critter = GameObject.FindObjectOfType <T> ();
 				
 				if( critter== null) {
-					critter = GameObject.Find(keyword).GetComponent<T>();
+					parent = GameObject.Find(keyword);
+					if (parent != null) {
+						critter = parent.GetComponent<T>();
+					}
 		
 					if( critter== null) {
 						DeLogger.Debug("Corrupted Scene - missing  "+keyword,"SearchHelper");

@@ -62,22 +62,23 @@ public class GazeTests : World
     {
         AudioClip blrup = AudioClip.Create("blrup", 100, 1, 1000, false);
         var grow = Make<GrowOnSelection>("grow");
-        var fade = Make<LookFadeObject>("fade", f => Make<UnityEngine.CanvasRenderer>("panel", null, f.transform));
+        var fade = Make<LookFadeObject>("fade", f => { Make<UnityEngine.CanvasRenderer>("panel", null, f.transform); Make<UnityEngine.CanvasRenderer>("label", null, f.transform); });
         var blrupper = Make<BlrupOnTargetted>("blrup", b => { b.blrupSound = blrup; b.gameObject.AddComponent<Animator>(); b.gameObject.AddComponent<AudioSource>(); });
         var bloop = Make<BloopTheIcon>("icon", b => { b.eventName = "Coins"; b.animationName = "bloop"; b.gameObject.AddComponent<Animator>(); });
-        CanvasRenderer panel = fade.GetComponentInChildren<CanvasRenderer>();
+        CanvasRenderer panel = fade.GetComponentInChildren<CanvasRenderer>(), label = fade.transform.GetChild(1).GetComponent<CanvasRenderer>();
         panel.SetAlpha(0);
+        label.SetAlpha(0);
         EngineHost.Step();
 
         Send("Logic", Target(fade.gameObject));
         EngineHost.Run(0.5f);
-        Assert.Equal(1f, panel.GetAlpha());
+        Assert.Equal((1f, 1f), (panel.GetAlpha(), label.GetAlpha()));
         Assert.Equal(0.001f, grow.transform.localScale.x, 6);
 
         Send("Logic", Target(grow.gameObject));
         Assert.Equal(0.0015f, grow.transform.localScale.x, 6);
         EngineHost.Run(0.5f);
-        Assert.Equal(0f, panel.GetAlpha());
+        Assert.Equal((0f, 0f), (panel.GetAlpha(), label.GetAlpha()));
 
         Send("Logic", Target(blrupper.gameObject));
         Send("Logic", new NotificationEvent("Score") { ["Coins"] = 1 });
@@ -116,7 +117,7 @@ public class GazeTests : World
     {
         SpriteRenderer sprite = null;
         Make<CursorColorChanger>("colours", c => { sprite = c.gameObject.AddComponent<SpriteRenderer>(); sprite.color = Color.white; c.CursorRenderers.Add(sprite); });
-        var disapprover = Make<CursorSelectionDisapprover>("button");
+        var disapprover = Make<CursorSelectionDisapprover>("button", d => d.DisapproveSelection = true);
         Send("Logic", CursorColorChanger.GetColorChangeRequestEvent(disapprover.ActiveColor));
         Assert.Equal(CursorColorChanger.StaticDisapproveColor, sprite.color);
         disapprover.DisapproveSelection = false;

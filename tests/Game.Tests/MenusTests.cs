@@ -151,6 +151,21 @@ public class MenusTests : World
         Assert.Equal(2, choices.Count);
     }
 
+    [Fact]
+    public void Selectable_set_to_approve_at_start_answers_yup_through_its_disapprover()
+    {
+        GameObject button = MainMenu(g =>
+        {
+            g.AddComponent<CursorSelectionDisapprover>();
+            g.AddComponent<ChoiceProbe>();
+            g.AddComponent<CursorSelectable>().InitialApproveState = true;
+        });
+        Look(button);
+        Assert.Equal(CursorColorChanger.StaticApproveColor, cursor.GetComponent<SpriteRenderer>().color);
+        Press(KeyCode.Mouse0);
+        Assert.Equal(new[] { "Yup" }, button.GetComponent<ChoiceProbe>().Choices);
+    }
+
     /// <summary>A rose button: two bars, a Yup (on the UI layer, with a sound) and a Nope; out of bounds it plays away.</summary>
     GameObject RoseButton(AudioClip away, AudioClip yes, Action<GameObject> button = null)
     {
