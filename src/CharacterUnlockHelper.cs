@@ -14,13 +14,13 @@ public class CharacterUnlockHelper : MonoBehaviour {
         string validLamperName = nameOfLamper;
         if (nameOfLamper.Contains("Clone"))
         {
-            // Trims seven characters, the length of "(Clone)"; a later "InLantern" trim starts
-            // again from the original name.
+            // Trims seven characters, the length of "(Clone)"; a later "InLantern" trim goes on
+            // from the trimmed name.
             validLamperName = nameOfLamper.Substring(0, nameOfLamper.Length - 7);
         }
         if (nameOfLamper.Contains("InLantern"))
         {
-            validLamperName = nameOfLamper.Substring(0, nameOfLamper.Length - 9);
+            validLamperName = validLamperName.Substring(0, validLamperName.Length - 9);
         }
         return validLamperName;
     }

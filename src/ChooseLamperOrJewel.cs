@@ -31,7 +31,7 @@ public class ChooseLamperOrJewel : Base
         }
         if (nameOfLamper.Contains("InLantern"))
         {
-            validLamperName = nameOfLamper.Substring(0, nameOfLamper.Length - 9);
+            validLamperName = validLamperName.Substring(0, validLamperName.Length - 9);
         }
         return validLamperName;
     }

@@ -77,9 +77,10 @@ public class DisableForLava : Norlanor.Framework.Base {
 	void HandleLavaTransition(CustomEvent ce)
 	{
 		// Chunk type 0 fades the light in; any other type fades it out.
+		// An earlier fade still running is stopped, so only the latest one changes the intensity.
+		StopCoroutine("LightFade");
 		if((int)ce["ChunkType"] == 0)
 		{
-			// Earlier fades are not stopped, so overlapping fades can both change the intensity.
 			StartCoroutine("LightFade", true);
 		}
 		else

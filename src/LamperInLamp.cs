@@ -73,7 +73,8 @@ public class LamperInLamp : Norlanor.Framework.Base
         LampAni = GetComponentInChildren<Animator>();
 		// The animator is searched for under the child holding LamperInRange, so the lamp's own
 		// animator is kept apart from the lamper's.
-		LamperAni = GetComponentInChildren<LamperInRange>().gameObject.GetComponentInChildren<Animator>();
+		LamperInRange lamper = GetComponentInChildren<LamperInRange>();
+		LamperAni = lamper != null ? lamper.gameObject.GetComponentInChildren<Animator>() : null;
 		if (LamperAni == null || LampAni == null)
 		{
 			return;

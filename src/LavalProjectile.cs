@@ -17,9 +17,16 @@ public class LavalProjectile : MonoBehaviour {
     public float Delay = .1f;
 	public float LifeTime;
 
+	private Coroutine firing;
+
     void OnTriggerEnter() {
-        // Every trigger entry starts one more endless loop, so repeated entries fire in parallel.
-        StartCoroutine(Open());
+        // Only the first entry starts the loop; later entries leave it firing at its rate.
+        if (firing == null) firing = StartCoroutine(Open());
+	}
+
+	// Disabling stops the loop, so the next entry after it starts the loop again.
+	void OnDisable() {
+		firing = null;
 	}
 
 	IEnumerator Open() {

@@ -38,8 +38,8 @@ public class MissingSparksNotificationDisplay : Base {
             int bank = (int)ce["Bank"];
             int missing = cost - bank;
             ChangeTextMeshCoinCountText(missing);
-            // Starts the display only when the timer is idle. The reset below does not extend a
-            // running display, because the coroutine keeps its own local timer.
+            // Starts the display only when the timer is idle. The reset below extends a running
+            // display, whose coroutine counts on this timer.
             if (elapsedTime <= 0f) {
                 StartCoroutine("ShowMissingSparks");
             }
@@ -58,13 +58,14 @@ public class MissingSparksNotificationDisplay : Base {
     }
 
     private IEnumerator ShowMissingSparks() {
-        float elapsedTime = 0f;
+        elapsedTime = 0f;
         fader.Fade(FadeTime, 1f, 0f);
         float totalTime = FadeTime + TimeOnScreen;
         while (elapsedTime < totalTime) {
             elapsedTime += Time.deltaTime;
             yield return new WaitForEndOfFrame();
         }
+        elapsedTime = 0f;
         // Fades out over 1.5 times the fade-in time.
         fader.Fade(FadeTime * 1.5f, 0f, 0f);
         yield return null;

@@ -43,6 +43,7 @@ public class SelectUnlock : MonoBehaviour
 		    AM.AnalysisManager.ReportDesign(currentBankDesignEvent);
 
 		    currentBankDesignEvent = new AM.AnalysisEvent("character_unlocked");
+		    currentBankDesignEvent.AddLayer("current_character");
 		    currentBankDesignEvent.AddLayer(
 		        PersistantData.ContainsKey("Character") ? PersistantData.Get<string>("Character") : "LamperOriginal");
 		    AM.AnalysisManager.ReportDesign(currentBankDesignEvent);

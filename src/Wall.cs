@@ -16,6 +16,8 @@ public class Wall : MonoBehaviour
     private Transform objectTransform;
     private float timePassed;
     private State state = State.Idle;
+    // The last movement set; an idle wall rests at its end.
+    private State leg = State.ToDestination;
 
     private Vector3 MovementVector
     {
@@ -94,6 +96,12 @@ public class Wall : MonoBehaviour
             if (state == value)
                 return;
 
+            // A new leg starts where the wall stands: its elapsed time is the share already covered.
+            if (value != State.Idle && value != leg)
+            {
+                TimePassed = RequiredTime - TimePassed;
+                leg = value;
+            }
             state = value;
 
             // An older coroutine leaves its loop once the state no longer matches the one it
@@ -108,7 +116,9 @@ public class Wall : MonoBehaviour
         get
         {
             // The start point of the current leg: Origin while heading to Destination, Destination
-            // otherwise.
+            // while heading to Origin; when idle, the end of the last leg.
+            if (CurrentState == State.Idle)
+                return leg == State.ToOrigin ? Origin : Destination;
             return CurrentState == State.ToDestination ? Origin : Destination;
         }
     }
@@ -139,6 +149,7 @@ public class Wall : MonoBehaviour
     {
         Position = Vector3.zero;
         TimePassed = 0f;
+        leg = State.ToDestination;
     }
 
 }

@@ -63,8 +63,8 @@ public class Wind : MonoBehaviour
 			yield return null;
 		}
 
-		// After decay, speed is set back to MaxSpeed and not to zero.
-		speed = MaxSpeed;
+		// After decay, speed settles at zero, so the next entry builds it up again.
+		speed = 0f;
 		targetlamper = null;
 	}
 

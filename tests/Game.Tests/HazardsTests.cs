@@ -348,7 +348,7 @@ public class HazardsTests : World
             l.LifeTime = 0.5f;
             l.frequency = 1f;
         });
-        Make<Rigidbody>("Lamper", r => r.gameObject.AddComponent<SphereCollider>());
+        var lamper = Make<Rigidbody>("Lamper", r => r.gameObject.AddComponent<SphereCollider>());
         EngineHost.Run(0.35f);
         Projectile fired = UnityEngine.Object.FindObjectOfType<Projectile>();
         Assert.Same(launcher.transform, fired.transform.parent);
@@ -359,6 +359,13 @@ public class HazardsTests : World
         EngineHost.Run(0.3f);
         Assert.True(fired.gameObject.activeSelf);
         Assert.Same(launcher.transform, fired.transform.parent);
+
+        // Entering again keeps the one firing loop at its rate.
+        lamper.transform.position = new Vector3(0, 0, 10);
+        EngineHost.Step();
+        lamper.transform.position = Vector3.zero;
+        EngineHost.Run(0.3f);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<Projectile>());
     }
 
     [Fact]
@@ -524,10 +531,13 @@ public class HazardsTests : World
     {
         GameObject prefab = RescueSlot();
         var first = (GameObject)UnityEngine.Object.Instantiate(prefab);
+        var empty = Make<LamperInLamp>("EmptyLantern", l => l.gameObject.AddComponent<Animator>());
         EngineHost.Step();
         Assert.Equal("FoxInLantern(Clone)", first.transform.GetChild(0).name);
+        // The rescue notice also reaches a lantern with no trapped lamper, which stays shut.
         Send("RevealLamper", new NotificationEvent("RevealLamper") { ["RevealLamper"] = "Fox(Clone)" });
         Assert.True(PlayerData.isLamperRevealed("Fox"));
+        Assert.False(empty.GetComponent<Animator>().IsTriggerSet("Open the Cage"));
         EngineHost.Run(9.8f);
         Assert.Equal("FoxInLantern(Clone)", first.transform.GetChild(0).name);
         EngineHost.Run(0.4f);

@@ -22,8 +22,8 @@ namespace Norlanor.Game
         protected override void OnStart()
         {
             slot = GetComponent<CharacterSelectionSlot>();
-            // Whether the player can afford the unlock is read once at start and not refreshed
-            // later.
+            // Whether the player can afford the unlock is read at start and again each time the
+            // locked character is targeted.
             canUnlock = slot.CanUnlock();
         }
         protected override void OnAwake()
@@ -98,6 +98,7 @@ namespace Norlanor.Game
                     // fills its cost text with the number itself.
                     sendEvent["CoinsToUnlock"] = slot.CoinsToUnlock;
                     sendEvent["UnlockCostText"] = slot.CoinsToUnlock;
+                    canUnlock = slot.CanUnlock();
                     if (!canUnlock)
                     { sendEvent["NotEnoughCoins"] = "NotEnoughCoins"; }
                 }
