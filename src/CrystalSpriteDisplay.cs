@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using Norlanor.Framework;
 using UnityEngine;
 /// <summary>
-/// Counts the jewel text up from the saved total when new jewels are reported, then adds them to
-/// the save.
+/// Adds newly reported jewels to the save, then counts the jewel text up from the total before
+/// them.
 /// </summary>
 public class CrystalSpriteDisplay : MonoBehaviour {
     private float CurveMultiplier = 50;
@@ -42,27 +42,24 @@ public class CrystalSpriteDisplay : MonoBehaviour {
             // Count-up time rises toward MaxDuration as more jewels arrive. With 50 and 3, one
             // jewel gives about 2.06 s and 100 jewels about 2.60 s.
             float TimeForLerp = -CurveMultiplier / (JewelsGained - (1 - CurveMultiplier / MaxDuration)) + MaxDuration;
+            PlayerData.AddToJewelCount(JewelsGained);
             StartCoroutine(TextCount(0, JewelsGained, DelayTime, TimeForLerp));
         }
     }
     private IEnumerator TextCount(int from, int to, float Delay, float time) {
         float currentTime = 0;
         int current = from;
-        text.text = (PlayerData.GetJewelCount() + current).ToString();
+        text.text = (PlayerData.GetJewelCount() - to + current).ToString();
         yield return new WaitForSeconds(Delay);
-        // Only counts up; a negative gain skips the loop and is added to the save immediately
-        // after the delay.
+        // Only counts up; a negative gain skips the loop, having been added to the save already.
         while (current < to) {
             currentTime += Time.deltaTime;
             // The Max keeps the fraction at 1 or below, so the count reaches the target once
             // currentTime passes time.
             current = (int)Mathf.Lerp(0, to, currentTime / Mathf.Max(currentTime, time));
-            text.text = (PlayerData.GetJewelCount() + current).ToString();
+            text.text = (PlayerData.GetJewelCount() - to + current).ToString();
             yield return null;
         }
-        // Jewels are saved only when the animation finishes; disabling the object first drops
-        // them.
-        PlayerData.AddToJewelCount(to);
         text.text = PlayerData.GetJewelCount().ToString();
     }
     private void Update() {

@@ -157,6 +157,25 @@ public class DeathTests : World
     }
 
     [Fact]
+    public void Jewels_counting_up_on_the_crystal_display_are_banked_when_try_again_leaves_mid_count()
+    {
+        PlayerPrefs.SetInt("Jewels", 3);
+        List<CustomEvent> logic = Listen("Logic");
+        var d = DeathScene.Load();
+        d.TotalJewels.GetComponent<UpdateTotalJewels>().EmittionEnabled = false;
+        d.TotalJewels.gameObject.AddComponent<CrystalSpriteDisplay>();
+        EngineHost.Run(0.5f);
+        Send("Logic", Note("AddJewel", 1));
+        Send("Logic", Note("AddJewel", 1));
+        DieOnSpike(d);
+        Assert.True(EngineHost.RunUntil(() => logic.Exists(e => e.ContainsKey("Notification") && (string)e["Notification"] == "UpdateGUIJewels"), 5f));
+        d.TryAgain.SendMessage("OnChoiceMade", "Yup");
+        EngineHost.Run(1.1f);
+        Assert.Equal("Gameplay", Application.loadedLevelName);
+        Assert.Equal(5, PlayerData.GetJewelCount());
+    }
+
+    [Fact]
     public void Best_score_keeps_the_best()
     {
         var d = DeathScene.Build();
