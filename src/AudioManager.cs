@@ -115,6 +115,8 @@ public class AudioManager : MonoBehaviour {
     {
         if(index >= 0 && index < Songs.Length)
         {
+            // A crossfade still running gives way to this one.
+            StopAllCoroutines();
             int lastIndex = 0;
 
             // The new song starts at the old song's sample position so the beat stays aligned;
@@ -139,6 +141,7 @@ public class AudioManager : MonoBehaviour {
 
     public void SwitchSongs(AudioClip clip, float duration, float volume = 1)
     {
+        StopAllCoroutines();
         int lastIndex = 0;
         lastIndex = Clip1Source.timeSamples;
         

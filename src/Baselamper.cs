@@ -201,7 +201,10 @@ public abstract class Baselamper : ILamper
     private IEnumerator ComboCounter()
     {
         inCombo = true;
-        yield return new WaitForSeconds(comboTime);
+        while (comboTime > 0) {
+            comboTime -= Time.deltaTime;
+            yield return null;
+        }
         comboValue = 0;
         inCombo = false;
     }

@@ -54,10 +54,13 @@ public class BoostSystem : LogicSpeaker
 
     /// <summary>
     /// A duration of zero means "use FireballTime", so a literal zero-length fireball cannot be
-    /// requested this way.
+    /// requested this way. A fireball still running, or still fading its sound, gives way to the
+    /// new one.
     /// </summary>
     public void ActivateFireball(float TimeToBoost = 0)
     {
+        StopCoroutine("FireballMode");
+        GetComponent<AudioSource>().volume = 1.0f;
         if (TimeToBoost == 0)
             StartCoroutine("FireballMode", FireballTime);
         else
@@ -160,10 +163,12 @@ public class BoostSystem : LogicSpeaker
         IsFabulous = false;
         lamperObject.Fabulous = false;
 
-        var ns = new NotificationEvent("Destroy");
-        // BoostLinePrefab is read without a null check here, unlike in BeginRainbows.
-        ns["Destroy"] = BoostLinePrefab.name;
-        AsyncRaiseLogicEvent(ns, "DestroyListener");
+        if (BoostLinePrefab != null)
+        {
+            var ns = new NotificationEvent("Destroy");
+            ns["Destroy"] = BoostLinePrefab.name;
+            AsyncRaiseLogicEvent(ns, "DestroyListener");
+        }
 
         AudioSource source = GetComponent<AudioSource>();
         source.Stop();
@@ -254,25 +259,28 @@ public class BoostSystem : LogicSpeaker
         IsBallin = false;
 
         ne = new NotificationEvent("Destroy");
-        ne["Destroy"] = BoostLinePrefab.name;
+        if (BoostLinePrefab != null)
+            ne["Destroy"] = BoostLinePrefab.name;
 
 
         if (FireballBurning != null)
         {
             // Fades the burning loop out at one volume unit per second, then restores full volume
-            // for later clips.
-            while (source.volume > 0)
+            // for later clips; a clip that took the source over meanwhile (rainbow) is left playing.
+            while (source.volume > 0 && source.clip == FireballBurning)
             {
                 source.volume -= Time.deltaTime;
                 yield return null;
             }
-            source.Stop();
+            if (source.clip == FireballBurning)
+                source.Stop();
             source.volume = 1.0f;
         }
 
         // The destroy notification is sent only after the fade, so the boost lines stay up while
         // the sound dies away.
-        AsyncRaiseLogicEvent(ne, "DestroyListener");
+        if (BoostLinePrefab != null)
+            AsyncRaiseLogicEvent(ne, "DestroyListener");
         yield return null;
     }
 

@@ -93,9 +93,9 @@ public class DisplayDeathScore : LogicListener
 			// 4 s.
 			float totalTime = -CurveMultiplier / (deathscore - Score - (1 - CurveMultiplier / MaxDuration)) + MaxDuration;
 			StartCoroutine(TextCount(Score, deathscore, 1.0f, totalTime));
-			if (deathscore != 0)
+			if (deathscore > Score)
 			{
-				// With a target of zero no ticking is played.
+				// With nothing to count up (a target at or below the score) no ticking is played.
 				StartCoroutine(PlayAudio(0.1f, 1.0f, totalTime));
 			}
 

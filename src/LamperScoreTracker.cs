@@ -544,7 +544,7 @@ public class LamperScoreTracker : MonoBehaviour {
 
 		analyticsEvent = new AnalysisEvent("score_posted");
 		analyticsEvent.AddLayer("coin_score");
-        analyticsEvent.Value = prevSessionCoins = sessionCoins * ScoreScreenDistance.scoreMultiplier;
+        analyticsEvent.Value = prevSessionCoins = sessionCoins * ScoreScreenSparks.scoreMultiplier;
 		AnalysisManager.ReportDesign(analyticsEvent);
 
 		analyticsEvent = new AnalysisEvent("score_posted");

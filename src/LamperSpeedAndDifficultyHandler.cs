@@ -77,8 +77,8 @@ public class LamperSpeedAndDifficultyHandler : LogicListener {
 		for (int i = 0; i < newArray.Length; i++) {
 			if (i >= ArrayOfDifficulties.Length) {
 				// Padding slots copy the previous slot's values, so targets stay in order; with an
-				// empty source array the first slot has no previous one and this throws.
-				newArray[i] = new DifficultyChunkTargetPair(newArray[i - 1].Difficulty, newArray[i - 1].ChunkTarget);
+				// empty source array the first slot starts at MinDifficulty from chunk 0.
+				newArray[i] = i == 0 ? new DifficultyChunkTargetPair(MinDifficulty, 0) : new DifficultyChunkTargetPair(newArray[i - 1].Difficulty, newArray[i - 1].ChunkTarget);
 			} else {
 				newArray[i] = ArrayOfDifficulties[i];
 			}

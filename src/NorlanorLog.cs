@@ -296,7 +296,8 @@ public class NorlanorLog : MonoBehaviour {
 
     /// <summary>
     /// Keyed to the second and added to both the revive log and the main log. A repeat within a
-    /// second, or any log sharing that key, throws.
+    /// second throws; an entry already in the main log under that key (a coin log) keeps its place
+    /// there, as InternalLog keeps the first entry of a key.
     /// </summary>
     public void LogRevive(string chunkName, int difficulty, float duration)
     {
@@ -309,12 +310,13 @@ public class NorlanorLog : MonoBehaviour {
         revive.Add("Duration", duration.ToString());
         
         reviveLogs.Add(key, revive);
-        logs.Add(key, revive);
+        if (!logs.ContainsKey(key))
+            logs.Add(key, revive);
     }
 
     /// <summary>
-    /// Keyed to the second, the same as the revive log, so a clash throws. The last parameter is
-    /// not used here.
+    /// Keyed to the second, the same as the revive log; a clash keeps the revive in the main log.
+    /// The last parameter is not used here.
     /// </summary>
     public void LogCoins(string chunkName, int coins, string environment, bool last = false)
     {
@@ -328,7 +330,8 @@ public class NorlanorLog : MonoBehaviour {
 
         coinLogs.Add(key, coinCollected);
 
-        logs.Add(key, coinCollected);
+        if (!logs.ContainsKey(key))
+            logs.Add(key, coinCollected);
     }
 
     public void LogLife(float currentLife, int increment = 0)
@@ -484,8 +487,8 @@ public class NorlanorLog : MonoBehaviour {
             coins["Loaded"] = "Last Chunk Played";
             coins["Contents"][-1] = coin;
 
-            js["CoinLog"][-1] = coins;
-            js["FullLog"][-1] = coins;
+            js["CoinLog"]["Logs"][-1] = coins;
+            js["FullLog"]["Logs"][-1] = coins;
         }
 
 
@@ -505,7 +508,7 @@ public class NorlanorLog : MonoBehaviour {
         log["SceneName"] = "QuitInfo";
         log["Contents"] = qt;
 
-        js["FullLog"][-1] = log;
+        js["FullLog"]["Logs"][-1] = log;
 
         // The whole session is written as one JSON line, and then the shared writer is closed.
         writer.WriteLine(js.ToString(string.Empty));

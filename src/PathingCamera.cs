@@ -40,7 +40,7 @@ public class PathingCamera : AbstractCamera
                 );
         }
 
-        transform.position = -Target.transform.forward * lamperMovement.currentSpeed * Time.fixedDeltaTime * QueueLength;
+        transform.position = Target.transform.position + -Target.transform.forward * lamperMovement.currentSpeed * Time.fixedDeltaTime * QueueLength;
 
         // Bitmask of the Chunk and Environment layers, used by the wall raycast.
         layers = 1 << LayerMask.NameToLayer("Chunk") | 1 << LayerMask.NameToLayer("Environment");

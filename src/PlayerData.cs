@@ -11,7 +11,7 @@ public static class PlayerData
         PlayerPrefs.SetInt("PowerUp" + ItemName, Strength);
     }
 
-    public static void DeletePowerUp(int ItemName)
+    public static void DeletePowerUp(string ItemName)
     {
         PlayerPrefs.DeleteKey("PowerUp" + ItemName);
     }

@@ -71,6 +71,7 @@ namespace UnityEngine
 
         public void StopCoroutine(Coroutine routine) { EngineHost.StopCoroutines(this, c => c == routine); }
         public void StopCoroutine(string methodName) { EngineHost.StopCoroutines(this, c => c.methodName == methodName); }
+        public void StopAllCoroutines() { EngineHost.StopCoroutines(this, c => true); }
 
         public void Invoke(string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, -1f); }
     }

@@ -308,6 +308,95 @@ public class CoreTests : World
         Assert.True(Reported("fireball_mode_end:fireball_duration"));
     }
 
+    /// <summary>Gives the lamper a burning and a rainbow loop on its boost and a boost coin to start with.</summary>
+    static (AudioClip burning, AudioClip rainbow) BoostSounds(GameplayScene g)
+    {
+        BoostSystem boost = g.LamperPrefab.GetComponent<BoostSystem>();
+        boost.FireballBurning = AudioClip.Create("Burning", 441000, 1, 44100, false);
+        boost.RainbowFabulousing = AudioClip.Create("Rainbow", 441000, 1, 44100, false);
+        g.LamperPrefab.GetComponent<ManualBoost>().boostCoinsCollected = 1;
+        return (boost.FireballBurning, boost.RainbowFabulousing);
+    }
+
+    [Fact]
+    public void Rainbow_begun_by_a_fireball_kill_keeps_its_loop_playing()
+    {
+        AudioClip rainbow = null;
+        var s = GameplayScene.Build(g =>
+        {
+            rainbow = BoostSounds(g).rainbow;
+            g.LamperPrefab.GetComponent<LamperLifeHandler>().LifeDrainPerSecond = 0f;
+            g.LamperPrefab.GetComponent<BoostSystem>().MaxBoostHP = 12f;
+        });
+        EngineHost.Run(0.5f);
+        Assert.True(s.FlyInto(s.Obstacle("Plant")));
+        Assert.True(BoostSystem.IsFabulous);
+        EngineHost.Run(1.5f);
+        AudioSource source = s.Lamper.GetComponent<AudioSource>();
+        Assert.Same(rainbow, source.clip);
+        Assert.True(source.isPlaying);
+        Assert.Equal(1f, source.volume);
+    }
+
+    [Fact]
+    public void Fireball_taken_while_the_last_one_fades_keeps_its_loop_and_lines()
+    {
+        AudioClip burning = null;
+        var s = GameplayScene.Build(g =>
+        {
+            burning = BoostSounds(g).burning;
+            g.LamperPrefab.GetComponent<ManualBoost>().boostCoinsCollected = 2;
+            g.LamperPrefab.GetComponent<ManualBoost>().BoostDuration = 1.5f;
+        });
+        EngineHost.Run(0.5f);
+        Assert.True(s.FlyInto(s.Obstacle("Plant")));
+        Assert.True(EngineHost.RunUntil(() => s.CurrentChunk.transform.position.z == 20f, 1.5f));
+        Assert.True(s.FlyInto(s.Obstacle("Plant")));
+        Assert.True(Baselamper.isAlive);
+        Assert.Equal(0, s.ManualBoost.boostCoinsCollected);
+        EngineHost.Run(0.7f);
+        AudioSource source = s.Lamper.GetComponent<AudioSource>();
+        Assert.True(BoostSystem.IsBallin);
+        Assert.Same(burning, source.clip);
+        Assert.True(source.isPlaying);
+        Assert.Equal(1f, source.volume);
+        Assert.NotNull(s.Lamper.transform.Find("boostLines__PSYS"));
+    }
+
+    [Fact]
+    public void Rainbow_and_fireball_without_boost_lines_still_end_their_loops_and_rainbow_resets_life()
+    {
+        var s = GameplayScene.Build(g =>
+        {
+            BoostSounds(g);
+            g.LamperPrefab.GetComponent<BoostSystem>().BoostLinePrefab = null;
+            g.LamperPrefab.GetComponent<LamperLifeHandler>().boostTime = 1f;
+            g.LamperPrefab.GetComponent<LamperLifeHandler>().LifeFromCoin = 10f;
+            g.LamperPrefab.GetComponent<ManualBoost>().BoostDuration = 0.3f;
+        });
+        Make<Coin>("Coin", c =>
+        {
+            c.transform.position = new Vector3(0, 0, 6);
+            c.gameObject.AddComponent<SphereCollider>().isTrigger = true;
+            c.gameObject.AddComponent<AudioSource>();
+            new GameObject("anim_grp").transform.SetParent(c.transform, false);
+        });
+        AudioSource source = s.Lamper.GetComponent<AudioSource>();
+        EngineHost.Run(1f);
+        Assert.True(BoostSystem.IsFabulous);
+        EngineHost.Run(1f);
+        Assert.False(BoostSystem.IsFabulous);
+        Assert.InRange(s.Life.currentLife, 9f, 10f);
+        Assert.False(source.isPlaying);
+
+        Assert.True(EngineHost.RunUntil(() => s.CurrentChunk.transform.position.z == 20f, 1f));
+        Assert.True(s.FlyInto(s.Obstacle("Plant")));
+        Assert.True(BoostSystem.IsBallin);
+        EngineHost.Run(1.4f);
+        Assert.False(BoostSystem.IsBallin);
+        Assert.False(source.isPlaying);
+    }
+
     // C7
     [Fact]
     public void Run_score_banks_the_coins_at_death_and_counts_up_the_death_rows()
@@ -389,6 +478,41 @@ public class CoreTests : World
         Assert.Contains("\"CoinsCollected\"", log);
         Assert.Contains("\"LifeLevel\"", log);
         Assert.True(Reported("DifficultyReached"));
+        // The quit entries go into the logs the other entries are in.
+        using (var json = System.Text.Json.JsonDocument.Parse(log))
+        {
+            bool Logged(string section, string scene) { return json.RootElement.GetProperty(section).GetProperty("Logs").EnumerateArray().Any(e => e.TryGetProperty("SceneName", out var name) && name.GetString() == scene); }
+            Assert.True(Logged("CoinLog", "QuitChunkCoins"));
+            Assert.True(Logged("FullLog", "QuitChunkCoins"));
+            Assert.True(Logged("FullLog", "QuitInfo"));
+        }
+    }
+
+    [Fact]
+    public void Session_log_takes_a_revive_in_the_second_of_the_death()
+    {
+        typeof(NorlanorLog).GetField("writer", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        PlayerPrefs.SetInt("Coins", 60);
+        var s = GameplayScene.Load(g =>
+        {
+            new GameObject("Log").AddComponent<NorlanorLog>();
+            Make<ContinueHandler>("ContinueHandler", h =>
+            {
+                h.coins = true;
+                h.jewels = false;
+                var t = h.gameObject.AddComponent<Norlanor.Framework.GeneralCustomEventTrigger>();
+                t.TriggerChannel = "Main"; t.TriggerKey = "Notification"; t.TriggerValue = "Continue"; t.MethodName = "HandleContinue"; t.ArgumentKey = "Continue";
+            });
+        });
+        EngineHost.Run(0.5f);
+        Assert.True(s.FlyInto(s.Obstacle("Spike")));
+        var e = new NotificationEvent("Continue");
+        e["Continue"] = 25; // as SelectContinue sends it
+        Send("Main", e);
+        Assert.True(Baselamper.isAlive);
+        Assert.DoesNotContain(Logs, l => l.StartsWith("Exception"));
+        Application.Quit();
+        Assert.Contains("\"Duration\"", File.ReadAllText(Directory.GetFiles(Application.persistentDataPath, "logfile*.txt").Single()));
     }
 
     [Fact]
