@@ -29,7 +29,8 @@ public class CustomText : MonoBehaviour {
     int refresh = 0;
 
     /// <summary>
-    /// The counter alternates, so consecutive calls rebuild the collider only every other time.
+    /// The counter pairs calls made in the same frame, so such a pair rebuilds the collider once;
+    /// it is cleared a frame later, so a change in a later frame rebuilds it again.
     /// </summary>
     private IEnumerator Refresh() {
         yield return null;
@@ -40,6 +41,7 @@ public class CustomText : MonoBehaviour {
             refresh--;
         }
         yield return null;
+        refresh = 0;
     }
 
     private void Awake() {

@@ -144,7 +144,7 @@ public class DisplayListener : LogicListener
 		// only one panel stay visible.
 		if(HideIfOtherVisible)
 		{ 
-			Display(filtered, time);
+			Display(filtered, filtered ? time : 0);
 		}
 		else if (filtered)
 		{

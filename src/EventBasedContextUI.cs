@@ -81,6 +81,7 @@ public class EventBasedContextUI : Base
         {
             CustomEventStream.Instance.Broadcast(c, "TutorialEvent");
         }
+        StopCoroutine("DisplayTimer");
         StartCoroutine("DisplayTimer");
 
     }

@@ -13,14 +13,14 @@ public class FPSHelper : MonoBehaviour {
 	{
 		style.normal.textColor = Color.white;
 		style.fontSize = 50;
-		timeA = Time.timeSinceLevelLoad;
+		timeA = Time.time;
 		DontDestroyOnLoad(this);
 	}
 
 	void Update()
 	{
 		//Measure average framerate
-		if (Time.timeSinceLevelLoad - timeA <= 1)
+		if (Time.time - timeA <= 1)
 		{
 			fps++;
 
@@ -30,7 +30,7 @@ public class FPSHelper : MonoBehaviour {
 			// The frame that closes the window resets the count, so it is added back; 59 counted
 			// frames show as 60.
 			lastFPS = fps + 1;
-			timeA =  Time.timeSinceLevelLoad;
+			timeA =  Time.time;
 			fps = 0;
 		}
 	}

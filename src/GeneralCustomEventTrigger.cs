@@ -47,10 +47,14 @@ public class GeneralCustomEventTrigger : MonoBehaviour
 		SubscribeAll();
 	}
 	
+	void OnDisable(){
+		UnsubscribeAll();
+	}
+	
 	protected void SubscribeAll(){
 		foreach(Channel c in Channels)
 		{
-			// The handler is subscribed on every enable and not unsubscribed here on disable.
+			// The handler is subscribed on every enable and unsubscribed on disable.
 			CustomEventStream.Instance.Subscribe(c.handler, c.name, true);
 		}
 	}

@@ -98,7 +98,7 @@ public class HoverSwitchSprite: Norlanor.Framework.Base
             {
                 this.Rend.sprite = this.UnHovered;
                 internalHoveredState = false;
-                if (this.hovered != null)
+                if (reportAnalytic && this.hovered != null)
                 {
                     System.TimeSpan duration = new System.TimeSpan(System.DateTime.Now.Ticks);
                     // Duration is now minus the hover start, e.g. 12.5 s minus 10.0 s gives 2.5 s.

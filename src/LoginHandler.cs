@@ -4,7 +4,7 @@ using UnityEngine;
 public class LoginHandler : MonoBehaviour {
     /// <summary>
     /// Shared across all handlers so that one login disables every handler. Entries are never
-    /// removed, so destroyed handlers stay in the list.
+    /// removed, so destroyed handlers stay in the list and are skipped.
     /// </summary>
     private static List<LoginHandler> loginHandler;
 
@@ -25,7 +25,8 @@ public class LoginHandler : MonoBehaviour {
 
     private void DisableScript() {
         for (int i = 0, cap = loginHandler.Count; i < cap; i++) {
-            loginHandler[i].enabled = false;
+            if (loginHandler[i] != null)
+                loginHandler[i].enabled = false;
         }
     }
 }

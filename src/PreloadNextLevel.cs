@@ -15,9 +15,9 @@ public class PreloadNextLevel : MonoBehaviour {
 	IEnumerator LoadLevel()
 	{
 		AsyncOperation async = Application.LoadLevelAdditiveAsync("Gameplay");
-		// With activation disabled the scene loads but is never switched to, and the coroutine
-		// waits until activation is allowed.
-		async.allowSceneActivation = false;
+		// Activation stays allowed, since nothing else holds this handle to allow it later: the
+		// scene is added as soon as it has loaded.
+		async.allowSceneActivation = true;
 		
 		yield return async;
 	}

@@ -98,6 +98,12 @@ public class SelectVideo : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        ImmersvSDK.OnInitSuccess -= ImmersvInitSuccess;
+        ImmersvSDK.OnInitFailure -= ImmersvInitFailure;
+    }
+
     private void Awake()
     {
         // Fetched in Awake so Start and the ad callbacks can use it.

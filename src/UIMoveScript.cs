@@ -71,9 +71,6 @@ public class UIMoveScript : Norlanor.Framework.Base
 	/// </summary>
 	public void MoveToStart(CustomEvent logicEvent)
 	{
-		if(!ContinueFromLocation)
-			LocalPosition = EndPosition;
-
 		string Channel = string.Empty;
 		if(logicEvent.ContainsKey("Channel"))
 			Channel = (string)logicEvent["Channel"];
@@ -81,6 +78,8 @@ public class UIMoveScript : Norlanor.Framework.Base
 		// exactly.
 		if(Channel == ListenID || ListenID == string.Empty)
 		{
+			if(!ContinueFromLocation)
+				LocalPosition = EndPosition;
 			// Earlier coroutines are not stopped, so a quick Display then Hide runs two slides at
 			// once.
 			StartCoroutine(MoveUI(StartPosition));
@@ -89,14 +88,13 @@ public class UIMoveScript : Norlanor.Framework.Base
 
 	public void MoveToEnd(CustomEvent logicEvent)
 	{
-		if(!ContinueFromLocation)
-			LocalPosition = StartPosition;
-
 		string Channel = string.Empty;
 		if(logicEvent.ContainsKey("Channel"))
 			Channel = (string)logicEvent["Channel"];
 		if(Channel == ListenID || ListenID == string.Empty)
 		{
+			if(!ContinueFromLocation)
+				LocalPosition = StartPosition;
 			StartCoroutine(MoveUI(EndPosition));
 		}
 	}

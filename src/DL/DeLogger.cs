@@ -285,11 +285,10 @@ namespace DL {
 
         public static bool AddDebugList(ICollection<string> list, bool allowAll = true) {
             var succeeded = true;
-            // Stops adding later entries once one add fails, because && skips the Add call;
-            // duplicates count as failure.
+            // Every entry is added; a duplicate or null entry only makes the result false.
             foreach (var str in list) {
                 if (str != null) {
-                    succeeded = succeeded && sensorList.Add(new DeLoggerListItem(str, allowAll));
+                    succeeded = sensorList.Add(new DeLoggerListItem(str, allowAll)) && succeeded;
                 }
                 else {
                     succeeded = false;
@@ -307,14 +306,14 @@ namespace DL {
         }
 
         /// <summary>
-        /// Same short-circuit rule as AddDebugList: after the first duplicate or null, no further
-        /// names are stored.
+        /// Same rule as AddDebugList: every name is stored; a duplicate or null only makes the result
+        /// false.
         /// </summary>
         public static bool AddSeparationLogList(ICollection<string> list) {
             var succeeded = true;
             foreach (var str in list) {
                 if (str != null) {
-                    succeeded = succeeded && separationLogList.Add(new DeLoggerListItem(str, true));
+                    succeeded = separationLogList.Add(new DeLoggerListItem(str, true)) && succeeded;
                 }
                 else {
                     succeeded = false;

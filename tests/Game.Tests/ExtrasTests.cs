@@ -302,14 +302,19 @@ public class ExtrasTests : World
     {
         GameObject lamp;
         using (EngineHost.Assets()) lamp = new GameObject("lamp");
-        var drawer = Make<BezierDrawer>("curve", d => d.curve = new BezierCurve(Vector3.zero, new Vector3(8f, 0f, 0f), new Vector3(4f, 0f, 4f)));
+        var drawer = Make<BezierDrawer>("curve", d =>
+        {
+            d.curve = new BezierCurve(Vector3.zero, new Vector3(8f, 0f, 0f), new Vector3(4f, 0f, 4f));
+            d.transform.position = new Vector3(0f, 1f, 10f);
+            d.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+        });
         var spawner = drawer.gameObject.AddComponent<CurveSpawner>();
         spawner.count = 4;
         spawner.objectPrefab = lamp;
         EngineHost.Step();
         Assert.InRange(spawner.transform.childCount, 1, 3);
         EngineHost.Run(0.1f);
-        Vector3[] expected = { Vector3.zero, new Vector3(2f, 0f, 1.5f), new Vector3(4f, 0f, 2f), new Vector3(6f, 0f, 1.5f) };
+        Vector3[] expected = { new Vector3(0f, 1f, 10f), new Vector3(1.5f, 1f, 8f), new Vector3(2f, 1f, 6f), new Vector3(1.5f, 1f, 4f) };
         Assert.Equal(4, spawner.transform.childCount);
         for (int i = 0; i < 4; i++) Assert.True(Near(expected[i], spawner.transform.GetChild(i).position));
     }

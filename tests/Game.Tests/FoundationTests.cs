@@ -99,6 +99,13 @@ public class FoundationTests : World
         framework.enabled = false;
         Send("Logic", go);
         Assert.Single(first.Calls);
+
+        plain.enabled = false;
+        Send("Logic", go);
+        Assert.Equal(2, second.Calls.Count);
+        plain.enabled = true;
+        Send("Logic", go);
+        Assert.Equal(3, second.Calls.Count);
     }
 
     [Fact]
@@ -113,6 +120,17 @@ public class FoundationTests : World
         loader.Load("Tutorial");
         EngineHost.Step();
         Assert.Equal("Tutorial", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void Preloaded_gameplay_is_added_beside_the_current_scene()
+    {
+        GameObject added = null;
+        EngineHost.RegisterScene("Gameplay", () => added = new GameObject("chunks"));
+        PreloadNextLevel preload = Make<PreloadNextLevel>("preload");
+        EngineHost.Run(0.1f);
+        Assert.True(added != null);
+        Assert.True(preload != null);
     }
 
     [Fact]

@@ -222,11 +222,17 @@ public class MenusTests : World
         {
             g.AddComponent<SpriteRenderer>().sprite = plain;
             var hover = g.AddComponent<HoverSwitchSprite>();
-            hover.UnHovered = plain; hover.Hovered = lit; hover.reportKey = "tutorial_button";
+            hover.UnHovered = plain; hover.Hovered = lit; hover.reportKey = "tutorial_button"; hover.reportAnalytic = true;
             g.AddComponent<RevealMessage>().ID = "Bank";
+        });
+        GameObject quiet = Obj("Quiet", g =>
+        {
+            g.AddComponent<SpriteRenderer>();
+            g.AddComponent<HoverSwitchSprite>().reportKey = "quiet_button";
         });
         EngineHost.Step();
 
+        Target(quiet);
         Target(sign);
         EngineHost.Run(0.5f);
         Assert.Same(lit, sign.GetComponent<SpriteRenderer>().sprite);
@@ -236,6 +242,7 @@ public class MenusTests : World
         Assert.Same(plain, sign.GetComponent<SpriteRenderer>().sprite);
         Assert.Equal(0f, sign.transform.localPosition.z);
         Assert.Contains(Logs, l => l.StartsWith("Log: Design event tutorial_button_hover = 0."));
+        Assert.DoesNotContain(Logs, l => l.Contains("quiet_button"));
         Assert.Equal(new[] { "UpdateMessage 42", "Display ", "UpdateMessage 42", "Hide " },
             logic.Where(e => (string)e["Channel"] == "Bank").Select(e => e["Notification"] + " " + e["UpdateMessage"]));
     }

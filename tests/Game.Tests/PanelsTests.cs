@@ -148,17 +148,26 @@ public class PanelsTests : World
         Assert.True(panel.enabled);
         EngineHost.Run(1.4f);
         Assert.False(panel.enabled);
+
+        CustomEvent other = Note("Display", "map");
+        other["Time"] = 1f;
+        Send("UI", other);
+        EngineHost.Run(2.5f);
+        Assert.False(panel.enabled);
     }
 
     [Fact]
     public void Slides_and_messages_answer_only_their_channel_and_a_purchase_dialog_its_request()
     {
-        var slide = Make<UIMoveScript>("slide", m => { m.ListenID = "menu"; m.EndPositionOffset = new Vector3(0, 2, 0); });
+        var slide = Make<UIMoveScript>("slide", m => { m.ListenID = "menu"; m.EndPositionOffset = new Vector3(0, 2, 0); m.ContinueFromLocation = false; });
         Send("Logic", Note("Display", "other"));
+        Send("Logic", Note("Hide", "other"));
         EngineHost.Run(0.6f);
         Assert.Equal(Vector3.zero, slide.transform.localPosition);
         Send("Logic", Note("Display", "menu"));
         EngineHost.Run(0.6f);
+        Assert.Equal(new Vector3(0, 2, 0), slide.transform.localPosition);
+        Send("Logic", Note("Display", "other"));
         Assert.Equal(new Vector3(0, 2, 0), slide.transform.localPosition);
         Send("Logic", Note("Hide", "menu"));
         EngineHost.Run(0.6f);
@@ -219,6 +228,12 @@ public class PanelsTests : World
         BoxCollider before = world.GetComponent<BoxCollider>();
         world.Content = "Lamper";
         Assert.Equal("Lamper", ui.GetComponent<TextMesh>().text);
+        EngineHost.Run(0.1f);
+        Assert.NotSame(before, world.GetComponent<BoxCollider>());
+        Assert.Single(world.GetComponents<BoxCollider>());
+
+        before = world.GetComponent<BoxCollider>();
+        world.Content = "Little Lamper";
         EngineHost.Run(0.1f);
         Assert.NotSame(before, world.GetComponent<BoxCollider>());
         Assert.Single(world.GetComponents<BoxCollider>());

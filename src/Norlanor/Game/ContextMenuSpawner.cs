@@ -98,7 +98,7 @@ namespace Norlanor.Game
         private void HideObject(string chan)
         {
             // null check is neccesary b/c this function can be called before OnStart passes.
-            if (message != null && message.name.Contains(chan))
+            if (message != null && (chan == messageName || message.name == messageName + "_" + chan))
             {
                 message.transform.position = distance;
                 ChildcareHelper.SleepFirstLevelOfChildren(message, true);

@@ -43,7 +43,7 @@ namespace Norlanor.Game
         {
             //code for singleton pattern
             if (instance != null && instance != this)
-            { Destroy(gameObject); }
+            { Destroy(gameObject); return; }
             if (instance == null)
             { instance = this; }
             DontDestroyOnLoad(instance);
