@@ -537,7 +537,11 @@ public class LevelCreator : LogicListener, PlatformConversionUpdatable
             {
                 HashSet<AbstractChunk> banset = new HashSet<AbstractChunk>(set);
                 banset.ExceptWith(newestChunk.BanSet);
-                set = new List<AbstractChunk>(banset);
+                // A ban that would leave no chunk at this difficulty is not applied.
+                if (banset.Count > 0)
+                {
+                    set = new List<AbstractChunk>(banset);
+                }
             }
 
             int count = AvailableChunks[CurrentType][difficulty].Count;
@@ -574,8 +578,9 @@ public class LevelCreator : LogicListener, PlatformConversionUpdatable
             }
             else
             {
-                nextChunk = AvailableChunks[CurrentType][difficulty][ChunkIndex++];
+                // Wrapped before the read too, as the list may be shorter at a new difficulty or type.
                 ChunkIndex %= count;
+                nextChunk = AvailableChunks[CurrentType][difficulty][ChunkIndex++];
             }
         }
 

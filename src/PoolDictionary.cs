@@ -58,10 +58,9 @@ public class PoolDictionary : MonoBehaviour {
 
     public void RegisterNewPool(PoolLogicListener pool, bool OverwriteKey = false)
     {
-        if (!OverwriteKey && !poolDictionary.ContainsKey(pool.PoolGameObject.name))
+        if (OverwriteKey || !poolDictionary.ContainsKey(pool.PoolObjectPrefab.name))
         {
-            // Add throws ArgumentException if that prefab name is already registered.
-            poolDictionary.Add(pool.PoolObjectPrefab.name, pool);
+            poolDictionary[pool.PoolObjectPrefab.name] = pool;
         }
     }
 
@@ -76,8 +75,8 @@ public class PoolDictionary : MonoBehaviour {
 
     /// <summary>
     /// Requires at least one pool to have registered statically, otherwise StaticPoolDictionary is
-    /// null. Clearing after the merge ensures each pool is added only once. A name already present
-    /// makes Add throw.
+    /// null. Clearing after the merge ensures each pool is added only once. A name already present,
+    /// as after a scene reload, is taken over by the newly registered pool.
     /// </summary>
     void CheckStaticPoolDictionary()
     {
@@ -85,7 +84,7 @@ public class PoolDictionary : MonoBehaviour {
         {
             foreach (KeyValuePair<string, PoolLogicListener> Pool in StaticPoolDictionary)
             {
-                poolDictionary.Add(Pool.Key, Pool.Value);
+                poolDictionary[Pool.Key] = Pool.Value;
             }
             StaticPoolDictionary.Clear();
         }

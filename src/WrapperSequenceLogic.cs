@@ -152,11 +152,13 @@ public class WrapperSequenceLogic : MonoBehaviour {
 
         for (int i = 0; i < sequence.DesignObstaclePrefabs.Count; i++) {
             ObstacleObject obsobj = sequence.DesignObstaclePrefabs[i];
-            // No null check here, so a missing prefab makes Instantiate fail, unlike the pooled
-            // path.
-            objList.Add((GameObject)Instantiate(obsobj.ObstaclePrefab));
-            objList[i].transform.localPosition = obsobj.Position;
-            objList[i].transform.localEulerAngles = obsobj.EulerAngle;
+            GameObject objpref = obsobj.ObstaclePrefab;
+            // A missing prefab adds null, as the pooled path does.
+            objList.Add(objpref != null ? (GameObject)Instantiate(objpref) : null);
+            if (objpref != null) {
+                objList[i].transform.localPosition = obsobj.Position;
+                objList[i].transform.localEulerAngles = obsobj.EulerAngle;
+            }
         }
         return objList;
     }
@@ -226,8 +228,10 @@ public class WrapperSequenceLogic : MonoBehaviour {
             if (sequencesWithDifficulty.Count == 0 && difficulty > 0) {
                 return GetSequenceWithDifficulty(difficulty - 1);
             }
-            // If difficulty 0 also has no match, the list is empty and Range(0,0) returns 0, so
-            // indexing throws.
+            // If difficulty 0 also has no match, any sequence is taken.
+            if (sequencesWithDifficulty.Count == 0) {
+                sequencesWithDifficulty = sequences;
+            }
             latestSequence = sequencesWithDifficulty[UnityEngine.Random.Range(0, sequencesWithDifficulty.Count)];
             return latestSequence;
         }

@@ -110,6 +110,24 @@ public class CoreTests : World
     }
 
     [Fact]
+    public void Reloaded_gameplay_scene_builds_its_level_from_its_own_pools()
+    {
+        GameplayScene.Load();
+        EngineHost.Run(0.2f);
+        // The scene holds its pools again; the pool dictionary kept from the first load goes on with them.
+        var s = GameplayScene.Load(g =>
+        {
+            GameObject pools = GameplayScene.Node("Pools", null, new Vector3(0, -1000, 0));
+            pools.AddComponent<PoolDictionary>();
+            foreach (GameObject prefab in new[] { g.ChunkA, g.ChunkB, g.UnlockChunk, g.EnvA, g.EnvB, g.Spike, g.Plant, g.Cover, g.Rock, g.BoostLines })
+                Make<PoolLogicListener>(prefab.name + "Pool", p => p.PoolObjectPrefab = prefab, pools.transform);
+        });
+        EngineHost.Run(0.2f);
+        Assert.Equal(new[] { -20f, 0f, 20f, 40f }, s.ChunksInWorld().Select(c => c.transform.position.z));
+        Assert.Equal(new Vector3(3, 0, 10), s.Obstacle("Spike").transform.position);
+    }
+
+    [Fact]
     public void Level_never_follows_a_chunk_with_one_it_bans()
     {
         Random.InitState(3);
@@ -123,6 +141,24 @@ public class CoreTests : World
         }
         Assert.Contains("ChunkB", names);
         Assert.DoesNotContain("ChunkB ChunkA", string.Join(" ", names));
+    }
+
+    [Fact]
+    public void Level_goes_on_after_a_chunk_that_bans_every_chunk_of_the_difficulty()
+    {
+        var s = GameplayScene.Build(g =>
+        {
+            g.ChunkB.GetComponent<Chunk>().BanList = new[] { g.ChunkA };
+            g.EnvB.GetComponent<WrapperSequenceLogic>().sequences.RemoveAt(1);
+            g.LevelSettings = l =>
+            {
+                l.StartChunk = g.ChunkB.GetComponent<Chunk>();
+                l.startDifficulty = 1;
+            };
+        });
+        EngineHost.Step();
+        Assert.Equal(new[] { -20f, 0f, 20f, 40f }, s.ChunksInWorld().Select(c => c.transform.position.z));
+        Assert.Equal("ChunkA", s.Level.latestChunk.name);
     }
 
     [Fact]
@@ -142,6 +178,30 @@ public class CoreTests : World
         }
         Assert.Equal(3, names.Take(3).Distinct().Count());
         Assert.Equal(names.Take(3), names.Skip(3));
+    }
+
+    [Fact]
+    public void Level_in_order_goes_on_when_a_harder_difficulty_has_fewer_chunks()
+    {
+        var s = GameplayScene.Build(g =>
+        {
+            g.EnvB.GetComponent<WrapperSequenceLogic>().sequences.RemoveAt(1);
+            g.LevelSettings = l =>
+            {
+                l.randomize = false;
+                l.chunks.Add(g.UnlockChunk);
+            };
+        });
+        EngineHost.Step();
+        var names = new List<string>();
+        for (int i = 0; i < 6; i++)
+        {
+            Exit();
+            names.Add(s.Level.latestChunk.name);
+        }
+        Assert.Equal(1, s.Level.Difficulty);
+        Assert.Equal(new[] { 100f, 120f, 140f, 160f }, s.ChunksInWorld().Select(c => c.transform.position.z));
+        Assert.DoesNotContain("ChunkB", names.Skip(3));
     }
 
     [Fact]
