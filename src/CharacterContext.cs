@@ -18,7 +18,7 @@ public class CharacterContext : LogicListener
 	private void Start()
 	{
 		slot = GetComponent<CharacterSelectionSlot>();
-		// Read once at Start, so a coin change later does not switch the channel used here.
+		// Read at Start and again at each display, so the Hide that follows uses the channel shown.
 		canUnlock = slot.CanUnlock();
 	}
 
@@ -84,6 +84,8 @@ public class CharacterContext : LogicListener
 				if (logicEvent["Target"] == gameObject && Hiddeen == true)
 				{
 					Hiddeen = false;
+					canUnlock = slot.CanUnlock();
+					ne["Channel"] = canUnlock ? DisplayUnPurchasedID : DiplayNotEnoughCoinsID;
 					AsyncRaiseLogicEvent(ne, "UI");
 				}
 				else if (logicEvent["Target"] != gameObject)
