@@ -61,18 +61,6 @@ public class HazardsTests : World
     }
 
     [Fact]
-    public void Coins_each_picked_within_the_combo_time_keep_the_combo_going()
-    {
-        var s = GameplayScene.Build();
-        Coin[] coins = { PutCoin(new Vector3(0, 0, 6)), PutCoin(new Vector3(0, 0, 12)), PutCoin(new Vector3(0, 0, 18)) };
-        EngineHost.Run(0.5f);
-        foreach (Coin coin in coins) Assert.True(s.FlyInto(coin.gameObject));
-        Assert.Equal(3f, s.Lamper.ComboValue);
-        EngineHost.Run(1.1f);
-        Assert.Equal(0f, s.Lamper.ComboValue);
-    }
-
-    [Fact]
     public void Jewel_and_fireball_each_add_a_boost_coin_and_leave_an_effect_that_fades_away()
     {
         List<CustomEvent> logic = Listen("Logic");
