@@ -315,8 +315,8 @@ public class NorlanorLog : MonoBehaviour {
     }
 
     /// <summary>
-    /// Keyed to the second, the same as the revive log; a clash keeps the revive in the main log.
-    /// The last parameter is not used here.
+    /// Keyed to the second, the same as the revive log; on a clash the main log keeps whichever came
+    /// first. The last parameter is not used here.
     /// </summary>
     public void LogCoins(string chunkName, int coins, string environment, bool last = false)
     {
