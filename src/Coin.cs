@@ -31,8 +31,7 @@ public class Coin : AbstractCollectable
 	{
 		get 
 		{
-			Transform anim_grp = HierarchyHelper.FindDescendant(myTransform, trans => trans.name == "anim_grp");
-			return anim_grp;
+			return HierarchyHelper.FindDescendant(myTransform, trans => trans.name == "anim_grp");
 		}	
 	}
 
@@ -60,7 +59,7 @@ public class Coin : AbstractCollectable
 	/// <summary>
 	/// Run when the Lamper collects this Coin.
 	/// </summary>
-	/// /// <param name="baseLamper">The Lamper that has collected this Coin.</param>
+	/// <param name="baseLamper">The Lamper that has collected this Coin.</param>
 	public override void Collect (Baselamper baseLamper, bool flourish = false)
 	{
 		// Coins never play the lamper flourish, whatever argument is passed.
@@ -115,9 +114,9 @@ public class Coin : AbstractCollectable
 		
 		// Pitch goes up with the combo toward MaxPitch+1; with 50 and 3 the pole is at combo
 		// 1-50/3≈-15.67, and combo 1 gives about 2.1.
-		float ch = -CurveMultiplier / (baseLamper.ComboValue - (1 - CurveMultiplier / MaxPitch)) + MaxPitch + 1;
+		float pitch = -CurveMultiplier / (baseLamper.ComboValue - (1 - CurveMultiplier / MaxPitch)) + MaxPitch + 1;
 		// Set after PlayAudio ran in base.Collect.
-		Source.pitch = ch;
+		Source.pitch = pitch;
 	}
 
 	IEnumerator RespawnCoin(float time)
