@@ -57,12 +57,12 @@ public class Fireball : AbstractCollectable {
         AM.AnalysisEvent firecollectedenv = new AM.AnalysisEvent("fire_ball_collected");
         firecollectedenv.AddLayer("environment");
         // Throws if the current chunk is not a Chunk, and then no later step of the collect runs.
-        firecollectedenv.AddLayer(((((Chunk)LevelCreator.instance.CurrentChunk).Environment).name));
+        firecollectedenv.AddLayer(((Chunk)LevelCreator.instance.CurrentChunk).Environment.name);
         AM.AnalysisManager.ReportDesign(firecollectedenv);
 
         AM.AnalysisEvent fireballChunk = new AM.AnalysisEvent("fire_ball_collected");
         fireballChunk.AddLayer("chunk");
-        fireballChunk.AddLayer(((LevelCreator.instance.CurrentChunk).name));
+        fireballChunk.AddLayer(LevelCreator.instance.CurrentChunk.name);
         AM.AnalysisManager.ReportDesign(fireballChunk);
 
         AM.AnalysisEvent fireballEnv = new AM.AnalysisEvent("fire_ball_collected");
