@@ -14,7 +14,7 @@ public class DDACollect : AbstractCollectable {
   /// <summary>
   /// Collider is looked up once and cached.
   /// </summary>
-  SphereCollider SColldier{
+  SphereCollider SCollider{
     get {
       if(sCollider == null) {
         sCollider = GetComponent<SphereCollider>();
@@ -44,7 +44,7 @@ public class DDACollect : AbstractCollectable {
   /// </summary>
   void OnEnable() {
     isUsed = false;
-    SColldier.enabled = true;
+    SCollider.enabled = true;
   }
 
   public override void Collect(Baselamper baseLamper, bool flourish = false) {
@@ -61,7 +61,7 @@ public class DDACollect : AbstractCollectable {
     DiffHandler.IncrementDifficulty(difficultyChange);
 
     // The collider is disabled so the pickup cannot be collected twice before it is hidden.
-    SColldier.enabled = false;
+    SCollider.enabled = false;
   }
 
   public void ToggleFromDifficulty(){}
