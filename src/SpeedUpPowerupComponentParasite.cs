@@ -30,7 +30,7 @@ public class SpeedUpPowerupComponentParasite : MonoBehaviour {
 		float currentTime = 0f;
 		durationRemaining = duration;
 
-		LamperMovement lmov = Baselamper.Instance.GetComponent<LamperMovement> () as LamperMovement;
+		LamperMovement lmov = Baselamper.Instance.GetComponent<LamperMovement> ();
 		lmov.SpeedBoost += initialBoost;
 		previousBoost = initialBoost;
 
@@ -52,7 +52,7 @@ public class SpeedUpPowerupComponentParasite : MonoBehaviour {
 			if (currentPoint > 0f) {
 				float boost = initialBoost * degrationCurve.Evaluate (currentPoint);
 				lmov.SpeedBoost -= previousBoost;
-				lmov.SpeedBoost += initialBoost * degrationCurve.Evaluate (currentPoint);
+				lmov.SpeedBoost += boost;
 				previousBoost = boost;
 			}
 			currentTime += Time.deltaTime;
