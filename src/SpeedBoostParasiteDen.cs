@@ -105,7 +105,7 @@ public class SpeedBoostParasiteDen : MonoBehaviour
 
             // Elapsed fraction before this frame's time is taken off. Duration 4 with 3 remaining
             // gives 0.25. The first frame gives 0, keeping the initial boost.
-            float e = (parasite.duration - parasite.durationRemaining) / parasite.duration;
+            float currentPoint = (parasite.duration - parasite.durationRemaining) / parasite.duration;
             parasite.durationRemaining -= Time.deltaTime;
 
             if (parasite.durationRemaining < 0f)
@@ -116,10 +116,10 @@ public class SpeedBoostParasiteDen : MonoBehaviour
 
             if (parasite.status == SpeedParasite.Status.OnGoing)
             {
-                if (e > 0f)
+                if (currentPoint > 0f)
                 {
                     // Initial boost 2 with a curve value of 0.5 gives 1.
-                    float newSpeedBoost = parasite.initialBoost * parasite.degrationCurve.Evaluate(e);
+                    float newSpeedBoost = parasite.initialBoost * parasite.degrationCurve.Evaluate(currentPoint);
 
                     // Only this parasite's share is replaced, leaving other boosts in SpeedBoost
                     // intact.
