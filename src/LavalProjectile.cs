@@ -35,17 +35,17 @@ public class LavalProjectile : MonoBehaviour {
         while (true)
         {
             GameObject item = Projectiles[UnityEngine.Random.Range(0, Projectiles.Length)];
-            GameObject obj = PoolDictionary.Instance.InstantiateFromPool(item, true) as GameObject;
-            Projectile rock = obj.GetComponent<Projectile>();
+            GameObject projectileObject = PoolDictionary.Instance.InstantiateFromPool(item, true);
+            Projectile rock = projectileObject.GetComponent<Projectile>();
             rock.Launch(transform.TransformDirection(Direction), LaunchSpeed);
             // These overwrite the values on the pooled object, so reused projectiles do not keep
             // old settings.
             rock.Gravity = Gravity;
             rock.LifeTime = LifeTime;
-            obj.transform.parent = transform;
+            projectileObject.transform.parent = transform;
             // Spawns at the launcher's origin, facing the launch direction.
-            obj.transform.localPosition = Vector3.zero;
-            obj.transform.forward = transform.TransformDirection(Direction);
+            projectileObject.transform.localPosition = Vector3.zero;
+            projectileObject.transform.forward = transform.TransformDirection(Direction);
 
             yield return new WaitForSeconds(frequency);
         }
