@@ -47,13 +47,13 @@ public class ChooseLamperOrJewel : Base
         // itself is shown.
         if (PlayerData.isLamperRevealed(GetValidLamperName(lamper.name)))
         {
-            spawned = Instantiate(other, Vector3.zero, Quaternion.identity) as GameObject;
+            spawned = Instantiate(other, Vector3.zero, Quaternion.identity);
             transform.localRotation = Quaternion.identity;
             spawned.transform.localPosition += Vector3.up;
         }
         else
         {
-            spawned = Instantiate(lamper, Vector3.zero, Quaternion.identity) as GameObject;
+            spawned = Instantiate(lamper, Vector3.zero, Quaternion.identity);
         }
         // Passing false keeps local position, so the spawned object sits at this object's origin
         // plus any offset set above.
