@@ -4,12 +4,12 @@ public class FlyByAudioPlayer : MonoBehaviour {
 
 	void OnCollisionEnter(Collision other)
 	{
-		Obstacle fbah = other.gameObject.GetComponent<Obstacle>();
+		Obstacle obstacle = other.gameObject.GetComponent<Obstacle>();
 
-		if(fbah!=null)
+		if(obstacle!=null)
 		{
 			// The true flag is passed through to PlaySound unchanged.
-			fbah.PlaySound("FlyBy",true);
+			obstacle.PlaySound("FlyBy",true);
 		}
 	}
 }
