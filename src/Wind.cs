@@ -73,10 +73,10 @@ public class Wind : MonoBehaviour
 	{
 		// The Baselamper is looked up on the collider's root, so any child collider of the lamper
 		// counts.
-		Baselamper _lamper = other.transform.root.GetComponent<Baselamper>();
-		if (_lamper != null)
+		Baselamper lamper = other.transform.root.GetComponent<Baselamper>();
+		if (lamper != null)
 		{
-			targetlamper = _lamper;
+			targetlamper = lamper;
 			state = State.StartUp;
 			StartCoroutine(Start());
 		}
