@@ -49,16 +49,16 @@ public class LamperInRange : Norlanor.Framework.Base {
 
     private string GetValidLamperName(string nameOfLamper)
     {
-        string _out = nameOfLamper;
+        string validLamperName = nameOfLamper;
 
         // Any name containing "Clone" loses its last 7 characters, the length of "(Clone)"; for
         // "Fox(Clone)" that gives "Fox".
         if (nameOfLamper.Contains("Clone"))
         {
-            _out = nameOfLamper.Substring(0, nameOfLamper.Length - 7);
+            validLamperName = nameOfLamper.Substring(0, nameOfLamper.Length - 7);
         }
 
-        return _out;
+        return validLamperName;
     }
 
 	private void BroadcastReveal(string name)
