@@ -36,8 +36,8 @@ public class SecretRock : LogicListener
                     switch (Notification)
                     {
                         case "Target":
-                            GameObject check = ((GameObject)logicEvent["Target"]);
-                            if (check == gameObject)
+                            GameObject target = (GameObject)logicEvent["Target"];
+                            if (target == gameObject)
                             {
                                 StartCoroutine(TimeOut());
                                 // Set after StartCoroutine, which is safe because the coroutine
