@@ -36,17 +36,17 @@ public class SegmentHelper : Base
             {
                 // Only direct children are toggled; deeper descendants follow their parent's
                 // active state.
-                foreach (Transform segmentType in transform)
+                foreach (Transform sensor in transform)
                 {
-                    segmentType.gameObject.SetActive(true);
+                    sensor.gameObject.SetActive(true);
                 }
             }
             //Otherwise turn them off.
             else
             {
-                foreach (Transform segmentType in transform)
+                foreach (Transform sensor in transform)
                 {
-                    segmentType.gameObject.SetActive(false);
+                    sensor.gameObject.SetActive(false);
                 }
             }
         }
