@@ -15,9 +15,9 @@ public class ModifyRescueTextListener : LogicListener {
         }
     }
 
-    private void HandleTextUpdate(string str) {
+    private void HandleTextUpdate(string characterName) {
         TextMesh textMesh = GetComponent<TextMesh>();
         // Shows the character name followed by a colon.
-        textMesh.text = str + ":";
+        textMesh.text = characterName + ":";
     }
 }
