@@ -36,8 +36,8 @@ public class MoveOnChunkExit : LogicListener {
     private void MoveDDAObject() {
         Debug.LogWarning("DDA MARKER SPAWNED");
         LevelCreator lc = LevelCreator.instance;
-        AbstractChunk ac = lc.NextChunkAfterCurrent;
-        Vector3 newPosition = ac.ExitPosition;
+        AbstractChunk nextChunk = lc.NextChunkAfterCurrent;
+        Vector3 newPosition = nextChunk.ExitPosition;
 
         // Puts the marker 5 units before the next chunk's exit.
         newPosition.z -= 5.0f;
