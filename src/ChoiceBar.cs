@@ -161,7 +161,7 @@ public class ChoiceBar : LogicListener
 
 	private void DisplayChoice ()
 	{
-		var choiceObj = GameObject.Instantiate (choicePrefab) as GameObject;
+		var choiceObj = GameObject.Instantiate (choicePrefab);
 		var choiceTrans = choiceObj.transform as RectTransform;
 
 		// Set that choice to be the child of the cursor, so that it transform correctly.

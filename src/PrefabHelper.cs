@@ -10,7 +10,7 @@ public static class PrefabHelper
 {
 	public static GameObject Spawn(GameObject prefab)
 	{
-		var createdObj = GameObject.Instantiate(prefab) as GameObject;
+		var createdObj = GameObject.Instantiate(prefab);
 		createdObj.name = prefab.name;
 		return createdObj;
 	}
@@ -22,25 +22,25 @@ public static class PrefabHelper
 	public static GameObject Spawn(GameObject prefab, Vector3 pos)
 	{
 		// Rotation is reset to identity, not taken from the prefab.
-		var createdObj = GameObject.Instantiate(prefab, pos, Quaternion.identity) as GameObject;
+		var createdObj = GameObject.Instantiate(prefab, pos, Quaternion.identity);
 		createdObj.name = prefab.name;
 		return createdObj;
 	}
 	public static GameObject Spawn (GameObject prefab, IntVector3 pos)
 	{
-		var createdObj = GameObject.Instantiate (prefab, pos.ToVector3 (), Quaternion.identity) as GameObject;
+		var createdObj = GameObject.Instantiate (prefab, pos.ToVector3 (), Quaternion.identity);
 		createdObj.name = prefab.name;
 		return createdObj;
 	}
 	public static GameObject Spawn(GameObject prefab, Vector3 pos, Quaternion rot)
 	{
-		var createdObj = GameObject.Instantiate(prefab, pos, rot) as GameObject;
+		var createdObj = GameObject.Instantiate(prefab, pos, rot);
 		createdObj.name = prefab.name;
 		return createdObj;
 	}
 	public static GameObject Spawn (GameObject prefab, IntVector3 pos, Quaternion rot)
 	{
-		var createdObj = GameObject.Instantiate (prefab, pos.ToVector3 (), rot) as GameObject;
+		var createdObj = GameObject.Instantiate (prefab, pos.ToVector3 (), rot);
 		createdObj.name = prefab.name;
 		return createdObj;
 	}
@@ -52,7 +52,7 @@ public static class PrefabHelper
 	/// </summary>
 	public static GameObject SpawnAsChild(GameObject prefab, Transform parent)
 	{
-		var createdObj = GameObject.Instantiate(prefab) as GameObject;
+		var createdObj = GameObject.Instantiate(prefab);
 		createdObj.name = prefab.name;
 		// Assigning transform.parent keeps the world position, rotation and scale, so local values
 		// change to match. A null parent leaves the object at the scene root.
@@ -68,7 +68,7 @@ public static class PrefabHelper
 
 	public static GameObject SpawnAsChild(GameObject prefab, Vector3 pos, Transform parent)
 	{
-		var createdObj = GameObject.Instantiate(prefab, pos, Quaternion.identity) as GameObject;
+		var createdObj = GameObject.Instantiate(prefab, pos, Quaternion.identity);
 		createdObj.name = prefab.name;
 		createdObj.transform.parent = parent;
 		return createdObj;
@@ -76,7 +76,7 @@ public static class PrefabHelper
 
 	public static GameObject SpawnAsChild (GameObject prefab, IntVector3 pos, Transform parent)
 	{
-		var createdObj = GameObject.Instantiate (prefab, pos.ToVector3 (), Quaternion.identity) as GameObject;
+		var createdObj = GameObject.Instantiate (prefab, pos.ToVector3 (), Quaternion.identity);
 		createdObj.name = prefab.name;
 		createdObj.transform.parent = parent;
 		return createdObj;
@@ -87,7 +87,7 @@ public static class PrefabHelper
 
 	public static GameObject SpawnAsChild(GameObject prefab, Vector3 pos, Quaternion rot, Transform parent)
 	{
-		var createdObj = GameObject.Instantiate(prefab, pos, rot) as GameObject;
+		var createdObj = GameObject.Instantiate(prefab, pos, rot);
 		createdObj.name = prefab.name;
 		createdObj.transform.parent = parent;
 		return createdObj;
@@ -95,7 +95,7 @@ public static class PrefabHelper
 
 	public static GameObject SpawnAsChild (GameObject prefab, IntVector3 pos, Quaternion rot, Transform parent)
 	{
-		var createdObj = GameObject.Instantiate (prefab, pos.ToVector3 (), rot) as GameObject;
+		var createdObj = GameObject.Instantiate (prefab, pos.ToVector3 (), rot);
 		createdObj.name = prefab.name;
 		createdObj.transform.parent = parent;
 		return createdObj;
