@@ -40,15 +40,13 @@ public class CustomCursor : JayObject
 		get {
 			// Screen position of a point 10 units straight ahead of the camera, used as the gaze
 			// reticle.
-			Vector3 ret = CurrentCamera.WorldToScreenPoint(CurrentCamera.transform.position + CurrentCamera.transform.forward * 10);
-			return ret;
+			return CurrentCamera.WorldToScreenPoint(CurrentCamera.transform.position + CurrentCamera.transform.forward * 10);
 		}
 	}
 
 	Vector3 WorldLookPos {
 		get {
-			Vector3 ret = (CurrentCamera.transform.position + CurrentCamera.transform.forward * 10);
-			return ret;
+			return CurrentCamera.transform.position + CurrentCamera.transform.forward * 10;
 		}
 	}
 	
@@ -61,11 +59,11 @@ public class CustomCursor : JayObject
 		Vector3 cursorPosition = cursorPos;
 		Vector3 intersectingPoint = CurrentCamera.WorldToScreenPoint(ClosestNode.NodePos);
 
-		Vector2 temp = cursorPosition - circleCenter;
-        Vector2 temp1 = intersectingPoint - circleCenter;
+		Vector2 circleCenterToCursor = cursorPosition - circleCenter;
+        Vector2 circleCenterToIntersectingPoint = intersectingPoint - circleCenter;
 
-		float distanceCircleCenterToCursor = temp.magnitude;
-		float distanceCircleCenterToIntersectingPoint = temp1.magnitude;
+		float distanceCircleCenterToCursor = circleCenterToCursor.magnitude;
+		float distanceCircleCenterToIntersectingPoint = circleCenterToIntersectingPoint.magnitude;
 
 		// Example: cursor 30 px from centre, node 60 px away, gives factor 0.5, the segment
 		// midpoint; Lerp clamps factors above 1 to the node.
@@ -92,11 +90,11 @@ public class CustomCursor : JayObject
 			Vector3 cursorPosition = projectionOfReticleOnNodeDirection;
 			Vector3 intersectingPoint = CurrentCamera.WorldToScreenPoint(destinationNode.NodePos);
 
-			Vector2 temp = cursorPosition - circleCenter;
-			Vector2 temp1 = intersectingPoint - circleCenter;
+			Vector2 circleCenterToCursor = cursorPosition - circleCenter;
+			Vector2 circleCenterToIntersectingPoint = intersectingPoint - circleCenter;
 			
-			float distanceCircleCenterToCursor = temp.magnitude;
-			float distanceCircleCenterToIntersectingPoint = temp1.magnitude;
+			float distanceCircleCenterToCursor = circleCenterToCursor.magnitude;
+			float distanceCircleCenterToIntersectingPoint = circleCenterToIntersectingPoint.magnitude;
 			// Node on the centre would divide by zero, so the cursor's current screen position is
 			// returned instead.
 			if(distanceCircleCenterToIntersectingPoint == 0) return CurrentCamera.WorldToScreenPoint(trans.position);
@@ -222,7 +220,7 @@ public class CustomCursor : JayObject
 		EmittedFilledEvent = false;
 		RestrictMovement = false;
 
-		transform.localPosition = new Vector3(0.0f, 0.0f, (float)260);
+		transform.localPosition = new Vector3(0.0f, 0.0f, 260);
 
 		// Keeps the cursor at depth 0.62 from the camera.
 		trans.position = UIHelper.GetZConstantDesiredPosition(trans.position, CurrentCamera, 0.62f);
@@ -263,7 +261,7 @@ public class CustomCursor : JayObject
 		{
 			// ScreenToWorldPoint is given the transform position, so this treats that position as
 			// screen coordinates.
-			transform.localPosition = new Vector3(0.0f, 0.0f, (float)260);
+			transform.localPosition = new Vector3(0.0f, 0.0f, 260);
 			
 			trans.position = UIHelper.GetZConstantDesiredPosition(CurrentCamera.ScreenToWorldPoint(transform.position), CurrentCamera, 0.62f);
 		}
@@ -328,9 +326,7 @@ public class CustomCursor : JayObject
 					RaiseChoiceSelectEvent(ClosestNode);
 			}
 			else {
-				var val = DesiredNodePos(ClosestNode);
-
-				Vector3 desiredNodePos = CurrentCamera.ScreenToWorldPoint(val);
+				Vector3 desiredNodePos = CurrentCamera.ScreenToWorldPoint(DesiredNodePos(ClosestNode));
 
 				trans.position = UIHelper.GetZConstantDesiredPosition(desiredNodePos, CurrentCamera, 0.62f);
 
