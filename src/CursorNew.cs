@@ -63,24 +63,18 @@ public class CursorNew : Base {
     }
     private Vector3 ChoiceClosestToCursor {
         get {
-            Vector3 positionA = Position;
-            Vector3 positionB = GetClosestChoiceFromSource(positionA);
-            return positionB;
+            return GetClosestChoiceFromSource(Position);
         }
     }
     private Vector3 ChoiceClosestToWorldSpaceLookPosition {
         get {
-            Vector3 positionA = WorldSpaceLookPosition;
-            Vector3 positionB = GetClosestChoiceFromSource(positionA);
-            return positionB;
+            return GetClosestChoiceFromSource(WorldSpaceLookPosition);
         }
     }
     public float ChoiceEscapeZoneRadius = 1f;
     public float Radius {
         get {
-            Vector3 b = ChoiceClosestToWorldSpaceLookPosition;
-            Vector3 a = Origin;
-            return Vector3.Distance(b, a);
+            return Vector3.Distance(ChoiceClosestToWorldSpaceLookPosition, Origin);
         }
     }
     private void MoveOnlyCursor(Vector3 movementVector) {
