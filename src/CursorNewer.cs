@@ -30,10 +30,8 @@ public class CursorNewer : Base {
     /// </summary>
     protected override IEnumerable<Channel> Channels {
         get {
-            Channel[] a = new Channel[] {
+            return new Channel[] {
             };
-
-            return a;
         }
     }
 

@@ -70,9 +70,8 @@ public class InputHandler : Base
 	{
 		get
 		{
-			var channels = new Channel[] {
+			return new Channel[] {
 				};
-			return channels;
 		}
 		
 	}

@@ -31,9 +31,8 @@ public class InputHandlerEventEmitter : Base
 	{
 		get
 		{
-			var channels = new Channel[] {
+			return new Channel[] {
 				};
-			return channels;
 		}
 	}
 
