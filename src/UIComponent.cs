@@ -197,11 +197,9 @@ public class UIComponent : MonoBehaviour
 
 	protected virtual bool IsSwiped (Vector3 from, Vector3 to)
 	{
-		Vector3 start = (Vector3) from;
-		Vector3 end = (Vector3) to;
-		float xDistance = end.x - start.x;
+		float xDistance = to.x - from.x;
 		float xAbs = Mathf.Abs (xDistance);
-		float yDistance = end.y - start.y;
+		float yDistance = to.y - from.y;
 		float yAbs = Mathf.Abs (yDistance);
 		// Horizontal wins only when strictly larger; equal X and Y movement falls to the vertical
 		// test.
