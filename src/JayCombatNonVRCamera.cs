@@ -39,25 +39,25 @@ public class JayCombatNonVRCamera : MonoBehaviour
 	{
 		get
 		{
-			float num;
+			float sampleCount;
 			// When the queue is full, the oldest sample is dequeued and used as the seed, with a
 			// weight of one.
 			if (this.SavedQuaternions.Count >= this.QueueLength)
 			{
-				num = 1;
+				sampleCount = 1;
 			}
 			else
 			{
-				num = 0;
+				sampleCount = 0;
 			}
-			Quaternion quaternion = this.SavedQuaternions.Count >= this.QueueLength ? this.SavedQuaternions.Dequeue() : this.SavedQuaternions.Peek();
+			Quaternion average = this.SavedQuaternions.Count >= this.QueueLength ? this.SavedQuaternions.Dequeue() : this.SavedQuaternions.Peek();
 			foreach (Quaternion to in this.SavedQuaternions)
 			{
 				// A weight of 1/n gives a running mean, e.g. weights 1/2 then 1/3 average three
 				// samples roughly equally.
-				quaternion = Quaternion.Lerp(quaternion, to, 1f / (num += 1f));
+				average = Quaternion.Lerp(average, to, 1f / (sampleCount += 1f));
 			}
-			return quaternion;
+			return average;
 		}
 	}
 	
