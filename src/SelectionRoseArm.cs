@@ -13,7 +13,7 @@ public class SelectionRoseArm : MonoBehaviour
     // The destination of the child, the symbol.
     public Transform DestTrans;
     // The transform component of this game object.
-    private Transform tarns;
+    private Transform trans;
     // This selection rose's choice object.
     private GameObject choiceObj;
 
@@ -33,12 +33,12 @@ public class SelectionRoseArm : MonoBehaviour
     {
         get
         {
-            if (tarns == null)
+            if (trans == null)
             {
                 // Null transform, set it now!
-                tarns = transform;
+                trans = transform;
             }
-            return tarns;
+            return trans;
         }
     }
 
@@ -86,8 +86,7 @@ public class SelectionRoseArm : MonoBehaviour
         choiceObjTrans.localPosition = Vector3.zero;
         choiceObjTrans.localRotation = Quaternion.identity;
         choiceObjTrans.parent = null;
-        Vector3 scale = Prefab.transform.localScale;
-        choiceObjTrans.localScale = scale;
+        choiceObjTrans.localScale = Prefab.transform.localScale;
         choiceObjTrans.parent = objectTransform.parent;
     }
 
