@@ -5,20 +5,20 @@ using UnityEngine;
 /// </summary>
 public class OffsetTheTrackingSpace : MonoBehaviour {
 
-	Transform tp;
-	Vector3 v;
+	Transform trackingSpace;
+	Vector3 offsetPosition;
 	public float Offset = 3.0f;
 	// Use this for initialization
 	void Start () {
-	  tp = transform.parent;
+	  trackingSpace = transform.parent;
 	}
 	
     // Called at the end of each frame
 	void LateUpdate () {
 	  // Takes the parent's world forward but writes its local position. With Offset 3 and forward
 	  // (0,0,1), the parent ends at (0,0,-3).
-	  Vector3 forward = tp.forward;
-	  v = forward*(-Offset);
-	  tp.localPosition = v;
+	  Vector3 forward = trackingSpace.forward;
+	  offsetPosition = forward*(-Offset);
+	  trackingSpace.localPosition = offsetPosition;
 	}
 }
