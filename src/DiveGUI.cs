@@ -29,17 +29,17 @@ public class DiveGUI : MonoBehaviour {
 	{
 		// The x fraction is halved to fit one half, and the right camera moves it by 0.5. The
 		// depth is fixed at 0.25.
-		Vector3 dist = new Vector3 (PercentFromRight/2, PercentFromBottom, 0.25f);
+		Vector3 viewportPoint = new Vector3 (PercentFromRight/2, PercentFromBottom, 0.25f);
 		if (isRightCamera) {
-			dist.x += 0.5f;
+			viewportPoint.x += 0.5f;
 		}
 		
-		transform.position = camera.ViewportToWorldPoint (dist);
+		transform.position = camera.ViewportToWorldPoint (viewportPoint);
 		
-		Vector3 fixcording = transform.localPosition;
-		fixcording.x += FixedFromLeft;
-		fixcording.y += FixedFromBottom;
-		transform.localPosition = fixcording;
+		Vector3 localPosition = transform.localPosition;
+		localPosition.x += FixedFromLeft;
+		localPosition.y += FixedFromBottom;
+		transform.localPosition = localPosition;
 		
 		if (enableScale) {
 			// Scales by the screen size relative to 1280x768; on that screen the scale is 1.
