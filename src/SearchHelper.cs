@@ -7,67 +7,67 @@ using DL;
 /// </summary>
 public static class SearchHelper {
 	public static T SafeSearchComponent<T>(string keyword, GameObject self) where T:Component {
-		var critter = self.GetComponentInChildren<T>();
+		var component = self.GetComponentInChildren<T>();
 
-		if (critter == null) {
+		if (component == null) {
 			// Tag lookup happens only when the caller's own hierarchy lacks the component.
 			var parent = GameObject.FindGameObjectWithTag(keyword);
 			if (parent != null) {
-				critter = parent.GetComponent<T>();
+				component = parent.GetComponent<T>();
 			}
 
-			if( critter== null) {
+			if( component== null) {
 				parent = GameObject.Find(keyword);
 				if (parent != null) {
-					critter = parent.GetComponent<T>();
+					component = parent.GetComponent<T>();
 				}
 				
-				if (critter == null) {
+				if (component == null) {
 					// Last resort: any active instance in the scene, regardless of tag or name.
-					critter = GameObject.FindObjectOfType <T> ();
+					component = GameObject.FindObjectOfType <T> ();
 				
-					if( critter== null) {
+					if( component== null) {
 						DeLogger.Debug("Corrupted Scene - missing  "+keyword,"SearchHelper");
 					}
 				}
 			}
 		}
-		return critter;
+		return component;
 	}
 
 	public static T SafeSearchComponent<T>(string keyword) where T:Component {
-		T critter=null;
+		T component=null;
 
 		// Each lookup result is null-checked before use, so a missing tag or name falls through to
 		// the next search.
 		var parent = GameObject.FindGameObjectWithTag (keyword);
 		if (parent != null) {
-			critter = parent.GetComponent<T>();
+			component = parent.GetComponent<T>();
 		}
 
-		if (critter == null) {
+		if (component == null) {
 			parent = GameObject.Find (keyword);
 			
 			if (parent != null) {
-				critter = parent.GetComponent<T> ();
+				component = parent.GetComponent<T> ();
 			}
 			
-			if (critter == null) {
+			if (component == null) {
 				// Scene-wide search for any active instance when tag and name both fail.
-				critter = GameObject.FindObjectOfType <T> ();
+				component = GameObject.FindObjectOfType <T> ();
 				
-				if( critter== null) {
+				if( component== null) {
 					parent = GameObject.Find(keyword);
 					if (parent != null) {
-						critter = parent.GetComponent<T>();
+						component = parent.GetComponent<T>();
 					}
 		
-					if( critter== null) {
+					if( component== null) {
 						DeLogger.Debug("Corrupted Scene - missing  "+keyword,"SearchHelper");
 					}
 				}
 			}
 		}        
-		return critter;
+		return component;
 	}
 }
