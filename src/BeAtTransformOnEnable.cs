@@ -11,7 +11,7 @@ public class BeAtTransformOnEnable : MonoBehaviour {
     /// <summary>
     /// Backwards sets the rotation to identity rather than copying the head's rotation.
     /// </summary>
-    Quaternion qua = Quaternion.identity;
+    Quaternion backwardsRotation = Quaternion.identity;
 
     void OnEnable()
     {
@@ -19,7 +19,7 @@ public class BeAtTransformOnEnable : MonoBehaviour {
 
         if(Backwards)
         {
-            transform.rotation = qua;
+            transform.rotation = backwardsRotation;
         }
     }
 }
