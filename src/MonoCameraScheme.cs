@@ -18,13 +18,13 @@ public class MonoCameraScheme
         }
     }
 
-    private bool en;
+    private bool enabled;
     public bool Enabled {
         get {
-            return en;
+            return enabled;
         }
         set {
-            en = value;
+            enabled = value;
             // Every set is written straight to PlayerPrefs under "MCEnabled".
             PlayerPrefs.SetInt("MCEnabled", value ? 1 : 0);
         }
