@@ -18,10 +18,10 @@ public class SwitchRotationOnClick : MonoBehaviour
 		{
 			if (Input.GetTouch(0).phase == TouchPhase.Began) 
 			{
-				var info =  sensorTransform.localEulerAngles;
+				var sensorAngles =  sensorTransform.localEulerAngles;
 				// The object is rotated by the negative of the sensor's local Y and Z angles, with
 				// X set to zero, when a touch begins.
-				netTransform.rotation = Quaternion.Euler(0, -(info.y), -(info.z));
+				netTransform.rotation = Quaternion.Euler(0, -(sensorAngles.y), -(sensorAngles.z));
 			}
 		}
 	}
