@@ -30,8 +30,7 @@ public class GearTouchControl : MonoBehaviour
 		{
 			DeltaX = Input.GetAxis("Mouse X");
 			DeltaY = Input.GetAxis("Mouse Y");
-			Vector3 res = new Vector3(DeltaX, DeltaY, 0);
-			cached.localPosition+=res;
+			cached.localPosition+=new Vector3(DeltaX, DeltaY, 0);
 
 			// Leaving the radius is only logged; the position is not clamped.
 			if(cached.localPosition.sqrMagnitude > sqMagLock)
