@@ -9,10 +9,9 @@ public static class UIHelper
 	/// </summary>
 	public static Vector3 GetZConstantDesiredPosition(Vector3 targetWorldPosition, Camera CurrentCamera, float distance = .62f)
 	{
-		var desiredPosition = targetWorldPosition;
 		var cameraPosition = CurrentCamera.transform.position;
-		var towardsCamera = (desiredPosition - cameraPosition).normalized;
-		var finalPosition = cameraPosition + towardsCamera * distance; //magic number here
+		var towardsTarget = (targetWorldPosition - cameraPosition).normalized;
+		var finalPosition = cameraPosition + towardsTarget * distance; //magic number here
 		return finalPosition;
 	}
 
