@@ -38,8 +38,7 @@ public class FadeRenderer : MonoBehaviour
 	public void SetAlpha(float a)
 	{
 		Color c = mat.color;
-		Color test = new Color(c.r, c.g, c.b, a);
-		mat.color = test;
+		mat.color = new Color(c.r, c.g, c.b, a);
 	}
 	
 	//Starts drain alpha

@@ -12,10 +12,9 @@ public class Indestructible : MonoBehaviour
 		DontDestroyOnLoad(this.gameObject);
 		// The registry is static and never cleared, so a name stays claimed even after its object
 		// is gone.
-		bool flag = targets.Add(base.name);
-		if (!flag)
+		if (!targets.Add(name))
 		{
-			Destroy(base.gameObject);
+			Destroy(gameObject);
 		}
 	}
 }
