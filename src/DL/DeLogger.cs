@@ -301,8 +301,7 @@ namespace DL {
             if (item == null) {
                 return false;
             }
-            var succeeded = sensorList.Add(new DeLoggerListItem(item, allow));
-            return succeeded;
+            return sensorList.Add(new DeLoggerListItem(item, allow));
         }
 
         /// <summary>
@@ -326,8 +325,7 @@ namespace DL {
             if (item == null) {
                 return false;
             }
-            var succeeded = separationLogList.Add(new DeLoggerListItem(item, true));
-            return succeeded;
+            return separationLogList.Add(new DeLoggerListItem(item, true));
         }
 
         #endregion
