@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class TutorialLamper : MonoBehaviour
 {
-    Animator lamper;
+    Animator animator;
     // Use this for initialization
     void Start()
     {
-        lamper = GetComponent<Animator>();
+        animator = GetComponent<Animator>();
         // Sets the player animator flying as soon as the scene starts.
-        lamper.SetTrigger("fly");
+        animator.SetTrigger("fly");
     }
 }
