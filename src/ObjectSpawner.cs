@@ -79,9 +79,7 @@ public class ObjectSpawner : Base
             {
                 string value = (string)logicEvent["ApproximatedTimeBeforeReach"];
                 // float.Parse uses the current culture and throws on text that does not parse.
-                float tbr = float.Parse(value);
-
-                ApproximatedTimeBeforeReach = (float)tbr;
+                ApproximatedTimeBeforeReach = float.Parse(value);
             }
             Spawn();
         }        
