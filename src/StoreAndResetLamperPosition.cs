@@ -172,8 +172,7 @@ public class StoreAndResetLamperPosition : Base {
 
                 if (notification == "ResetToResetTime")
                 {
-                    Vector3 pos = new Vector3(0, 0, savedPos.z);
-                    Lamp.transform.position = pos;                    
+                    Lamp.transform.position = new Vector3(0, 0, savedPos.z);
                     Lamp.lifeHandler.currentLife = respawnLife;
                     // Existing coins are removed before spawning so repeated resets do not stack
                     // copies of the coin group.

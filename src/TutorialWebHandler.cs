@@ -123,8 +123,7 @@ public class TutorialWebHandler : LogicListener
 
             if (notification == "ResetToResetTime")
             {
-                Vector3 pos = new Vector3(0, 0, savedPos.z); 
-                Lamp.transform.position = pos;
+                Lamp.transform.position = new Vector3(0, 0, savedPos.z);
                 // Coins are cleared on every reset; new ones appear only when the event sets
                 // "Coins" to true.
                 Lamp.lifeHandler.currentLife = lamp.lifeHandler.HealthOnRevive;
