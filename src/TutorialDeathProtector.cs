@@ -16,11 +16,11 @@ public class TutorialDeathProtector : LogicListener
         // Indexing "Notification" only happens when Type matches, thanks to short-circuit &&.
         if (logicEvent["Type"].Equals("Notification") && logicEvent["Notification"].Equals("Death"))
         {
-            ActionEvent ne = new ActionEvent("FadeOut");
+            ActionEvent ae = new ActionEvent("FadeOut");
 
-            ne["Destination"] = Application.loadedLevelName;
+            ae["Destination"] = Application.loadedLevelName;
 
-            AsyncRaiseLogicEvent(ne, "Fade");
+            AsyncRaiseLogicEvent(ae, "Fade");
         }
         if (logicEvent["Type"].Equals("Action") && logicEvent["Action"].Equals("Start") &&
                 (string)logicEvent["Destination"] == Application.loadedLevelName)
