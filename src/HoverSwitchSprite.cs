@@ -29,15 +29,11 @@ public class HoverSwitchSprite: Norlanor.Framework.Base
     }
     private System.DateTime? hovered = null;
 
-    protected override IEnumerable<global::Norlanor.Framework.Base.Channel> Channels
+    protected override IEnumerable<Base.Channel> Channels
     {
         get
         {
-            Base.Channel[] array = new Base.Channel[1];
-            int num = 0;
-            var handler = new CustomEventHandler(HandleTarget);
-            array[num] = new Base.Channel(handler, "Logic");
-            return array;
+            return new Base.Channel[] { new Base.Channel(HandleTarget, "Logic") };
         }
     }
     
@@ -79,11 +75,7 @@ public class HoverSwitchSprite: Norlanor.Framework.Base
     
     private void HandleTarget(CustomEvent ce)
     {
-        if (ce.Contains(new string[]
-        {
-            "Notification",
-            "Target"
-        }))
+        if (ce.Contains("Notification", "Target"))
         {
             // Any target event for another object ends this object's hover.
             if (base.gameObject.Equals(ce["Target"]))
@@ -91,7 +83,7 @@ public class HoverSwitchSprite: Norlanor.Framework.Base
                 internalHoveredState = true;
                 this.Rend.sprite = this.Hovered;
                 // Uses local wall-clock time, so the measured duration includes time spent paused.
-                this.hovered = new System.DateTime?(System.DateTime.Now);
+                this.hovered = System.DateTime.Now;
                 StartCoroutine("HoverIn");
             }
             else if (internalHoveredState)
@@ -109,7 +101,7 @@ public class HoverSwitchSprite: Norlanor.Framework.Base
                     {
                         ae = new AnalysisEvent("continue_button_hover_fail");
                         ae.AddLayer("current_bank");
-                        ae.Value = (float)PlayerData.GetCoinCount();
+                        ae.Value = PlayerData.GetCoinCount();
                         // The continue keys send two events with the same name: first the coin
                         // count, then the duration.
                         AnalysisManager.ReportDesign(ae);
