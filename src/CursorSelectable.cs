@@ -18,11 +18,10 @@ public class CursorSelectable : Base {
 	}
 
 	protected override IEnumerable<Channel> Channels { get {
-			Channel[] channels = new Channel[] { 
+			return new Channel[] { 
 				new Channel(OnTarget, "Logic"),
 				new Channel(OnSelect, "UIChannel"),
 			};
-			return channels;
 		} }
 
 	public bool InitialApproveState;
