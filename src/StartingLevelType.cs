@@ -20,8 +20,7 @@ public class StartingLevelType : SelectListener
 
     void BroadcastLevelChoice()
     {
-        NotificationEvent notification = new NotificationEvent("Display");
-        notification = new NotificationEvent("StartLevelType");
+        NotificationEvent notification = new NotificationEvent("StartLevelType");
         notification["StartLevelType"] = LevelChoice;
         // Sent on the "Logic" channel with the chosen level type attached.
         AsyncRaiseLogicEvent(notification, "Logic");
