@@ -19,7 +19,7 @@ public class CheckIsLocked : MonoBehaviour {
                 unlocked.SetActive(false);
             if(fade!=null)
             {
-                Color tempColor = new Color(fade.GetComponent<Renderer>().material.color.r, fade.GetComponent<Renderer>().material.color.g, fade.GetComponent<Renderer>().material.color.b, (float)0.5);
+                Color tempColor = new Color(fade.GetComponent<Renderer>().material.color.r, fade.GetComponent<Renderer>().material.color.g, fade.GetComponent<Renderer>().material.color.b, 0.5f);
                 fade.GetComponent<Renderer>().material.color = tempColor;
             }
         }
@@ -44,7 +44,7 @@ public class CheckIsLocked : MonoBehaviour {
             if (fade != null)
             {
                 // Keeps the material's RGB and replaces only alpha.
-                Color tempColor = new Color(fade.GetComponent<Renderer>().material.color.r, fade.GetComponent<Renderer>().material.color.g, fade.GetComponent<Renderer>().material.color.b, (float)0.5);
+                Color tempColor = new Color(fade.GetComponent<Renderer>().material.color.r, fade.GetComponent<Renderer>().material.color.g, fade.GetComponent<Renderer>().material.color.b, 0.5f);
                 fade.GetComponent<Renderer>().material.color = tempColor;
             }
         }
@@ -59,7 +59,7 @@ public class CheckIsLocked : MonoBehaviour {
 
             if (fade != null)
             {
-                Color tempColor = new Color(fade.GetComponent<Renderer>().material.color.r, fade.GetComponent<Renderer>().material.color.g, fade.GetComponent<Renderer>().material.color.b, (float)1);
+                Color tempColor = new Color(fade.GetComponent<Renderer>().material.color.r, fade.GetComponent<Renderer>().material.color.g, fade.GetComponent<Renderer>().material.color.b, 1f);
                 fade.GetComponent<Renderer>().material.color = tempColor;
             }
         }
