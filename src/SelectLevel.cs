@@ -65,7 +65,7 @@ public class SelectLevel : SelectListener
 
             levelChoice = new NotificationEvent("DifficultyChosen");
             levelChoice["DifficultyChosen"] = DifficultyChoice;
-            AsyncRaiseLogicEvent(levelChoice, "Logic"); ;
+            AsyncRaiseLogicEvent(levelChoice, "Logic");
 
             // Current level is set to the threshold, not to LevelChoice.
             PlayerData.SetCurrentLevel(this.threshold);
