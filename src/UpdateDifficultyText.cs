@@ -34,11 +34,8 @@ public class UpdateDifficultyText : LogicListener
 		}
 	}
 	
-	/// <summary>
-	/// Despite the parameter name, the value shown is the difficulty.
-	/// </summary>
-	public void UpdateText(int numberOfCoins)
+	public void UpdateText(int difficulty)
 	{
-        MeshText.text = OriginalText + numberOfCoins.ToString();
+        MeshText.text = OriginalText + difficulty.ToString();
 	}
 }
