@@ -107,8 +107,7 @@ public class ScoreBoard : LogicListener {
         // Draws at most max rows, beginning at StartIndex.
         for (int j = StartIndex, k = scores.Count; j < k && i < max; j++, i++)
         {
-            var scr = scores[j];
-            ShowScore(j, StartIndex, scr.Score.ToString());
+            ShowScore(j, StartIndex, scores[j].Score.ToString());
         }
     }
     void Clear()
@@ -122,8 +121,7 @@ public class ScoreBoard : LogicListener {
     {
         if (logicEvent.ContainsKey("Target") && logicEvent["Target"] != null)
         {
-            var target = logicEvent["Target"];
-            var receivedTarget = (GameObject)target;
+            var receivedTarget = (GameObject)logicEvent["Target"];
             // The down icon moves the page forward by one page and the up icon moves it back.
             if (receivedTarget.name == DownTarget)
             {
@@ -154,19 +152,19 @@ public class ScoreBoard : LogicListener {
         // Rows are placed by their position within the page, so each page starts at
         // ScoreYPosition.
         var relativeIndex = index - startIndex;
-        var nameTextInstance = Instantiate(textPrefab) as GameObject;
-        var textInstance = Instantiate(textPrefab) as GameObject;
+        var rankTextInstance = Instantiate(textPrefab);
+        var textInstance = Instantiate(textPrefab);
         textInstance.transform.parent = transform;
-        nameTextInstance.transform.parent = transform;
-        nameTextInstance.transform.localRotation = textInstance.transform.localRotation = Quaternion.identity;
+        rankTextInstance.transform.parent = transform;
+        rankTextInstance.transform.localRotation = textInstance.transform.localRotation = Quaternion.identity;
         // The rank and the score share one row; the score sits ScoreXDistanceFromRank to the
         // right.
-        var textPosition = nameTextInstance.transform.localPosition = textInstance.transform.localPosition = new Vector3(ScoreXPosition, ScoreYSize * relativeIndex + ScoreYPosition, 0);
+        var textPosition = rankTextInstance.transform.localPosition = textInstance.transform.localPosition = new Vector3(ScoreXPosition, ScoreYSize * relativeIndex + ScoreYPosition, 0);
         textInstance.transform.localPosition = textPosition + new Vector3(ScoreXDistanceFromRank, 0);
-        textInstance.transform.localScale = nameTextInstance.transform.localScale = Vector3.one;
+        textInstance.transform.localScale = rankTextInstance.transform.localScale = Vector3.one;
         if (showName)
         {
-            var nameInstance = Instantiate(textPrefab) as GameObject;
+            var nameInstance = Instantiate(textPrefab);
             nameInstance.transform.parent = transform;
             nameInstance.transform.localRotation = Quaternion.identity;
             nameInstance.transform.localPosition = textInstance.transform.localPosition + NameOffset;
@@ -181,7 +179,7 @@ public class ScoreBoard : LogicListener {
         }
 
         var textMesh = textInstance.GetComponent<TextMesh>();
-        var rankMesh = nameTextInstance.GetComponent<TextMesh>();
+        var rankMesh = rankTextInstance.GetComponent<TextMesh>();
         // Inserts thousands separators from the right: 1234567 becomes 1,234,567. The i > 0 check
         // keeps a comma from leading.
         for (int i = text.Length - 3; i > 0; i -= 3)
@@ -194,7 +192,7 @@ public class ScoreBoard : LogicListener {
         // first-place underline.
         if (index != 0)
         {
-            nameTextInstance.transform.localPosition += new Vector3(0, FirstPlaceYBuffer);
+            rankTextInstance.transform.localPosition += new Vector3(0, FirstPlaceYBuffer);
             textInstance.transform.localPosition += new Vector3(0, FirstPlaceYBuffer);
         }
         else
@@ -203,13 +201,13 @@ public class ScoreBoard : LogicListener {
         }
 
         rankMesh.color = textMesh.color =  Color.white;
-        Spawned.Add(nameTextInstance);
+        Spawned.Add(rankTextInstance);
         Spawned.Add(textInstance);
         // Reassigning the property toggles the underline to match whether the first page is shown.
         ShowingFirstPlace = ShowingFirstPlace;
 
         // The rank text gets a speaker aimed back at this board.
-        var myLogicSpeaker = nameTextInstance.AddComponent<LogicSpeaker>();
+        var myLogicSpeaker = rankTextInstance.AddComponent<LogicSpeaker>();
         myLogicSpeaker.LogicTarget = gameObject;
 
     }
