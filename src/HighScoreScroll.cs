@@ -99,8 +99,7 @@ public class HighScoreScroll : LogicListener
 		if (this.animator != null)
 		{
 			// A null target also takes the roll branch.
-			var twoLevelOfChildren = ChildcareHelper.IsChildOf(this.gameObject, target);
-			if (twoLevelOfChildren)
+			if (ChildcareHelper.IsChildOf(this.gameObject, target))
 			{
 				{
 					this.isUnRolled = true;
@@ -131,15 +130,13 @@ public class HighScoreScroll : LogicListener
 		for (int i = 0, j = tms.Length; i < j; i++)
 		{
 			var old = tms[i].color;
-			float a = 0;
-			tms[i].color = new Color(old.r, old.g, old.b, a);
+			tms[i].color = new Color(old.r, old.g, old.b, 0);
 		}
 		var srs = this.childRenderers;
 		for (int i = 0, j = srs.Length; i < j; i++)
 		{
 			var old = srs[i].color;
-			float a = 0;
-			srs[i].color = new Color(old.r, old.g, old.b, a);
+			srs[i].color = new Color(old.r, old.g, old.b, 0);
 		}
 	}
 	
@@ -228,8 +225,7 @@ public class HighScoreScroll : LogicListener
 		{
 			var old = tMesh.color;
 			// Alpha moves by 0.2 per frame, so a fade takes five frames regardless of frame rate.
-			float num = Mathf.MoveTowards(old.a, 1f, 0.2f);
-			tMesh.color = new Color(old.r, old.g, old.b, num);
+			tMesh.color = new Color(old.r, old.g, old.b, Mathf.MoveTowards(old.a, 1f, 0.2f));
 			yield return null;
 			
 		}
@@ -241,8 +237,7 @@ public class HighScoreScroll : LogicListener
 		while (this.FadeText && tMesh != null && tMesh.color.a > 0f)
 		{
 			var old = tMesh.color;
-			float num = Mathf.MoveTowards(old.a, 0f, 0.2f);
-			tMesh.color = new Color(old.r, old.g, old.b, num);
+			tMesh.color = new Color(old.r, old.g, old.b, Mathf.MoveTowards(old.a, 0f, 0.2f));
 			yield return null;
 			
 		}
@@ -254,8 +249,7 @@ public class HighScoreScroll : LogicListener
 		while (!this.FadeText && sRend != null && sRend.color.a < 1f)
 		{
 			var old = sRend.color;
-			float num = Mathf.MoveTowards(old.a, 1f, 0.2f);
-			sRend.color = new Color(old.r, old.g, old.b, num);
+			sRend.color = new Color(old.r, old.g, old.b, Mathf.MoveTowards(old.a, 1f, 0.2f));
 			yield return null;
 			
 		}
@@ -267,8 +261,7 @@ public class HighScoreScroll : LogicListener
 		while (this.FadeText && sRend != null && sRend.color.a > 0f)
 		{
 			var old = sRend.color;
-			float num = Mathf.MoveTowards(old.a, 0f, 0.2f);
-			sRend.color = new Color(old.r, old.g, old.b, num);
+			sRend.color = new Color(old.r, old.g, old.b, Mathf.MoveTowards(old.a, 0f, 0.2f));
 			yield return null;
 			
 		}
