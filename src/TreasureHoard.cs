@@ -32,7 +32,7 @@ public class TreasureHoard : LogicListener
             {
                 SelectedHoard = newHoard;
                 Destroy(CurrentHoard);
-                CurrentHoard = Instantiate(SelectedHoard.VisualObj, transform.position, transform.rotation) as GameObject;
+                CurrentHoard = Instantiate(SelectedHoard.VisualObj, transform.position, transform.rotation);
             }
             else if (newHoard.VisualObj == null)
             {
@@ -92,7 +92,7 @@ public class TreasureHoard : LogicListener
             {
                 SelectedHoard = newHoard;
                 Destroy(CurrentHoard);
-                CurrentHoard = Instantiate(SelectedHoard.VisualObj, transform.position, transform.rotation) as GameObject;
+                CurrentHoard = Instantiate(SelectedHoard.VisualObj, transform.position, transform.rotation);
             }
             else if (newHoard.VisualObj == null)
             {
