@@ -129,9 +129,7 @@ public class ScoreManager : MonoBehaviour {
             strScore = strScore.Remove(0, 3);
             strScore = strScore.Insert(0, bin);
 
-            int converted = System.Convert.ToInt32(strScore, 2);
-
-            return converted;
+            return System.Convert.ToInt32(strScore, 2);
         }
         static void UnwrapScore(int Converted, out int score, out int lamperID)
         {
