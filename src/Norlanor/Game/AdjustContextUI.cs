@@ -63,7 +63,7 @@ namespace Norlanor.Game
 					TextMesh toChangeText = toChange.GetComponent<TextMesh>();
 
 					// and the value wasn't a null or empty string, do the text swap
-					string newText = ContextMenuTextDictionary.Instance[value]; ;
+					string newText = ContextMenuTextDictionary.Instance[value];
 					// Values with no entry in the text table leave the existing text unchanged,
 					// though the child is still activated.
 					if ( newText != null && newText != string.Empty)
@@ -149,12 +149,12 @@ namespace Norlanor.Game
 			float previousFieldYLocation = -800;
 
 			// presumes that the context spawner is parented correctly
-			Transform[] children1 = parent.GetComponentsInChildren<Transform>();
-			int limit = children1.Length;
+			Transform[] descendants = parent.GetComponentsInChildren<Transform>();
+			int limit = descendants.Length;
 			// Index 0 from GetComponentsInChildren is the parent itself, so it is skipped.
 			for (int i = 1; i < limit; i++)
 			{
-				Transform child = children1[i];
+				Transform child = descendants[i];
 				if (child.gameObject.activeInHierarchy == true)
 				{
 					// if this is a transform we care about (has it's own location)
@@ -192,11 +192,11 @@ namespace Norlanor.Game
 		{
 			float xScale = 0; // temporary place to store greatest xScale
 
-			Transform[] children1 = parent.GetComponentsInChildren<Transform>();
-			int limit = children1.Length;
+			Transform[] descendants = parent.GetComponentsInChildren<Transform>();
+			int limit = descendants.Length;
 			for (int i = 1; i < limit; i++)
 			{
-				Transform child = children1[i];
+				Transform child = descendants[i];
 				if(child.gameObject.activeInHierarchy == true)
 				{
 					Renderer childRenderer = GetValidRenderer(child);
