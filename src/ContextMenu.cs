@@ -80,7 +80,7 @@ public class ContextMenu : LogicListener {
 		
 		// Parented with worldPositionStays false so the prefab keeps its local layout under this
 		// object.
-		UIObject = Instantiate(UIPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+		UIObject = Instantiate(UIPrefab, Vector3.zero, Quaternion.identity);
 		UIObject.transform.SetParent (transform, false);
 		
 		faders = UIObject.GetComponentsInChildren<FadeAlpha>();

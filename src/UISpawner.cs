@@ -88,7 +88,7 @@ public class UISpawner : LogicListener
     {
         isDisplayed = true;
         UIPrefab = UIPrefabDictionary.Instance[id];
-        UIObject = Instantiate(UIPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        UIObject = Instantiate(UIPrefab, Vector3.zero, Quaternion.identity);
         UIObject.transform.SetParent(this.transform, false);
 
         faders = UIObject.GetComponentsInChildren<FadeAlpha>();

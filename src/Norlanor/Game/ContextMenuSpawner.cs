@@ -45,7 +45,7 @@ namespace Norlanor.Game
             distance = new Vector3(0, 0, 1000);
             hidden = true;
 
-            message = Instantiate(menuPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            message = Instantiate(menuPrefab, Vector3.zero, Quaternion.identity);
             message.transform.position = distance;
             // The base name is stored because the name later gets the channel appended, and hide
             // requests match on that.
