@@ -32,11 +32,10 @@ public class UIMoveScript : Norlanor.Framework.Base
 	{
 		get
 		{
-			Channel[] channels = 
+			return new Channel[]
 			{ 
 				new Channel(LogicEventHandler,"Logic")
 			};
-			return channels;
 		}
 	}
 	
@@ -53,8 +52,8 @@ public class UIMoveScript : Norlanor.Framework.Base
 	}
 	private void HandleNotification(CustomEvent logicEvent)
 	{
-		string Type = (string)logicEvent["Notification"];
-		switch (Type)
+		string notification = (string)logicEvent["Notification"];
+		switch (notification)
 		{
 			case "Display":
 				MoveToEnd(logicEvent);
