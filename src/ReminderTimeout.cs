@@ -22,7 +22,7 @@ public class ReminderTimeout : MonoBehaviour {
         }
 
         NotificationEvent ne = new NotificationEvent("Hide");
-        ne["Channel"] = ValidateID(gameObject.name.ToString());
+        ne["Channel"] = ValidateID(gameObject.name);
         CustomEventStream.Instance.Broadcast(ne, "Logic");
     }
 
