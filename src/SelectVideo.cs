@@ -51,15 +51,15 @@ public class SelectVideo : MonoBehaviour
 		}
 	}
 
-	private void AdError (string obj)
+	private void AdError (string error)
 	{
-		Debug.Log("Error Loading " + obj);
+		Debug.Log("Error Loading " + error);
 		// Also clears Playing so a later choice can try again.
 		Playing = false;
 		AdLoading = false;
 	}
 
-	void AdCompleted (AdViewResult AVR)
+	void AdCompleted (AdViewResult result)
 	{
 		Debug.Log("Reward");
         AM.AnalysisManager.ReportDesign("ad_session_complete");
