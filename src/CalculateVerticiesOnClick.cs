@@ -39,8 +39,8 @@ public class CalculateVerticiesOnClick : MonoBehaviour
     void CalculateVerticies()
     {
         var objects = FindObjectsOfType<GameObject>();
-        int totalVerticies = 0;
-        int visibleVerticies = 0;
+        int totalVerticies = InitialVerticiesCount;
+        int visibleVerticies = InitialVerticiesCount;
         foreach (var o in objects)
         {
             if (o.layer != 0)
@@ -62,18 +62,18 @@ public class CalculateVerticiesOnClick : MonoBehaviour
         {
             return 0;
         }
-        var verticiesCount = 0;
+        var verticiesCount = InitialVerticiesCount;
         // Reading MeshFilter.mesh gives the filter its own mesh instance rather than the shared
         // one.
-        var sharedMesh = filter.mesh;
-        foreach(var vertex in sharedMesh.vertices)
+        var mesh = filter.mesh;
+        foreach(var vertex in mesh.vertices)
         {
             // Adds vertex offsets to the object position without rotation or scale, so the visible
             // count is approximate.
-            var pixel = cCamera.WorldToViewportPoint(filter.transform.position + vertex);
+            var viewportPoint = cCamera.WorldToViewportPoint(filter.transform.position + vertex);
             // Only x and y of the viewport point are checked, so vertices behind the camera may
             // still be counted.
-            if (pixel.x > 1 || pixel.x < 0 || pixel.y > 1 || pixel.y < 0)
+            if (viewportPoint.x > 1 || viewportPoint.x < 0 || viewportPoint.y > 1 || viewportPoint.y < 0)
             {
                 continue;
             }
