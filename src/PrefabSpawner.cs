@@ -34,38 +34,35 @@ public class PrefabSpawner : MonoBehaviour {
 	}
     void SpawnMenu(string targetName, int index)
     {
-        // The variable names are crossed: leftCamera is taken from the right dive camera and feeds
-        // the right GUI layer.
-        Camera leftCamera = GameObject.FindGameObjectWithTag("RightDivecamera").GetComponentInChildren<Camera>();
-        Camera rightCamera = GameObject.FindGameObjectWithTag("LeftDivecamera").GetComponentInChildren<Camera>();
+        Camera rightCamera = GameObject.FindGameObjectWithTag("RightDivecamera").GetComponentInChildren<Camera>();
+        Camera leftCamera = GameObject.FindGameObjectWithTag("LeftDivecamera").GetComponentInChildren<Camera>();
         // The right-eye copy is spawned first, and its text is paired with the left copy below.
-        GameObject centerMenuInstance = SpawnMenuForCamera(leftCamera, "RightGUI", targetName, index, true);
-        GameObject leftMenuInstance = SpawnMenuForCamera(rightCamera, "LeftGUI", targetName, index, false);
-        CustomText centerEquivalent = centerMenuInstance.GetComponentInChildren<CustomText>();
+        GameObject rightMenuInstance = SpawnMenuForCamera(rightCamera, "RightGUI", targetName, index, true);
+        GameObject leftMenuInstance = SpawnMenuForCamera(leftCamera, "LeftGUI", targetName, index, false);
+        CustomText rightEquivalent = rightMenuInstance.GetComponentInChildren<CustomText>();
         CustomText leftEquivalent = leftMenuInstance.GetComponentInChildren<CustomText>();
         // Each text points at its twin so changes to one can be mirrored to the other eye.
-        centerEquivalent.EquivalentTexts = new CustomText[]{ leftEquivalent };
-        leftEquivalent.EquivalentTexts = new CustomText[]{ centerEquivalent };
+        rightEquivalent.EquivalentTexts = new CustomText[]{ leftEquivalent };
+        leftEquivalent.EquivalentTexts = new CustomText[]{ rightEquivalent };
         // The holder's name must end in MenuItemPostfix because RemovePrefabOnClick walks up to
         // the first parent whose name ends in "MenuItem".
         GameObject instance = new GameObject(targetName + MenuItemPostfix);
         instance.transform.parent = transform;
         leftMenuInstance.transform.parent = instance.transform;
-        centerMenuInstance.transform.parent = instance.transform;
+        rightMenuInstance.transform.parent = instance.transform;
         // The scale is set after both copies are parented, so it shrinks them both uniformly.
         instance.transform.localScale = new Vector3(ListSizeModifier, ListSizeModifier, ListSizeModifier);
-        DiveGUIObject temp = new DiveGUIObject(leftMenuInstance, centerMenuInstance);
         // Dictionary.Add throws if the same index is spawned twice.
-        menu.Add(index, temp);
+        menu.Add(index, new DiveGUIObject(leftMenuInstance, rightMenuInstance));
     }
     GameObject SpawnMenuForCamera(Camera camera, string layerName, string targetName, int index, bool isRight)
     {
-        GameObject temp = Instantiate(textPrefab) as GameObject;
-        ChangeLayersRecursively(temp.transform, layerName);
-        CustomText text = temp.GetComponentInChildren<CustomText>();
+        GameObject menuInstance = Instantiate(textPrefab);
+        ChangeLayersRecursively(menuInstance.transform, layerName);
+        CustomText text = menuInstance.GetComponentInChildren<CustomText>();
         text.Content = targetName;
-        temp.name = targetName + layerName;
-        DiveGUI gui = temp.AddComponent<DiveGUI>();
+        menuInstance.name = targetName + layerName;
+        DiveGUI gui = menuInstance.AddComponent<DiveGUI>();
         gui.camera = camera;
         gui.PercentFromBottom = .8f;
         gui.PercentFromRight = 1;
@@ -74,7 +71,7 @@ public class PrefabSpawner : MonoBehaviour {
         // same amount.
         gui.FixedFromBottom = index;
         menuGUI.Add(gui);
-        return temp;
+        return menuInstance;
     }
     /// <summary>
     /// The per-child assignment repeats what the recursive call sets again; each child ends up on
@@ -83,10 +80,10 @@ public class PrefabSpawner : MonoBehaviour {
     void ChangeLayersRecursively(Transform trans, string name)
     {
         trans.gameObject.layer = LayerMask.NameToLayer(name);
-        foreach (Transform trns in trans)
+        foreach (Transform child in trans)
         {
-            trns.gameObject.layer = LayerMask.NameToLayer(name);
-            ChangeLayersRecursively(trns, name);
+            child.gameObject.layer = LayerMask.NameToLayer(name);
+            ChangeLayersRecursively(child, name);
         }
     }
 
