@@ -24,8 +24,8 @@ public class CurveSpawner : MonoBehaviour {
 	IEnumerator Fill() {
 		float delta = 1f/count;
 		for (int i = 0; i < count; i++) {
-			GameObject obj = Instantiate (objectPrefab, transform.TransformPoint (Curve.GetPointAt (delta * i)), Quaternion.identity) as GameObject;
-			obj.transform.parent = transform;
+			GameObject spawned = Instantiate (objectPrefab, transform.TransformPoint (Curve.GetPointAt (delta * i)), Quaternion.identity);
+			spawned.transform.parent = transform;
 			yield return new WaitForFixedUpdate ();
 		}
 	}

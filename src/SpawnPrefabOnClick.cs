@@ -90,7 +90,7 @@ public class SpawnPrefabOnClick : MonoBehaviour
 		Camera cam = Camera.allCameras [0];
 		Vector3 spawnPos = cam.transform.position;
 		spawnPos += cam.transform.forward * 10;
-		GameObject copy = Instantiate (prefab, spawnPos, cam.transform.rotation) as GameObject;
+		GameObject copy = Instantiate (prefab, spawnPos, cam.transform.rotation);
 		// The copy's name is set to the prefab name so that RemovePrefab can find it by that name.
 		copy.name = prefab.name;
 	}
