@@ -18,13 +18,13 @@ public class OnStartUpdateMeshCollider : MonoBehaviour {
 	/// winding. Triangle (0,1,2) becomes (1,0,2).
 	/// </summary>
 	private Mesh revertNormal(Mesh mesh) {
-		List<Vector3> vtxList = new List<Vector3>(mesh.normals);
-		for (int i = 0; i < vtxList.Count; i++) {
-			vtxList[i] = -vtxList[i];
+		List<Vector3> normals = new List<Vector3>(mesh.normals);
+		for (int i = 0; i < normals.Count; i++) {
+			normals[i] = -normals[i];
 		}
 		
-		Mesh newMesh = (Mesh)Instantiate(mesh);
-		newMesh.normals = vtxList.ToArray();
+		Mesh newMesh = Instantiate(mesh);
+		newMesh.normals = normals.ToArray();
 		
 		for (var j = 0; j < newMesh.subMeshCount; j++) {
 			int[] tris = newMesh.GetTriangles(j);
