@@ -8,11 +8,11 @@ using UnityEngine;
 public class TestPoolThing : MonoBehaviour {
 
 	public GameObject testSubject;
-	private PoolLogicListener thing;
+	private PoolLogicListener poolListener;
 
 	// Use this for initialization
 	void Start () {
-		thing = testSubject.GetComponent<PoolLogicListener> ();
+		poolListener = testSubject.GetComponent<PoolLogicListener> ();
 	}
 	
 	// Update is called once per frame
@@ -20,7 +20,7 @@ public class TestPoolThing : MonoBehaviour {
 
 		if( Input.GetKeyDown("a") )
 		{
-			GameObject newObject = thing.InstantiateFromThisPool(null, null, true);
+			GameObject newObject = poolListener.InstantiateFromThisPool(null, null, true);
 			newObject.SetActive(true);
 			newObject.transform.parent = transform;
 			// Position is world-space, so setting it after the parent still puts the object
