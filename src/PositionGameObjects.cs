@@ -13,11 +13,11 @@ public class PositionGameObjects : MonoBehaviour {
     {
         index = 0;
 
-        foreach (Transform children in trans.transform)
+        foreach (Transform child in trans.transform)
         {
-            Vector3 temp = children.transform.position;
+            Vector3 temp = child.transform.position;
             temp.x = 0f + spaceApart * index;
-            children.transform.position = temp;
+            child.transform.position = temp;
             index++;
         }
 
