@@ -36,13 +36,12 @@ public class DisplayFPS : MonoBehaviour {
 
 	float AverageFPS{
 		get{
-			float avg = 0;
+			float sum = 0;
 			foreach(float frame in FPSQueue){
-				avg += frame;
+				sum += frame;
 			}
 
-			float toReturn = avg / FPSQueue.Count;
-			return toReturn;
+			return sum / FPSQueue.Count;
 		}
 	}
 
