@@ -29,7 +29,6 @@ public static class NonUniformScaleFix {
     public static void FixScale(GameObject gobj, bool fixRenderMesh, bool fixPhysicsMesh) {
         // Bakes the current scale into the mesh vertices, then resets scale to one. mf.mesh makes
         // a per-object copy of the render mesh, so the shared asset is left alone.
-        bool TRUE = true;
         Transform trans = gobj.transform;
         MeshFilter mf = gobj.GetComponent<MeshFilter>();
         MeshCollider mc = gobj.GetComponent<MeshCollider>();
@@ -59,8 +58,8 @@ public static class NonUniformScaleFix {
         Vector3[] verticesPhysicsNew = null;
 
         // Each mesh is handled only if it exists and its flag is set.
-        bool rendMeshNotNull = meshToBeFixedRender != null && fixRenderMesh == TRUE;
-        bool physMeshNotNull = meshToBeFixedPhysics != null && fixPhysicsMesh == TRUE;
+        bool rendMeshNotNull = meshToBeFixedRender != null && fixRenderMesh;
+        bool physMeshNotNull = meshToBeFixedPhysics != null && fixPhysicsMesh;
         if (rendMeshNotNull) {
             verticesRenderOriginal = meshToBeFixedRender.vertices;
             verticesRenderNew = new Vector3[meshToBeFixedRender.vertices.Length];
