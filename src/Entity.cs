@@ -269,8 +269,8 @@ public class Entity : LogicListener
 	
 	protected virtual void RaiseStateChangeStartLogicEvent(int transitionId)
 	{
-		string stateName = ConvertTransitionIdToName(transitionId);
-		RaiseLogicCustomEvent(transitionId, stateName, StateTransitionStarted);
+		string transitionName = ConvertTransitionIdToName(transitionId);
+		RaiseLogicCustomEvent(transitionId, transitionName, StateTransitionStarted);
 	}
 	
     /// <summary>
@@ -564,8 +564,7 @@ public class Entity : LogicListener
                 {
                     // The type needs a public constructor taking (Pivot, GameObject, bool).
                     // Passing true makes that constructor check the name again.
-                    AbstractGroup candidateGroup = (AbstractGroup)Activator.CreateInstance(knownGroup, parent, candidate, true);
-                    return candidateGroup;
+                    return (AbstractGroup)Activator.CreateInstance(knownGroup, parent, candidate, true);
                 }
             }
             throw new UnityException("Name " + nameOfCandidate +
