@@ -21,9 +21,9 @@ public static class PlayerData
     /// </summary>
     public static int UseItem(int index)
     {
-        int temp = PlayerPrefs.GetInt("Item" + index);
+        int item = PlayerPrefs.GetInt("Item" + index);
         DeleteItem(index);
-        return temp;
+        return item;
     }
 
     /// <summary>
@@ -186,17 +186,17 @@ public static class PlayerData
 
     public static void RevealLamper(string LamperName)
     {
-        PlayerPrefs.SetInt("Lamper" + LamperName, (int)0);
+        PlayerPrefs.SetInt("Lamper" + LamperName, 0);
     }
 
     public static void LockLamper(string LamperName)
     {
-        PlayerPrefs.SetInt("Lamper" + LamperName, (int)0);
+        PlayerPrefs.SetInt("Lamper" + LamperName, 0);
     }
 
     public static void UnlockLamper(string LamperName)
     {
-        PlayerPrefs.SetInt("Lamper" + LamperName, (int)1);
+        PlayerPrefs.SetInt("Lamper" + LamperName, 1);
     }
 
     public static bool isLamperUnlocked(string LamperName)
@@ -309,9 +309,9 @@ public static class PlayerData
         return PlayerPrefs.GetInt("HighLevel");
     }
 
-    public static void SetHighLevel(int hl)
+    public static void SetHighLevel(int highLevel)
     {
-        PlayerPrefs.SetInt("HighLevel", hl);
+        PlayerPrefs.SetInt("HighLevel", highLevel);
     }
 
     public static int GetCurrentLevel()
@@ -319,9 +319,9 @@ public static class PlayerData
         return PlayerPrefs.GetInt("CurrentLevel");
     }
 
-    public static void SetCurrentLevel(int cl)
+    public static void SetCurrentLevel(int currentLevel)
     {
-        PlayerPrefs.SetInt("CurrentLevel", cl);
+        PlayerPrefs.SetInt("CurrentLevel", currentLevel);
     }
 
     /// <summary>
