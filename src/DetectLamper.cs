@@ -56,7 +56,7 @@ public class DetectLamper : MonoBehaviour
         LamperComponents lampObj = lamperDict[characterName];
         // The offset is used as a world position at spawn; SetParent keeps the world position, so
         // the offset is not relative to this object.
-        GameObject instantiatedGO = Instantiate(lampObj.body, lampObj.offset, Quaternion.identity) as GameObject;
+        GameObject instantiatedGO = Instantiate(lampObj.body, lampObj.offset, Quaternion.identity);
         instantiatedGO.transform.SetParent(this.transform);
 
         Anim.runtimeAnimatorController = lampObj.controller;

@@ -17,7 +17,7 @@ public class GamePlayInitialization : MonoBehaviour {
  
 		Baselamper.isAlive = true;
 		
-		GameObject n = (GameObject)Instantiate(LamperPrefab, new Vector3(0,0,3), Quaternion.identity);
+		GameObject n = Instantiate(LamperPrefab, new Vector3(0,0,3), Quaternion.identity);
 		
 		// A stored character name wins over the default.
 		if(PersistantData.ContainsKey("CharacterName")){

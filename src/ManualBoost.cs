@@ -50,7 +50,7 @@ public class ManualBoost : MonoBehaviour {
 			Pos.x = Pos.x + (centerSize / 2f) + (coinSize / 2f) - ((coinsNeededToBoost * (centerSize + coinSize)) / 2f)
 							+ (centerSize + coinSize) * i; //finds pos of boost coins
 		
-			GameObject newBoostCoin = Instantiate(boostCoinPrefab, Pos, Quaternion.identity) as GameObject;
+			GameObject newBoostCoin = Instantiate(boostCoinPrefab, Pos, Quaternion.identity);
 			
 			newBoostCoin.transform.localScale = tempTransform.localScale;
 		

@@ -73,7 +73,7 @@ public class ObstacleSequenceLogicListener : MonoBehaviour
         // If this line is executed, then the object was not foudn in this object's pool
         GameObject original = ObstaclePrefabDictionary[poolObjectName];
 
-        GameObject instance = Instantiate(original) as GameObject;
+        GameObject instance = Instantiate(original);
         // Instantiate appends "(Clone)" to the name; restoring it lets the instance match a name
         // lookup once it is returned to the pool.
         instance.name = original.name;

@@ -132,7 +132,7 @@ public class PoolLogicListener : MonoBehaviour
 
     void AddCopyToPool(GameObject target)
     {
-        GameObject gObject = (GameObject)Instantiate(target);
+        GameObject gObject = Instantiate(target);
         // Instantiate adds "(Clone)" to the name. Restoring the prefab name keeps name-based
         // returns working.
         gObject.name = target.name;

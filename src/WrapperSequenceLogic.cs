@@ -154,7 +154,7 @@ public class WrapperSequenceLogic : MonoBehaviour {
             ObstacleObject obsobj = sequence.DesignObstaclePrefabs[i];
             GameObject objpref = obsobj.ObstaclePrefab;
             // A missing prefab adds null, as the pooled path does.
-            objList.Add(objpref != null ? (GameObject)Instantiate(objpref) : null);
+            objList.Add(objpref != null ? Instantiate(objpref) : null);
             if (objpref != null) {
                 objList[i].transform.localPosition = obsobj.Position;
                 objList[i].transform.localEulerAngles = obsobj.EulerAngle;
