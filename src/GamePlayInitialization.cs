@@ -17,29 +17,29 @@ public class GamePlayInitialization : MonoBehaviour {
  
 		Baselamper.isAlive = true;
 		
-		GameObject n = Instantiate(LamperPrefab, new Vector3(0,0,3), Quaternion.identity);
+		GameObject lamper = Instantiate(LamperPrefab, new Vector3(0,0,3), Quaternion.identity);
 		
 		// A stored character name wins over the default.
 		if(PersistantData.ContainsKey("CharacterName")){
-			n.name = PersistantData.Get<string>("CharacterName");
+			lamper.name = PersistantData.Get<string>("CharacterName");
 		}else
-			n.name = DefaultLamperName;
+			lamper.name = DefaultLamperName;
 
 		GameObject sensor = CameraWrapper.GetComponentInChildren<Sensor>().gameObject;
-		sensor.GetComponentInChildren<AbstractCamera>().Target = n;
-		n.GetComponent<Baselamper>().CameraHolder = sensor; 
+		sensor.GetComponentInChildren<AbstractCamera>().Target = lamper;
+		lamper.GetComponent<Baselamper>().CameraHolder = sensor; 
 
 		StartCoroutine(PauseLamper());
 	}
 	
 	IEnumerator PauseLamper(){
-		LamperMovement blamp = Baselamper.Instance.gameObject.GetComponent<LamperMovement>();
+		LamperMovement lamperMovement = Baselamper.Instance.gameObject.GetComponent<LamperMovement>();
 		// Waits a frame so the movement script has set its speed before it is saved.
 		yield return new WaitForEndOfFrame();
-		float speed = blamp.currentSpeed;
-		blamp.currentSpeed = 0;
+		float speed = lamperMovement.currentSpeed;
+		lamperMovement.currentSpeed = 0;
 		// The lamper stays still for 0.45 seconds, then resumes the saved speed.
 		yield return new WaitForSeconds(0.45f);
-        blamp.currentSpeed = speed;
+        lamperMovement.currentSpeed = speed;
 	}
 }
