@@ -29,7 +29,7 @@ public class Environment : MonoBehaviour
 				// inclusive, eleven values.
 				if(AlwaysValid)
 				{
-					for(int i = 0; i <= MaxDifficulty; i++)
+					for(int i = MinDifficulty; i <= MaxDifficulty; i++)
 					{
 						difficulties.Add(i);
 					}
@@ -150,10 +150,10 @@ public class Environment : MonoBehaviour
 				}
 			}
 			string selfName = name;
-			string childName = chunk.name;
+			string chunkName = chunk.name;
 			PoolDictionary pool = PoolDictionary.Instance;
 			Transform selfTransform = transform;
-			Transform childTransform = chunk.transform;
+			Transform chunkTransform = chunk.transform;
 			for(int i = 0, max = set.Count; i < max; i++)
 			{
 				pool.ReturnToPool(set[i].objectTransform, set[i].name);
@@ -163,7 +163,7 @@ public class Environment : MonoBehaviour
 				Colliders[i].ReturnTransform();
 			}
 			pool.ReturnToPool(selfTransform, selfName);
-			pool.ReturnToPool(childTransform, childName);
+			pool.ReturnToPool(chunkTransform, chunkName);
 		}
 	}
 
