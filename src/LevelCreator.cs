@@ -724,19 +724,19 @@ public class LevelCreator : LogicListener, PlatformConversionUpdatable
     {
         return PoolDictionary.Instance.InstantiateFromPool(prototype, true);
     }
-    private AbstractChunk GrabObjectFromPool(AbstractChunk type)
+    private AbstractChunk GrabObjectFromPool(AbstractChunk prototype)
     {
-        GameObject obj = GrabObjectFromPool(type.gameObject);
+        GameObject obj = GrabObjectFromPool(prototype.gameObject);
         AbstractChunk result = obj.GetComponent<AbstractChunk>();
         // The pooled instance takes the prototype's name.
-        result.name = type.name;
+        result.name = prototype.name;
         return result;
     }
 
-    private void ReturnObjectToPool(AbstractChunk type)
+    private void ReturnObjectToPool(AbstractChunk chunk)
     {
-        RecentlyReleasedChunkType = type.Type;
-        ReturnPooledObjectToPool(type.gameObject);
+        RecentlyReleasedChunkType = chunk.Type;
+        ReturnPooledObjectToPool(chunk.gameObject);
     }
 
     private AbstractChunk PlaceNewestChunk(AbstractChunk incomingChunkPrototype)
