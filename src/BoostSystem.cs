@@ -88,16 +88,16 @@ public class BoostSystem : LogicSpeaker
     {
 
 
-        AM.AnalysisEvent analsysiEvent_Achievement = new AM.AnalysisEvent("rainbow_mode_start");
-        analsysiEvent_Achievement.AddLayer("chunk");
-        analsysiEvent_Achievement.AddLayer(LevelCreator.instance.CurrentChunk.name);
-        AnalysisManager.ReportDesign(analsysiEvent_Achievement);
+        AM.AnalysisEvent analysisEvent = new AM.AnalysisEvent("rainbow_mode_start");
+        analysisEvent.AddLayer("chunk");
+        analysisEvent.AddLayer(LevelCreator.instance.CurrentChunk.name);
+        AnalysisManager.ReportDesign(analysisEvent);
 
-        analsysiEvent_Achievement = new AM.AnalysisEvent("rainbow_mode_start");
-        analsysiEvent_Achievement.AddLayer("environment");
+        analysisEvent = new AM.AnalysisEvent("rainbow_mode_start");
+        analysisEvent.AddLayer("environment");
         // Throws if the current chunk is not a Chunk, since this is a direct cast.
-        analsysiEvent_Achievement.AddLayer(((Chunk)LevelCreator.instance.CurrentChunk).Environment.name);
-        AnalysisManager.ReportDesign(analsysiEvent_Achievement);
+        analysisEvent.AddLayer(((Chunk)LevelCreator.instance.CurrentChunk).Environment.name);
+        AnalysisManager.ReportDesign(analysisEvent);
 
         BarSwitchScript.SetRainbowBar();
 
@@ -152,10 +152,10 @@ public class BoostSystem : LogicSpeaker
             // Example: a start 4.5 seconds earlier reports a Duration of 4.5.
             float Duration = (float)(new TimeSpan(Difference.Ticks).TotalSeconds);
 
-            AM.AnalysisEvent analsysiEvent_Achievement = new AM.AnalysisEvent("rainbow_end");
-            analsysiEvent_Achievement.AddLayer("rainbow_duration");
-            analsysiEvent_Achievement.Value = Duration;
-            AnalysisManager.ReportDesign(analsysiEvent_Achievement);
+            AM.AnalysisEvent analysisEvent = new AM.AnalysisEvent("rainbow_end");
+            analysisEvent.AddLayer("rainbow_duration");
+            analysisEvent.Value = Duration;
+            AnalysisManager.ReportDesign(analysisEvent);
         }
 
         BarSwitchScript.SetNormalBar();
@@ -240,20 +240,20 @@ public class BoostSystem : LogicSpeaker
             yield return null;
         }
 
-        AM.AnalysisEvent analsysiEvent_Achievement = new AM.AnalysisEvent("fireball_mode_end");
-        analsysiEvent_Achievement.AddLayer("fireball_duration");
-        analsysiEvent_Achievement.Value = lasted;
-        AnalysisManager.ReportDesign(analsysiEvent_Achievement);
+        AM.AnalysisEvent analysisEvent = new AM.AnalysisEvent("fireball_mode_end");
+        analysisEvent.AddLayer("fireball_duration");
+        analysisEvent.Value = lasted;
+        AnalysisManager.ReportDesign(analysisEvent);
 
-        analsysiEvent_Achievement = new AM.AnalysisEvent("fireball_mode_end");
-        analsysiEvent_Achievement.AddLayer("chunk");
-        analsysiEvent_Achievement.AddLayer(LevelCreator.instance.CurrentChunk.name);
-        AnalysisManager.ReportDesign(analsysiEvent_Achievement);
+        analysisEvent = new AM.AnalysisEvent("fireball_mode_end");
+        analysisEvent.AddLayer("chunk");
+        analysisEvent.AddLayer(LevelCreator.instance.CurrentChunk.name);
+        AnalysisManager.ReportDesign(analysisEvent);
 
-        analsysiEvent_Achievement = new AM.AnalysisEvent("fireball_mode_end");
-        analsysiEvent_Achievement.AddLayer("environment");
-        analsysiEvent_Achievement.AddLayer(((Chunk)LevelCreator.instance.CurrentChunk).Environment.name);
-        AnalysisManager.ReportDesign(analsysiEvent_Achievement);
+        analysisEvent = new AM.AnalysisEvent("fireball_mode_end");
+        analysisEvent.AddLayer("environment");
+        analysisEvent.AddLayer(((Chunk)LevelCreator.instance.CurrentChunk).Environment.name);
+        AnalysisManager.ReportDesign(analysisEvent);
 
         lamperObject.OnFire = false;
         IsBallin = false;
