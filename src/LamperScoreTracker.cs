@@ -365,14 +365,14 @@ public class LamperScoreTracker : MonoBehaviour {
 				return;
 			}
 				
-			TextMesh gc = GameObject.Find("MultiplierValueText").GetComponent<TextMesh>();
+			TextMesh multiplierText = GameObject.Find("MultiplierValueText").GetComponent<TextMesh>();
 			
-			gc.text = "x " + multiplier;
+			multiplierText.text = "x " + multiplier;
 			
 			// Any in-range value of 1 or less is stored as 1, and the label is then left blank.
 			if(multiplier <= 1){
 				multiplier = 1;
-				gc.text = string.Empty;
+				multiplierText.text = string.Empty;
 			}
 			
 		}
