@@ -228,9 +228,9 @@ public class Chunk : AbstractChunk {
                     // Aliases the chunk's own name set; the pick below only reads it.
                     validNames = ValidEnvironmentNames;
                 }
-                string rString = RandomlyPickName(validNames);
-                Environment validEnv = FindValidEnvironment(rString);
-                UsedEnvironments[name].Add(rString);
+                string pickedName = RandomlyPickName(validNames);
+                Environment validEnv = FindValidEnvironment(pickedName);
+                UsedEnvironments[name].Add(pickedName);
                 return PoolDictionary.Instance.InstantiateFromPool(validEnv.gameObject, true);
             }
         }
