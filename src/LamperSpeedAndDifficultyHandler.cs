@@ -132,18 +132,17 @@ public class LamperSpeedAndDifficultyHandler : LogicListener {
 		LevelCreator.instance.Difficulty = currentDifficulty; //set the difficulty of the creator
 	}
 
-	public void SetDifficulty(int set) {
+	public void SetDifficulty(int difficulty) {
 		// Values outside MinDifficulty..MaxDifficulty are silently ignored, so IncrementDifficulty
 		// past the limits does nothing.
-		if (set >= MinDifficulty && set <= MaxDifficulty) {
-			currentDifficulty = set;
+		if (difficulty >= MinDifficulty && difficulty <= MaxDifficulty) {
+			currentDifficulty = difficulty;
 			LevelCreator.instance.Difficulty = currentDifficulty;
 		}
 	}
 
-	public void IncrementDifficulty(int num) {
-		int getNextDiff = currentDifficulty + num;
-		SetDifficulty(getNextDiff);
+	public void IncrementDifficulty(int steps) {
+		SetDifficulty(currentDifficulty + steps);
 	}
 
 	private void HandleSpeed() {
