@@ -354,11 +354,11 @@ public class LamperScoreTracker : MonoBehaviour {
 	}
 	
 	/* Sets the multiplier for the score, between the Minimum and the Maximum, updates the GUI display */
-	public void SetMultiplier(int num){
+	public void SetMultiplier(int value){
 		// Values outside minMultiplier..maxMultiplier are ignored, and the current multiplier is
 		// kept.
-		if(num >= minMultiplier && num <= maxMultiplier){
-			multiplier = num;
+		if(value >= minMultiplier && value <= maxMultiplier){
+			multiplier = value;
 			
 			if( GameObject.Find("MultiplierValueText") == null) {
 				multiplier = 1;				
@@ -379,10 +379,10 @@ public class LamperScoreTracker : MonoBehaviour {
 	}
 	
 	/* Increment the multiplier by the given value */
-	public void IncrementMultiplier(int num){
+	public void IncrementMultiplier(int amount){
 		// Goes through SetMultiplier, so an increment past maxMultiplier is dropped entirely
 		// rather than clamped.
-		SetMultiplier(multiplier + num);
+		SetMultiplier(multiplier + amount);
 	}
 	
 	public void HandleAddScoreFromDistance(int score){
