@@ -83,8 +83,8 @@ public class ManualBoost : MonoBehaviour {
 	/// The value is not clamped, and the list must already be filled by Start before this is
 	/// called.
 	/// </summary>
-	public void SetBoostCoins(int num){
-		boostCoinsCollected = num;
+	public void SetBoostCoins(int count){
+		boostCoinsCollected = count;
 		
 		Color tempColor;
 		
