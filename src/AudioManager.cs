@@ -117,11 +117,11 @@ public class AudioManager : MonoBehaviour {
         {
             // A crossfade still running gives way to this one.
             StopAllCoroutines();
-            int lastIndex = 0;
+            int samplePosition = 0;
 
             // The new song starts at the old song's sample position so the beat stays aligned;
             // this assumes clips of matching length and rate.
-            lastIndex = Clip1Source.timeSamples;
+            samplePosition = Clip1Source.timeSamples;
 
             // The outgoing clip moves to source 2 to fade out while source 1 fades the new one in.
             Clip2Source.clip = Clip1Source.clip;
@@ -131,8 +131,8 @@ public class AudioManager : MonoBehaviour {
             // Playing resets the position, so timeSamples is set after Play.
             Clip1Source.Play();
 
-            Clip1Source.timeSamples = lastIndex;
-            Clip2Source.timeSamples = lastIndex;
+            Clip1Source.timeSamples = samplePosition;
+            Clip2Source.timeSamples = samplePosition;
 
             StartCoroutine(AudioFade(Clip1Source, 0, 1, duration));
             StartCoroutine(AudioFade(Clip2Source, 1, 0, duration));
@@ -142,8 +142,8 @@ public class AudioManager : MonoBehaviour {
     public void SwitchSongs(AudioClip clip, float duration, float volume = 1)
     {
         StopAllCoroutines();
-        int lastIndex = 0;
-        lastIndex = Clip1Source.timeSamples;
+        int samplePosition = 0;
+        samplePosition = Clip1Source.timeSamples;
         
         Clip2Source.clip = Clip1Source.clip;
         Clip1Source.clip = clip;
@@ -153,8 +153,8 @@ public class AudioManager : MonoBehaviour {
 
         Clip1Source.volume = volume;
 
-        Clip1Source.timeSamples = lastIndex;
-        Clip2Source.timeSamples = lastIndex;
+        Clip1Source.timeSamples = samplePosition;
+        Clip2Source.timeSamples = samplePosition;
 
         StartCoroutine(AudioFade(Clip1Source, 0, volume, duration));
         StartCoroutine(AudioFade(Clip2Source, volume, 0, duration));
