@@ -35,15 +35,15 @@ public class ManualBoost : MonoBehaviour {
 		
 		lamperBoostSystem = Baselamper.Instance.GetComponent<BoostSystem>();
 		
-		Transform tempTransform = centerPos.transform;
+		Transform centerTransform = centerPos.transform;
 		
-		float centerSize = tempTransform.GetComponent<SpriteRenderer>().GetComponent<Renderer>().bounds.size.x;
+		float centerSize = centerTransform.GetComponent<SpriteRenderer>().GetComponent<Renderer>().bounds.size.x;
 		// Icons are a third of the centre sprite's width, with one centre width plus one coin
 		// width between the starts of neighbouring icons.
 		float coinSize = centerSize / 3;
 		
 		for(int i = 0; i < coinsNeededToBoost; i++){
-			Vector3 Pos = tempTransform.position;
+			Vector3 Pos = centerTransform.position;
 			
 			// The row is centred on centerPos. Example: with 3 coins, centerSize 3 and coinSize 1,
 			// the offsets are -4, 0 and +4.
@@ -52,7 +52,7 @@ public class ManualBoost : MonoBehaviour {
 		
 			GameObject newBoostCoin = Instantiate(boostCoinPrefab, Pos, Quaternion.identity);
 			
-			newBoostCoin.transform.localScale = tempTransform.localScale;
+			newBoostCoin.transform.localScale = centerTransform.localScale;
 		
 			newBoostCoin.transform.parent = Baselamper.Instance.transform; //in case player dies and this becomes inactive
 			
