@@ -12,7 +12,7 @@ public class Obstacle : SoundGeneratingObject {
     /// <summary>
     /// Empty by default; subclasses react to whatever enters the trigger.
     /// </summary>
-    public virtual void Trigger (Transform obj){
+    public virtual void Trigger (Transform other){
 
 	}
 	/// <summary>
