@@ -973,8 +973,7 @@ public abstract class Baselamper : ILamper
             }
             shrink.Shrink();
         }
-        string eventName = "EnemyDefeated";
-        var notEvent = new NotificationEvent(eventName);
+        var notEvent = new NotificationEvent("EnemyDefeated");
         CustomEventStream.Instance.Broadcast(notEvent, "Logic");
     }
 
