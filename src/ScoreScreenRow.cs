@@ -53,13 +53,13 @@ public abstract class ScoreScreenRow : Base
         // Counts up over about 0.3 seconds in steps of about 0.05 seconds, then sets the exact
         // final value.
         var now = 0f;
-        var trgt = .3f;
-        while (now < trgt)
+        var duration = .3f;
+        while (now < duration)
         {
             // Adds only the frame delta, not the 0.05 s wait, so the count-up can take longer than
             // 0.3 seconds of real time.
             now += Time.deltaTime;
-            _displayedScore = Mathf.Lerp(0, FinalScore, now / trgt);
+            _displayedScore = Mathf.Lerp(0, FinalScore, now / duration);
             cached.text = FormattedString(_displayedScore);
             yield return new WaitForSeconds(.05f);
         }
