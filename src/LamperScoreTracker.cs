@@ -354,35 +354,35 @@ public class LamperScoreTracker : MonoBehaviour {
 	}
 	
 	/* Sets the multiplier for the score, between the Minimum and the Maximum, updates the GUI display */
-	public void SetMultiplier(int num){
+	public void SetMultiplier(int value){
 		// Values outside minMultiplier..maxMultiplier are ignored, and the current multiplier is
 		// kept.
-		if(num >= minMultiplier && num <= maxMultiplier){
-			multiplier = num;
+		if(value >= minMultiplier && value <= maxMultiplier){
+			multiplier = value;
 			
 			if( GameObject.Find("MultiplierValueText") == null) {
 				multiplier = 1;				
 				return;
 			}
 				
-			TextMesh gc = GameObject.Find("MultiplierValueText").GetComponent<TextMesh>();
+			TextMesh multiplierText = GameObject.Find("MultiplierValueText").GetComponent<TextMesh>();
 			
-			gc.text = "x " + multiplier;
+			multiplierText.text = "x " + multiplier;
 			
 			// Any in-range value of 1 or less is stored as 1, and the label is then left blank.
 			if(multiplier <= 1){
 				multiplier = 1;
-				gc.text = string.Empty;
+				multiplierText.text = string.Empty;
 			}
 			
 		}
 	}
 	
 	/* Increment the multiplier by the given value */
-	public void IncrementMultiplier(int num){
+	public void IncrementMultiplier(int amount){
 		// Goes through SetMultiplier, so an increment past maxMultiplier is dropped entirely
 		// rather than clamped.
-		SetMultiplier(multiplier + num);
+		SetMultiplier(multiplier + amount);
 	}
 	
 	public void HandleAddScoreFromDistance(int score){
