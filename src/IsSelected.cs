@@ -11,11 +11,7 @@ public class IsSelected: Norlanor.Framework.Base
     {
         get
         {
-            Base.Channel[] array = new Base.Channel[1];
-            int num = 0;
-            var handler = new CustomEventHandler(ListenForSelectedCharacterUpdate);
-            array[num] = new Base.Channel("Logic", handler); 
-            return array;
+            return new Base.Channel[] { new Base.Channel("Logic", ListenForSelectedCharacterUpdate) };
         }
     }
 
@@ -63,10 +59,10 @@ public class IsSelected: Norlanor.Framework.Base
             "Character"
         }) && ce["Notification"].Equals("SelectedCharacter"))
         {
-            string text = (string) ce["Character"];
+            string characterName = (string) ce["Character"];
             // Stores the new choice, then requests the neutral cursor colour on the Logic channel.
-            this.PersistantData["Character"] = text;
-            this.PersistantData["CharacterName"] = text;
+            this.PersistantData["Character"] = characterName;
+            this.PersistantData["CharacterName"] = characterName;
             ActionEvent e = new ActionEvent("ColorChangeRequest");
 			e["Color"] = CursorColorChanger.StaticNeutralColor;
 			CustomEventStream.Instance.Broadcast(e,"Logic");
