@@ -41,7 +41,7 @@ public class SelectedStandLogicListener : LogicListener
         if (newSelectedCharacterStandItem.tag == CurrentlySelectedLamper.tag)
         {
 		    Destroy(CurrentlySelectedLamper);
-		    CurrentlySelectedLamper = (GameObject)Instantiate(newSelectedCharacterStandItem);
+		    CurrentlySelectedLamper = Instantiate(newSelectedCharacterStandItem);
 		    // Instantiate appends "(Clone)"; restoring the name keeps name-based lookups working.
 		    CurrentlySelectedLamper.name = newSelectedCharacterStandItem.name;
 		    CurrentlySelectedLamper.transform.parent = transform;
