@@ -24,8 +24,7 @@ public class MissingSparksNotificationDisplay : Base {
 
     protected override IEnumerable<Channel> Channels {
         get {
-            Channel[] channels = new Channel[] { new Channel("CharacterNotificationsStream", HandleCharacterSelectionDenied) };
-            return channels;
+            return new Channel[] { new Channel("CharacterNotificationsStream", HandleCharacterSelectionDenied) };
         }
     }
 

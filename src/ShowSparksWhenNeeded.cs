@@ -17,12 +17,11 @@ public class ShowSparksWhenNeeded : Base
     {
         get
         {
-            Channel[] channels = 
+            return new Channel[]
             {
                 new Channel(ShowListener, "ContextMenu"),
                 new Channel(HideListener, "ContextMenuSpawner")
             };
-            return channels;
         }
     }
 

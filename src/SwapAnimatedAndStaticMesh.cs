@@ -48,11 +48,10 @@ public class SwapAnimatedAndStaticMesh : Base
     {
         get
         {
-            Base.Channel[] RequestChannels = 
+            return new Base.Channel[]
             {
                  new Channel(ListenForSelection, "Logic")
             };
-            return RequestChannels;
         }
     }
 
