@@ -69,7 +69,7 @@ namespace MidnightMayhem {
                 copy.SetActive(false);
             }
 
-            IEnumerator ProcessSelecting(CustomEvent logEv) {
+            IEnumerator ProcessSelecting(CustomEvent logicEvent) {
                 while (!selected) {
                     // Dividing by timeScale keeps the fill rate steady in real time; at 25 per
                     // second a full bar takes 4 seconds.
@@ -78,30 +78,30 @@ namespace MidnightMayhem {
                     if (selectionTimer >= 100f) {
                         copy.SetActive(true);
                         // Setting selected ends the loop on the next check.
-                        Selected(logEv);
+                        Selected(logicEvent);
                     }
                     yield return new WaitForEndOfFrame();
                 }
             }
 
             void ChangeShader(GameObject target, Shader shader) {
-                Renderer[] Rs = target.GetComponentsInChildren<Renderer>();
+                Renderer[] renderers = target.GetComponentsInChildren<Renderer>();
 
-                foreach (Renderer R in Rs) {
-                    R.material.shader = shader;
+                foreach (Renderer rend in renderers) {
+                    rend.material.shader = shader;
                 }
 
-                MonoBehaviour[] MonoBehaviours = target.GetComponentsInChildren<MonoBehaviour>();
+                MonoBehaviour[] behaviours = target.GetComponentsInChildren<MonoBehaviour>();
 
-                foreach (MonoBehaviour Mon in MonoBehaviours) {
-                    Destroy(Mon);
+                foreach (MonoBehaviour behaviour in behaviours) {
+                    Destroy(behaviour);
                 }
             }
 
 		public override void LogicEventHandler(CustomEvent logicEvent){
 			if(logicEvent.ContainsKey("Type")){
-				string toCheck = (string)logicEvent ["Type"];
-				switch (toCheck) {
+				string type = (string)logicEvent ["Type"];
+				switch (type) {
 				case "Action":
 					HandleAction (logicEvent);
 					break;
@@ -113,16 +113,16 @@ namespace MidnightMayhem {
 		}
 		
 		private void HandleAction(CustomEvent logicEvent){
-			string toCheck = (string)logicEvent["Action"];
-			if(toCheck == "Enter"){
+			string action = (string)logicEvent["Action"];
+			if(action == "Enter"){
 				Enter();
 			}
 			
 		}
 		
 		private void HandleNotification(CustomEvent logicEvent){
-			string toCheck = (string)logicEvent["Notification"];
-			switch (toCheck) {
+			string notification = (string)logicEvent["Notification"];
+			switch (notification) {
 			case "Target":
 				HandleTarget(logicEvent);
 				break;
@@ -147,9 +147,9 @@ namespace MidnightMayhem {
 			private void Selected(CustomEvent logicEvent){
 				selected = true;
 				gameObject.transform.parent.gameObject.GetComponent<MeshSelectorController>().unselectAllOtherFireflies(this.gameObject.name);
-				CustomEvent Output = new NotificationEvent("Selected");
-				Output["Selected"] = gameObject;
-				AsyncRaiseLogicEvent(Output, "Logic");
+				CustomEvent selectedEvent = new NotificationEvent("Selected");
+				selectedEvent["Selected"] = gameObject;
+				AsyncRaiseLogicEvent(selectedEvent, "Logic");
 			}
 
             
