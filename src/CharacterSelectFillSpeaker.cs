@@ -3,7 +3,7 @@ using UnityEngine;
 public class CharacterSelectFillSpeaker : MonoBehaviour {
 	
 	private SelectUnlock cachedSelectUnlock;
-	private CharacterSelectionSlot css;
+	private CharacterSelectionSlot slot;
 	
 	private bool canUnlock;
 	private bool isUnlocked;
@@ -23,10 +23,10 @@ public class CharacterSelectFillSpeaker : MonoBehaviour {
 	
 	protected void Awake () {
 		cachedSelectUnlock = GetComponent<SelectUnlock>();
-		css = GetComponent<CharacterSelectionSlot>();
+		slot = GetComponent<CharacterSelectionSlot>();
 		isSelected = GetComponent<IsSelected>();
 		
-		canUnlock = css.CanUnlock();
+		canUnlock = slot.CanUnlock();
 		isUnlocked = PlayerData.isLamperUnlocked(name);
 		selected = isSelected.Selected;
 		
@@ -57,7 +57,7 @@ public class CharacterSelectFillSpeaker : MonoBehaviour {
 			// State is only re-read on a purchase, but the disapprover is refreshed on every
 			// notification on this channel.
 			if (IsPurchaseEvent(ce)) {
-				canUnlock = css.CanUnlock();
+				canUnlock = slot.CanUnlock();
 				isUnlocked = PlayerData.isLamperUnlocked(name);
 				selected = isSelected.Selected;
 			}

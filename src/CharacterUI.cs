@@ -34,15 +34,15 @@ public class CharacterUI : LogicListener {
 
 	void HandleTarget(CustomEvent logicEvent)
 	{
-		GameObject tar = (GameObject)logicEvent["Target"];
+		GameObject target = (GameObject)logicEvent["Target"];
 		
 		// A null target means the cursor left every object, which hides the UI just like a
 		// non-slot target.
-		if (tar != null)
+		if (target != null)
 		{
 			// The fadeIn flag keeps repeated targets of the same kind from re-broadcasting and
 			// re-triggering the animators.
-			if (tar.tag == "CharacterSlot" && !fadeIn)
+			if (target.tag == "CharacterSlot" && !fadeIn)
 			{
 				//Manually Show our character selection UI 
 				fadeIn = true;
@@ -57,7 +57,7 @@ public class CharacterUI : LogicListener {
 				}
 
 			}
-			else if (tar.tag != "CharacterSlot" && fadeIn)
+			else if (target.tag != "CharacterSlot" && fadeIn)
 			{
 				//Manually Hide 
 				fadeIn = false;

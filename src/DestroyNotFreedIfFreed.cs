@@ -28,9 +28,9 @@ public class DestroyNotFreedIfFreed : MonoBehaviour {
 	{
 		// The cast indexes MapEnumString, so its order must match the enum order: Ninja, Pirate,
 		// Professor, Princess.
-		bool test = PlayerPrefs.HasKey (MapEnumString [(int)ReferencedLamper]);
+		bool freed = PlayerPrefs.HasKey (MapEnumString [(int)ReferencedLamper]);
 
-		if (test) {
+		if (freed) {
 			Destroy (this.gameObject);
 		}
 

@@ -18,14 +18,14 @@ public class UnselectOnOtherSelect : LogicListener
 		}
 	}
 
-	IsSelected script;
+	IsSelected isSelected;
 	public bool Selected{
 		get
 		{
-			if (script == null){
-				script = GetComponent<IsSelected> ();
+			if (isSelected == null){
+				isSelected = GetComponent<IsSelected> ();
 			}
-			return script.Selected; 
+			return isSelected.Selected; 
 		}
 	}
 
@@ -47,12 +47,12 @@ public class UnselectOnOtherSelect : LogicListener
 						animator != null && animator.isActiveAndEnabled) {
 						Animator.SetTrigger("deselect");
 					}
-                        CharacterSelectStateTextControl csstc = GetComponent<CharacterSelectStateTextControl>();
+                        CharacterSelectStateTextControl stateControl = GetComponent<CharacterSelectStateTextControl>();
                         // Only the Selected state drops to Unlocked; locked slots keep their
                         // state.
-                        if (csstc.CurrentState == CharacterSelectStateTextControl.State.Selected)
+                        if (stateControl.CurrentState == CharacterSelectStateTextControl.State.Selected)
                         {
-                            csstc.CurrentState = CharacterSelectStateTextControl.State.Unlocked;
+                            stateControl.CurrentState = CharacterSelectStateTextControl.State.Unlocked;
                         }
 					
 				}
