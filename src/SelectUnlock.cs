@@ -37,26 +37,26 @@ public class SelectUnlock : MonoBehaviour
 
 		    // Four design events share one name and differ by layers: bank, previous character, UI
 		    // slot and coins spent.
-		    AM.AnalysisEvent currentBankDesignEvent = new AM.AnalysisEvent("character_unlocked");
-		    currentBankDesignEvent.AddLayer("current_bank");
-		    currentBankDesignEvent.Value = PlayerData.GetCoinCount();
-		    AM.AnalysisManager.ReportDesign(currentBankDesignEvent);
+		    AM.AnalysisEvent designEvent = new AM.AnalysisEvent("character_unlocked");
+		    designEvent.AddLayer("current_bank");
+		    designEvent.Value = PlayerData.GetCoinCount();
+		    AM.AnalysisManager.ReportDesign(designEvent);
 
-		    currentBankDesignEvent = new AM.AnalysisEvent("character_unlocked");
-		    currentBankDesignEvent.AddLayer("current_character");
-		    currentBankDesignEvent.AddLayer(
+		    designEvent = new AM.AnalysisEvent("character_unlocked");
+		    designEvent.AddLayer("current_character");
+		    designEvent.AddLayer(
 		        PersistantData.ContainsKey("Character") ? PersistantData.Get<string>("Character") : "LamperOriginal");
-		    AM.AnalysisManager.ReportDesign(currentBankDesignEvent);
+		    AM.AnalysisManager.ReportDesign(designEvent);
 
-		    currentBankDesignEvent = new AM.AnalysisEvent("character_unlocked");
-		    currentBankDesignEvent.AddLayer("character_ui");
-		    currentBankDesignEvent.AddLayer(gameObject.name);
-		    AM.AnalysisManager.ReportDesign(currentBankDesignEvent);
+		    designEvent = new AM.AnalysisEvent("character_unlocked");
+		    designEvent.AddLayer("character_ui");
+		    designEvent.AddLayer(gameObject.name);
+		    AM.AnalysisManager.ReportDesign(designEvent);
 
-		    currentBankDesignEvent = new AM.AnalysisEvent("character_unlocked");
-		    currentBankDesignEvent.AddLayer("coins_spent");
-		    currentBankDesignEvent.Value = GetComponent<CharacterSelectionSlot>().CoinsToUnlock;
-		    AM.AnalysisManager.ReportDesign(currentBankDesignEvent);
+		    designEvent = new AM.AnalysisEvent("character_unlocked");
+		    designEvent.AddLayer("coins_spent");
+		    designEvent.Value = GetComponent<CharacterSelectionSlot>().CoinsToUnlock;
+		    AM.AnalysisManager.ReportDesign(designEvent);
 
             Destroy(this);
         }
@@ -73,21 +73,21 @@ public class SelectUnlock : MonoBehaviour
                 denied["Bank"] = PlayerData.GetCoinCount();
                 CustomEventStream.Instance.Broadcast(denied, "CharacterNotificationsStream");
             }
-            AM.AnalysisEvent currentBankDesignEvent = new AM.AnalysisEvent("Character_select_fail");
-		    currentBankDesignEvent.AddLayer("current_bank");
-		    currentBankDesignEvent.Value = PlayerData.GetCoinCount();
-		    AM.AnalysisManager.ReportDesign(currentBankDesignEvent);
+            AM.AnalysisEvent designEvent = new AM.AnalysisEvent("Character_select_fail");
+		    designEvent.AddLayer("current_bank");
+		    designEvent.Value = PlayerData.GetCoinCount();
+		    AM.AnalysisManager.ReportDesign(designEvent);
 
-		    currentBankDesignEvent = new AM.AnalysisEvent("Character_select_fail");
-		    currentBankDesignEvent.AddLayer("current_character");
-		    currentBankDesignEvent
+		    designEvent = new AM.AnalysisEvent("Character_select_fail");
+		    designEvent.AddLayer("current_character");
+		    designEvent
 		        .AddLayer(PersistantData.ContainsKey("Character") ? PersistantData.Get<string>("Character") : "LamperOriginal");
-		    AM.AnalysisManager.ReportDesign(currentBankDesignEvent);
+		    AM.AnalysisManager.ReportDesign(designEvent);
 
-		    currentBankDesignEvent = new AM.AnalysisEvent("Character_select_fail");
-		    currentBankDesignEvent.AddLayer("character_ui");
-		    currentBankDesignEvent.AddLayer(gameObject.name);
-		    AM.AnalysisManager.ReportDesign(currentBankDesignEvent);
+		    designEvent = new AM.AnalysisEvent("Character_select_fail");
+		    designEvent.AddLayer("character_ui");
+		    designEvent.AddLayer(gameObject.name);
+		    AM.AnalysisManager.ReportDesign(designEvent);
 		}
 	}
 	
