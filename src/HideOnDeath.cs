@@ -52,14 +52,14 @@ public class HideOnDeath : global::Norlanor.Framework.Base
 		{
 			if (this.DisplayAllChildren)
 			{
-				for (var j = 0; j < this.ChildAnim.Length; j++)
+				for (var i = 0; i < this.ChildAnim.Length; i++)
 				{
-					this.ChildAnim[j].Fade(0f, 0f, 0f);
+					this.ChildAnim[i].Fade(0f, 0f, 0f);
 				}
 			}
-			foreach (var fadeRenderer2 in this.DisplayTargets)
+			foreach (var fadeRenderer in this.DisplayTargets)
 			{
-				fadeRenderer2.Fade(0f, 0f, 0f);
+				fadeRenderer.Fade(0f, 0f, 0f);
 			}
 		}
 		// Sleeping the first-level children happens after the fades have been started.
@@ -73,11 +73,7 @@ public class HideOnDeath : global::Norlanor.Framework.Base
 	{
 		get
 		{
-			Base.Channel[] array = new Base.Channel[1];
-			int num = 0;
-			var handler = new CustomEventHandler(ListenForDeath);
-			array[num] = new Base.Channel(handler, "Logic");
-			return array;
+			return new Base.Channel[] { new Base.Channel(ListenForDeath, "Logic") };
 		}
 	}
 	
