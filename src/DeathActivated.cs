@@ -38,9 +38,9 @@ public class DeathActivated : LogicListener {
         // for the Logic channel
 
         if(logicEvent.ContainsKey("Notification")) {
-            string s = (string)logicEvent["Notification"];
+            string notification = (string)logicEvent["Notification"];
 
-            switch(s) {
+            switch(notification) {
                 case "Death":
                     // Death time is kept so Revived or OnDisable can report how long the death
                     // screen was up.
@@ -54,10 +54,7 @@ public class DeathActivated : LogicListener {
 		                // Elapsed seconds since death; skipped when OnDisable has already reported it
 		                // (or no Death came first), as death then has no value.
 		                if (death != null) {
-			                System.TimeSpan ts;
-			                TimeSpan temp = new TimeSpan(DateTime.Now.Ticks);
-
-			                ts = new TimeSpan(temp.Subtract(new TimeSpan(death.Value.Ticks)).Ticks);
+			                TimeSpan ts = new TimeSpan(DateTime.Now.Ticks).Subtract(new TimeSpan(death.Value.Ticks));
 
 			                AM.AnalysisManager.ReportDesign(new AnalysisEvent("death_screen_ui") { Value = (float)ts.TotalSeconds });
 			                // Cleared so OnDisable does not report the same death a second time.
@@ -75,9 +72,7 @@ public class DeathActivated : LogicListener {
     /// </summary>
     void OnDisable() {
         if(death != null) {
-	        System.TimeSpan ts;
-	        TimeSpan temp = new TimeSpan(DateTime.Now.Ticks);
-	        ts = new TimeSpan(temp.Subtract(new TimeSpan(death.Value.Ticks)).Ticks);
+	        TimeSpan ts = new TimeSpan(DateTime.Now.Ticks).Subtract(new TimeSpan(death.Value.Ticks));
 	        AM.AnalysisManager.ReportDesign(new AnalysisEvent("death_screen_ui") { Value = (float)ts.TotalSeconds });
 	        death = null;
         }

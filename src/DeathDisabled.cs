@@ -11,10 +11,9 @@ public class DeathDisabled : Base {
 	static Dictionary<string, int> jd;
     protected override IEnumerable<Channel> Channels {
         get {
-            var a = new Channel[]{
+            return new Channel[]{
                 new Channel(LogicEventHandler, "Logic")
             };
-            return a;
         }
     }
 
@@ -27,9 +26,9 @@ public class DeathDisabled : Base {
 
     public void LogicEventHandler(CustomEvent logicEvent) {
         if(logicEvent.ContainsKey("Notification")) {
-            string s = (string)logicEvent["Notification"];
+            string notification = (string)logicEvent["Notification"];
 
-            switch(s) {
+            switch(notification) {
                 case "Death":
                     ChildcareHelper.SleepFirstLevelOfChildren(gameObject, true);
                     break;
