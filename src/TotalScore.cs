@@ -18,11 +18,9 @@ public class TotalScore : Base
 	{
 		get 
 		{
-			Channel[] ret = new Channel[] {
-				new Channel (new CustomEventHandler(OnInsertScoreEvent), InsertScoreChannel)
+			return new Channel[] {
+				new Channel (OnInsertScoreEvent, InsertScoreChannel)
 			};
-			
-			return ret;
 		}
 	}
 
@@ -61,8 +59,7 @@ public class TotalScore : Base
 		// The display uses the unfloored DisplayedScore, so the same row shows 19 (19.05 floored)
 		// while 18 is submitted.
 		foreach (ScoreScreenRow row in ScoreReference) {
-			float curr;
-			curr = row.DisplayedScore * row.ScoreMultiplier;
+			float curr = row.DisplayedScore * row.ScoreMultiplier;
 			score += curr;
 		}
 
