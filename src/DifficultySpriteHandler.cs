@@ -37,7 +37,7 @@ public class DifficultySpriteHandler : MonoBehaviour {
 			// Centres the row on centerPos, with gaps a third of a sprite wide. Example: width 3,
 			// gap 1, three sprites gives offsets -4, 0, 4.
 			currSprPos.x += (sprWidth/2) + (spaceWidth/2) - ((spritesNum*(sprWidth + spaceWidth))/2f) + (sprWidth + spaceWidth)*i;
-			GameObject currSprInst = Instantiate(difficultySpritePrefab,currSprPos,Quaternion.identity) as GameObject;
+			GameObject currSprInst = Instantiate(difficultySpritePrefab,currSprPos,Quaternion.identity);
 			currSprInst.transform.parent = this.transform;
 			difficultySprs.Add(currSprInst.GetComponent<SpriteRenderer>());
 		}
