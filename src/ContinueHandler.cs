@@ -13,8 +13,8 @@ public class ContinueHandler : MonoBehaviour {
     /// only when a payment succeeds.
     /// </summary>
     private void HandleContinue(int Cost) {
-        Baselamper L = GameObject.FindGameObjectWithTag("Player").GetComponent<Baselamper>();
-        LamperScoreTracker lst = L.GetComponent<LamperScoreTracker>();
+        Baselamper lamper = GameObject.FindGameObjectWithTag("Player").GetComponent<Baselamper>();
+        LamperScoreTracker lst = lamper.GetComponent<LamperScoreTracker>();
         bool enough = false;
         // The mixed mode is checked first, so it overrides the jewels and coins flags.
         if (jewelsAndCoins) {
@@ -22,16 +22,16 @@ public class ContinueHandler : MonoBehaviour {
             // cost.
             int coinsValue = 1;
             if (lst.Coins / coinsValue + lst.Jewels + PlayerData.GetCoinCount() / coinsValue + PlayerData.GetJewelCount() >= Cost) {
-                // b is what is still owed after all jewels are used. For example, Cost 10, saved
-                // jewels 3 and run jewels 2 gives b = 5, to be paid in coins.
-                int b = Cost - PlayerData.GetJewelCount() - lst.Jewels;
-                int a;
-                if (b > 0) {
-                    // a is the coin shortfall after run coins. With b = 5 and 2 run coins, a = 3
-                    // is taken from saved coins.
-                    a = b * coinsValue - lst.Coins;
-                    if (a > 0) {
-                        if (PlayerData.SubtractFromCoinCount(a, false)) {
+                // owed is what remains after all jewels are used. For example, Cost 10, saved
+                // jewels 3 and run jewels 2 gives owed = 5, to be paid in coins.
+                int owed = Cost - PlayerData.GetJewelCount() - lst.Jewels;
+                int shortfall;
+                if (owed > 0) {
+                    // shortfall is what run coins leave owing. With owed = 5 and 2 run coins,
+                    // shortfall = 3 is taken from saved coins.
+                    shortfall = owed * coinsValue - lst.Coins;
+                    if (shortfall > 0) {
+                        if (PlayerData.SubtractFromCoinCount(shortfall, false)) {
                             enough = true;
                             lst.Coins = 0;
                             lst.Jewels = 0;
@@ -40,7 +40,7 @@ public class ContinueHandler : MonoBehaviour {
                         }
                     } else {
                         enough = true;
-                        lst.Coins = (lst.Coins - b * coinsValue);
+                        lst.Coins = (lst.Coins - owed * coinsValue);
                         lst.Jewels = 0;
                         PlayerData.SetJewelCount(0);
                         lst.NewJewels = 0;
@@ -48,9 +48,9 @@ public class ContinueHandler : MonoBehaviour {
                 } else {
                     // Jewels alone cover the cost, so run jewels are spent first and any remainder
                     // comes from saved jewels.
-                    a = Cost - lst.Jewels;
-                    if (a > 0) {
-                        if (PlayerData.SubtractFromJewelCount(a, false)) {
+                    shortfall = Cost - lst.Jewels;
+                    if (shortfall > 0) {
+                        if (PlayerData.SubtractFromJewelCount(shortfall, false)) {
                             enough = true;
                             lst.Jewels = 0;
                         }
@@ -62,22 +62,22 @@ public class ContinueHandler : MonoBehaviour {
             }
         } else if (jewels) {
             if (PlayerData.GetJewelCount() + lst.Jewels >= Cost) {
-                // Run jewels are spent first; j, what they leave owing, comes from saved jewels.
-                int j = Cost - lst.Jewels;
+                // Run jewels are spent first; the shortfall they leave comes from saved jewels.
+                int shortfall = Cost - lst.Jewels;
                 Debug.LogWarning("Cost for testing: " + Cost);
-                Debug.LogWarning("c = " + j);
-                if (PlayerData.SubtractFromJewelCount(Mathf.Max(j, 0),false)) {
+                Debug.LogWarning("c = " + shortfall);
+                if (PlayerData.SubtractFromJewelCount(Mathf.Max(shortfall, 0),false)) {
                     enough = true;
                     lst.Jewels = Mathf.Max(lst.Jewels - Cost, 0);
                 }
             }
         } else if (coins) {
             if (lst.Coins + PlayerData.GetCoinCount() >= Cost) {
-                // Run coins are spent first; c, what they leave owing, comes from saved coins, and
-                // the else branch runs when run coins cover the cost.
-                int c = Cost - lst.Coins;
-                if (c > 0) {
-                    if (PlayerData.SubtractFromCoinCount(c, false)) {
+                // Run coins are spent first; the shortfall they leave comes from saved coins, and the
+                // else branch runs when run coins cover the cost.
+                int shortfall = Cost - lst.Coins;
+                if (shortfall > 0) {
+                    if (PlayerData.SubtractFromCoinCount(shortfall, false)) {
                         enough = true;
                         lst.Coins = 0;
                         lst.NewCoins = 0;
@@ -90,7 +90,7 @@ public class ContinueHandler : MonoBehaviour {
             }
         }
         if (enough) {
-            L.Revive();
+            lamper.Revive();
             RaiseContinued();
             // Logging is optional and is skipped when no log instance exists.
             if (NorlanorLog.Instance != null) {
@@ -99,7 +99,7 @@ public class ContinueHandler : MonoBehaviour {
         }
     }
     private void RaiseContinued() {
-        NotificationEvent CE = new NotificationEvent("Continued");
-        CustomEventStream.Instance.Broadcast(CE, "LevelSwitch");
+        NotificationEvent continued = new NotificationEvent("Continued");
+        CustomEventStream.Instance.Broadcast(continued, "LevelSwitch");
     }
 }
