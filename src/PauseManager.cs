@@ -27,9 +27,9 @@ public class PauseManager : Norlanor.Framework.Base {
 			// call.
 			if(instance == null){
 				
-				GameObject INST = new GameObject("PauseManager");
+				GameObject managerObject = new GameObject("PauseManager");
 				
-				INST.AddComponent<PauseManager>();
+				managerObject.AddComponent<PauseManager>();
 				
 			}
 			
