@@ -52,10 +52,8 @@ public class DeathCauseDictionary : MonoBehaviour {
     /// Returns a random message from the first entry with a matching key, or an empty string.
     /// </summary>
     public string GetDeathMessage(string deathkey) {
-		string hitString  = deathkey;
-        
         for(int i = 0; i < deathCauseParentList.Count; i++) {
-            if(deathCauseParentList[i].tagName == hitString) {
+            if(deathCauseParentList[i].tagName == deathkey) {
                 List<string> thePool = deathCauseParentList[i].messages;
                 // The upper bound is exclusive, so every message can be picked; an empty pool
                 // throws on indexing.
@@ -116,10 +114,10 @@ public class DeathCauseDictionary : MonoBehaviour {
     /// Creates a temporary copy of the prefab to read its Obstacle key, then destroys it.
     /// </summary>
     void SearchForKillScript() {
-        var a = Instantiate(NewPrefab);
+        var prefabCopy = Instantiate(NewPrefab);
 
         //find it
-        var child = a.GetComponentInChildren<Obstacle>();
+        var child = prefabCopy.GetComponentInChildren<Obstacle>();
 
         if (child == null)
         {
@@ -132,7 +130,7 @@ public class DeathCauseDictionary : MonoBehaviour {
             if (overrideKey == string.Empty)
             {
                 Debug.LogWarning("An override key on this prefab is null. Please use the Google2U tool to add a tag to all of this prefabs children");
-                DestroyImmediate(a);
+                DestroyImmediate(prefabCopy);
                 return;
             }
 
@@ -142,7 +140,7 @@ public class DeathCauseDictionary : MonoBehaviour {
             deathCauseParentList.Add(newPP);
         }
 
-        DestroyImmediate(a);
+        DestroyImmediate(prefabCopy);
         NewPrefab = null;
     }
 
