@@ -22,9 +22,9 @@ namespace MidnightMayhem {
                 rends = GetComponentsInChildren<Renderer>();
             }
 
-            FadeRenderer alph;
+            FadeRenderer fader;
             void Start() {
-                alph = GetComponent<FadeRenderer>();
+                fader = GetComponent<FadeRenderer>();
             }
 
             protected override IEnumerable<Channel> Channels {
@@ -47,7 +47,7 @@ namespace MidnightMayhem {
 						rends[i].enabled = !isLooking;
 					}
 					
-                    alph.Fade(FadeTime, toAlph, 0f);
+                    fader.Fade(FadeTime, toAlph, 0f);
                 }
             }
 
