@@ -81,8 +81,7 @@ public class TotalScore : Base
 
 	public string ScoreToReadableText(float score)
 	{
-		string text = (Mathf.Floor (score)).ToString ();
-		return text;
+		return (Mathf.Floor (score)).ToString ();
 	}
 
 	protected void Update()
