@@ -28,7 +28,6 @@ public class CoreTests : World
         EngineHost.Run(0.2f);
     }
 
-    // C1
     [Fact]
     public void Gameplay_starts_with_the_chosen_lamper_followed_by_the_camera_and_held_still()
     {
@@ -50,7 +49,6 @@ public class CoreTests : World
         Assert.True(Vector3.Distance(s.Follower.transform.position, lamper) < 1f);
     }
 
-    // C2
     [Fact]
     public void Lamper_flies_where_the_player_looks_and_slides_along_the_walls()
     {
@@ -86,7 +84,6 @@ public class CoreTests : World
         Assert.Equal(at, s.Lamper.transform.position);
     }
 
-    // C3
     [Fact]
     public void Level_keeps_a_window_of_chunks_that_moves_on_at_each_exit()
     {
@@ -229,7 +226,6 @@ public class CoreTests : World
         Assert.All(picks, p => Assert.Contains(p, new[] { "0EnvA", "1EnvB" }));
     }
 
-    // C4
     [Fact]
     public void Speed_and_difficulty_rise_with_chunks_passed_and_an_unlock_chunk_can_come()
     {
@@ -256,7 +252,6 @@ public class CoreTests : World
         Assert.Same(rescued, s.Unlocks.LamperToUnlock);
     }
 
-    // C5
     [Fact]
     public void Life_drains_to_a_starving_death_shown_on_the_bar()
     {
@@ -273,7 +268,6 @@ public class CoreTests : World
         Assert.True(Reported("flight_session_death:death_type:Ember"));
     }
 
-    // C5, C8
     [Fact]
     public void Full_life_bar_starts_rainbow_mode_for_the_boost_time()
     {
@@ -298,7 +292,6 @@ public class CoreTests : World
         Assert.NotSame(s.Lamper.transform, lines.transform.parent);
     }
 
-    // C6
     [Fact]
     public void Obstacle_hit_is_absorbed_by_armour_and_otherwise_kills()
     {
@@ -337,7 +330,6 @@ public class CoreTests : World
         Assert.False(Baselamper.isAlive);
     }
 
-    // C6, C8
     [Fact]
     public void Boost_coin_turns_a_hit_into_a_timed_fireball_that_kills_the_enemy()
     {
@@ -457,7 +449,6 @@ public class CoreTests : World
         Assert.False(source.isPlaying);
     }
 
-    // C7
     [Fact]
     public void Run_score_banks_the_coins_at_death_and_counts_up_the_death_rows()
     {
@@ -490,7 +481,6 @@ public class CoreTests : World
         Assert.True(Reported("coin_collected:environment:EnvA") || Reported("coin_collected:environment:EnvB"));
     }
 
-    // C9
     [Fact]
     public void Player_data_keeps_the_bank_levels_and_lampers_in_player_prefs()
     {

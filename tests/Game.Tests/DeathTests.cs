@@ -36,7 +36,6 @@ public class DeathTests : World
         EngineHost.Run(0.1f);
     }
 
-    // D1
     [Fact]
     public void Hud_shows_score_coins_jewels_distance_milestones_and_difficulty_steps()
     {
@@ -61,7 +60,6 @@ public class DeathTests : World
         Assert.Equal(1f, d.Score.transform.localScale.x, 2);
     }
 
-    // D2
     [Fact]
     public void Death_brings_up_the_death_screen_with_the_message_for_its_cause_and_hides_the_hud()
     {
@@ -130,7 +128,6 @@ public class DeathTests : World
         Assert.Single(Logs, l => l.StartsWith("Log: Design event death_screen_ui"));
     }
 
-    // D3
     [Fact]
     public void Death_rows_count_up_and_the_runs_coins_and_jewels_are_counted_and_banked_once()
     {
@@ -207,7 +204,6 @@ public class DeathTests : World
         return best.GetComponent<Text>();
     }
 
-    // D4
     [Fact]
     public void Continue_with_enough_coins_pays_the_price_for_the_chunks_passed_and_revives_with_invincibility()
     {
@@ -257,7 +253,6 @@ public class DeathTests : World
         Assert.Contains("Log: Design event continue_button_fail = 0", Logs);
     }
 
-    // D5
     [Fact]
     public void Try_again_enters_the_total_in_the_high_scores_and_reloads_gameplay_and_back_to_menu_loads_the_main_menu()
     {
@@ -284,7 +279,6 @@ public class DeathTests : World
         Assert.Equal("MainMenu", Application.loadedLevelName);
     }
 
-    // D6
     [Fact]
     public void Escape_pauses_and_shows_the_pause_screen_and_a_second_escape_resumes()
     {

@@ -43,7 +43,6 @@ public class ExtrasTests : World
         EngineHost.Step();
     }
 
-    // X1
     [Fact]
     public void Fps_display_shows_the_frame_rate_averaged_over_its_last_frames()
     {
@@ -135,7 +134,6 @@ public class ExtrasTests : World
         Assert.Equal("Total: 6Visible: 3", label.Content);
     }
 
-    // X2
     [Fact]
     public void Looks_follow_time_their_settings_and_finished_jobs()
     {
@@ -227,7 +225,6 @@ public class ExtrasTests : World
         Assert.Equal(new[] { 0, 1, 2 }, flipper.GetComponent<MeshFilter>().sharedMesh.triangles);
     }
 
-    // X3
     [Fact]
     public void Uniform_scaler_bakes_every_scale_into_the_meshes_and_leaves_scale_one()
     {
@@ -335,7 +332,6 @@ public class ExtrasTests : World
         Assert.Equal(new[] { 0f, 4f, 6f }, rocks.Select(r => r.position.z));
     }
 
-    // X4
     [Fact]
     public void Spline_demo_starts_paused_and_resumes_on_the_up_key()
     {
@@ -407,7 +403,6 @@ public class ExtrasTests : World
         Assert.Null(GameObject.Find("Torch"));
     }
 
-    // X5
     [Fact]
     public void Demo_expiry_checker_sends_demo_expired_only_when_expiring_and_past_its_date()
     {
@@ -439,7 +434,6 @@ public class ExtrasTests : World
         Assert.Equal(new[] { false, true, true, false }, objects.Select(o => o.activeSelf));
     }
 
-    // X6
     [Fact]
     public void Every_platform_conversion_component_takes_its_values_from_the_build_settings()
     {
@@ -488,7 +482,6 @@ public class ExtrasTests : World
         Assert.True(art.activeSelf);
     }
 
-    // X7
     [Fact]
     public void Reset_script_clears_the_ranks_and_sets_the_starting_values()
     {

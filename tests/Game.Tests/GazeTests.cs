@@ -17,7 +17,6 @@ public class GazeTests : World
 
     static bool Near(Vector3 a, Vector3 b) { return Vector3.Distance(a, b) < 0.001f; }
 
-    // G1
     [Fact]
     public void Crosshair_sends_Target_with_the_ui_object_it_looks_at_and_null_when_it_looks_away()
     {
@@ -97,7 +96,6 @@ public class GazeTests : World
         Assert.True(Near(Vector3.left, board.transform.forward));
     }
 
-    // G2
     [Fact]
     public void Clicks_select_through_CursorNewer_only_without_the_rose()
     {
@@ -130,7 +128,6 @@ public class GazeTests : World
         Assert.Equal(Color.white, sprite.color);
     }
 
-    // G3
     [Fact]
     public void Back_button_is_reported_pressed_held_and_released()
     {
@@ -175,7 +172,6 @@ public class GazeTests : World
         Assert.False(EngineHost.QuitRequested);
     }
 
-    // G4
     [Fact]
     public void Head_follows_the_gyro_looking_down_when_the_phone_lies_flat_and_ahead_when_it_stands()
     {

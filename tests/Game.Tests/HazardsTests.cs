@@ -35,7 +35,6 @@ public class HazardsTests : World
         });
     }
 
-    // Z1
     [Fact]
     public void Coin_flown_into_is_collected_once_with_life_and_combo_and_doubled_in_rainbow_mode()
     {
@@ -128,7 +127,6 @@ public class HazardsTests : World
         Assert.False(pickup.gameObject.activeSelf);
     }
 
-    // Z2
     [Fact]
     public void Armour_power_up_absorbs_one_hit()
     {
@@ -237,7 +235,6 @@ public class HazardsTests : World
         Assert.DoesNotContain(Logs, l => l.Contains("HandleLowLife"));
     }
 
-    // Z3
     [Fact]
     public void Laser_beam_stops_at_the_first_collider_ahead()
     {
@@ -408,7 +405,6 @@ public class HazardsTests : World
         Assert.Equal(254f, rock.GetComponent<Renderer>().material.color.b);
     }
 
-    // Z4
     [Fact]
     public void Teleport_moves_the_world_back_and_the_offset_of_its_turn_resets()
     {
@@ -481,7 +477,6 @@ public class HazardsTests : World
         Assert.Equal(1f, sun.GetComponent<Light>().intensity);
     }
 
-    // Z5
     [Fact]
     public void Touching_the_unlock_chunks_lamper_frees_it_and_saves_it_as_revealed()
     {

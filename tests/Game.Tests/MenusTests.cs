@@ -87,7 +87,7 @@ public class MenusTests : World
 
     static List<string> Opts(string first) { return new List<string> { first }; }
 
-    // ---- M1, M2: start flight, start tutorial ----
+    // ---- start flight, start tutorial ----
 
     [Fact]
     public void Start_button_stores_the_default_character_and_fades_into_gameplay()
@@ -116,7 +116,7 @@ public class MenusTests : World
         Assert.Equal("Tutorial", Application.loadedLevelName);
     }
 
-    // ---- M4: hover and confirm ----
+    // ---- hover and confirm ----
 
     [Fact]
     public void Selectable_answers_a_filled_gaze_with_yup_or_nope_as_its_disapprover_says()
@@ -262,7 +262,7 @@ public class MenusTests : World
             logic.Where(e => (string)e["Channel"] == "Bank").Select(e => e["Notification"] + " " + e["UpdateMessage"]));
     }
 
-    // ---- M3: level type, difficulty and level ----
+    // ---- level type, difficulty and level ----
 
     [Fact]
     public void Locked_level_shows_locked_and_its_cost_until_the_high_level_reaches_it()
@@ -311,7 +311,7 @@ public class MenusTests : World
         Assert.Equal((0, 0, "Forest"), (PlayerData.GetCurrentLevel(), PersistantData.Get<int>("StartDifficulty"), PersistantData.Get<string>("StartLevelType")));
     }
 
-    // ---- M5: high scores ----
+    // ---- high scores ----
 
     [Fact]
     public void Ten_best_scores_are_kept_in_order_with_their_lamper()
@@ -396,7 +396,7 @@ public class MenusTests : World
         Assert.True(fader == null);
     }
 
-    // ---- M6: menu music, menu analytics, treasure, market ----
+    // ---- menu music, menu analytics, treasure, market ----
 
     [Fact]
     public void Menu_music_and_analytics_follow_the_menu_and_the_music_fades_out_in_the_next_scene()

@@ -43,7 +43,6 @@ public class PanelsTests : World
         EngineHost.Step();
     }
 
-    // P1
     [Fact]
     public void Gazing_at_a_sign_brings_its_context_menu_in_translated_and_looking_away_parks_it()
     {
@@ -255,7 +254,6 @@ public class PanelsTests : World
         Assert.InRange(bonus.transform.position.y, 1.9f, 2.1f);
     }
 
-    // P2
     [Fact]
     public void Translation_swaps_texts_for_the_system_language()
     {
@@ -287,7 +285,6 @@ public class PanelsTests : World
         Assert.Equal("", texts["MainMenu_UnlockFor"]);
     }
 
-    // P3
     [Fact]
     public void Facebook_switched_off_hides_its_objects_and_a_local_login_exits_once()
     {
@@ -327,7 +324,6 @@ public class PanelsTests : World
         Assert.IsType<GooglePlayGames.Android.AndroidClient>(choose.Invoke(null, null));
     }
 
-    // P4
     [Fact]
     public void Video_button_refuses_the_cursor_until_an_ad_is_ready_then_plays_it()
     {

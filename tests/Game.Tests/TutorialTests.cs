@@ -32,7 +32,6 @@ public class TutorialTests : World
         return events.Any(e => (string)e["Notification"] == notification && (string)e["Channel"] == channel);
     }
 
-    // T1
     [Fact]
     public void Tutorial_announces_its_first_step_and_each_step_hands_on_to_the_next()
     {
@@ -172,7 +171,6 @@ public class TutorialTests : World
         Assert.Equal(2, movement.Count);
     }
 
-    // T1, T2
     [Fact]
     public void Flying_back_too_far_kills_the_lamper_and_a_death_in_the_tutorial_reloads_it()
     {
@@ -228,7 +226,6 @@ public class TutorialTests : World
         Assert.Equal(0, t.Game.ManualBoost.boostCoinsCollected);
     }
 
-    // T2
     [Fact]
     public void Unpowered_hit_on_a_tutorial_obstacle_puts_the_lamper_back_at_its_checkpoint()
     {
@@ -360,7 +357,6 @@ public class TutorialTests : World
         Assert.Equal(10f, t.Game.Life.currentLife);
     }
 
-    // T3
     [Fact]
     public void Last_step_saves_Played_and_fades_to_the_main_menu_where_the_next_start_goes()
     {
