@@ -30,20 +30,20 @@ public class Crosshair : LogicSpeaker {
     }
     public GameObject CurrentTarget {
         get {
-            Ray Lamper;
+            Ray ray;
             RaycastHit hitInfo;
-            Lamper = new Ray(CrosshairTransform.position, CrosshairTransform.forward);
+            ray = new Ray(CrosshairTransform.position, CrosshairTransform.forward);
             // The ray has no length limit; Distance is not used.
-            Physics.Raycast(Lamper, out hitInfo, float.PositiveInfinity, layerMask);
+            Physics.Raycast(ray, out hitInfo, float.PositiveInfinity, layerMask);
             return (hitInfo.collider != null) ? hitInfo.collider.gameObject : null;
         }
     }
     private void current(out RaycastHit hitPoint, out GameObject currentTarget) {
-        Ray Lamper;
+        Ray ray;
         RaycastHit hitInfo;
         hitInfo = new RaycastHit();
-        Lamper = new Ray(CrosshairTransform.position, CrosshairTransform.forward);
-        Physics.Raycast(Lamper, out hitInfo, float.PositiveInfinity, layerMask);
+        ray = new Ray(CrosshairTransform.position, CrosshairTransform.forward);
+        Physics.Raycast(ray, out hitInfo, float.PositiveInfinity, layerMask);
         hitPoint = hitInfo;
         currentTarget = (hitInfo.collider != null) ? hitInfo.collider.gameObject : null;
     }
